@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to MecanimBehaviour.
+/// </summary>
+public class BossMechanimBehaviour : MecanimBehaviour {
+}

@@ -1,0 +1,35 @@
+/// <summary>
+/// Values run from 0 in declaration order, so inserting a member shifts every later value.
+/// </summary>
+public enum EAchievementType {
+	Ranger,
+	WhiteMarket,
+	WelcomeToTheJungle,
+	Outlandish,
+	RangerElite,
+	Tank,
+	WreckingBall,
+	EverythingCounts,
+	WhyRun,
+	MoreShinnies,
+	RangerReflex,
+	IphitosCollector,
+	PoisonHeart,
+	VerticalRunner,
+	HardGrip,
+	LightningReflexes,
+	BigSpender,
+	HangInThere,
+	Freelancer,
+	BaseJumper,
+	Explorer,
+	IronMan,
+	Millionaire,
+	Historian,
+	AccessDenied,
+	SwiftLikeTheWind,
+	ThickSkinned,
+	HastyRecruit,
+	Ghost,
+	PrimeCommander
+}
