@@ -115,7 +115,7 @@ public class GameBehaviour : MecanimBehaviour
     void GameOver_OnEnter()
     {
         // Begin the Recipe.
-        if (SaveGameManager.Instance.PlayerSlot.LastLevelPlayed == ELevels.eTutorial ||
+        if (SaveGameManager.Instance.PlayerSlot.LastLevelPlayed == ELevels.eNoLevel ||
             (TutorialTryAgain.Instance != null && TutorialTryAgain.Instance.BossBattleDeath))
         {
             m_timer = TutorialTryAgain.Instance.timer;
@@ -131,7 +131,7 @@ public class GameBehaviour : MecanimBehaviour
     {
         // This must match the check in GameOver_OnEnter, because m_timer is only loaded there. A
         // different check would count down a stale timer.
-        if (SaveGameManager.Instance.PlayerSlot.LastLevelPlayed == ELevels.eTutorial ||
+        if (SaveGameManager.Instance.PlayerSlot.LastLevelPlayed == ELevels.eNoLevel ||
             (TutorialTryAgain.Instance != null && TutorialTryAgain.Instance.BossBattleDeath))
         {
             m_timer -= Time.deltaTime;
@@ -465,7 +465,7 @@ public class GameBehaviour : MecanimBehaviour
 		MonoSingleton<CameraLogic>.Instance.EndLevel();
 		MonoSingleton<Player>.Instance.m_playerStates.TriggerState("EndLevel");
 
-        if (MonoSingleton<GameLogic>.Instance.gameMode == EGameMode.History)
+        if (MonoSingleton<GameLogic>.Instance.gameMode == EGameMode.Story)
         {
             MonoSingleton<PlayerProgressionManager>.Instance.LevelFinished = true;
             MonoSingleton<PlayerProgressionManager>.Instance.ComputeProgression(false);

@@ -1128,7 +1128,7 @@ public class HudShop : MonoSingleton<HudShop>
 		{
 			// When there is no error, the label is cleared; otherwise it shows the raw name of the
 			// enum value.
-			if( StoreManager.Instance.ErrorType == Purchase.PurchaseResult.ePR_None	)
+			if( StoreManager.Instance.ErrorType == StoreManager.EStoreErrorType.NoErrors	)
 			{
 				labelStoreError.text = string.Empty;
 			}

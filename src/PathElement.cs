@@ -526,8 +526,8 @@ public class PathElement: MonoBehaviour
 		PathSubSpline spline = null;
 		if (category == EPathCategory.SplitPath)
 		{
-			int iRandom = Random.Range(1, 100);
-			if (iRandom <= 50)
+			int iRandomSpline = Random.Range(1, 100);
+			if (iRandomSpline <= 50)
 			{
 				spline = currentPiece.gameObject.GetComponent<PathSpline>().GetSpline(EPathSplineType.eBonusSplineExtra);
 			}

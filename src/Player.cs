@@ -2301,7 +2301,7 @@ public class Player : MonoSingleton<Player>, IInputListener
 
     public void PlayDieAudio()
     {
-		if( SaveGameManager.Instance.PlayerSlot.Sex == PlayerProfile.Gender.Male )
+		if( SaveGameManager.Instance.PlayerSlot.Sex == ERangerSex.eMale )
 		        m_CookeryBook.ExecuteRecipe(Recipe.ERecipeName.ePlayerDie);
 		    else
 			    m_CookeryBook.ExecuteRecipe(Recipe.ERecipeName.ePlayerFemaleDie);
@@ -2360,28 +2360,28 @@ public class Player : MonoSingleton<Player>, IInputListener
         switch (m_eHitAudioType)
         {
             case EHitAudioType.Ammo:
-			if( SaveGameManager.Instance.PlayerSlot.Sex == PlayerProfile.Gender.Male )
+			if( SaveGameManager.Instance.PlayerSlot.Sex == ERangerSex.eMale )
 			        m_CookeryBook.ExecuteRecipe(Recipe.ERecipeName.ePlayerHitByAmmoAudio);
 			    else
 				         m_CookeryBook.ExecuteRecipe(Recipe.ERecipeName.ePlayerFemaleHitByAmmoAudio);
             break;
 
             case EHitAudioType.EnemyCutlass:
-			 if( SaveGameManager.Instance.PlayerSlot.Sex == PlayerProfile.Gender.Male )
+			 if( SaveGameManager.Instance.PlayerSlot.Sex == ERangerSex.eMale )
 			        m_CookeryBook.ExecuteRecipe(Recipe.ERecipeName.ePlayerHitByEnemyCutlassAudio);
 			    else
 				         m_CookeryBook.ExecuteRecipe(Recipe.ERecipeName.ePlayerFemaleHitByEnemyCutlassAudio);
             break;
 
             case EHitAudioType.Generic:
-			if( SaveGameManager.Instance.PlayerSlot.Sex == PlayerProfile.Gender.Male )
+			if( SaveGameManager.Instance.PlayerSlot.Sex == ERangerSex.eMale )
 			        m_CookeryBook.ExecuteRecipe(Recipe.ERecipeName.ePlayerRunningHitRock);
 			    else
 				        m_CookeryBook.ExecuteRecipe(Recipe.ERecipeName.ePlayerFemaleRunningHitRock);
             break;
 
             case EHitAudioType.FreeFallRock:
-			if( SaveGameManager.Instance.PlayerSlot.Sex == PlayerProfile.Gender.Male )
+			if( SaveGameManager.Instance.PlayerSlot.Sex == ERangerSex.eMale )
 			        m_CookeryBook.ExecuteRecipe(Recipe.ERecipeName.ePlayerFreeFallHitRock);
 			    else
 				         m_CookeryBook.ExecuteRecipe(Recipe.ERecipeName.ePlayerFemaleFreeFallHitRock); 

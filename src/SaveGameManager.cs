@@ -123,7 +123,7 @@ public class SaveGameManager
 
 		m_PlayerSlot.ProfileCreated = PlayerPrefs.GetInt( "ProfileCreated", 0 );
 		m_PlayerSlot.Name = PlayerPrefs.GetString( "RangerName", "Ranger Name" );
-		m_PlayerSlot.Sex = (ERangerSex)PlayerPrefs.GetInt( "RangerSex", (int)ERangerSex.eNone );
+		m_PlayerSlot.Sex = (ERangerSex)PlayerPrefs.GetInt( "RangerSex", (int)ERangerSex.notDefined );
         m_PlayerSlot.CreditsAmount = PlayerPrefs.GetFloat( "Credits", 0f);
         // A new profile starts with 3 jewels and 2 max health. Credits and the other counters
         // start at 0.
@@ -132,10 +132,10 @@ public class SaveGameManager
         m_PlayerSlot.SkillPoints = PlayerPrefs.GetFloat( "SkillPoints", 0f);
 		m_PlayerSlot.PrevLevelSkillPoints = PlayerPrefs.GetFloat( "PrevLevelSkillPoints", 0f);
         m_PlayerSlot.NextLevelSkillPoints = PlayerPrefs.GetFloat( "NextLevelSkillPoints", 0f);
-        m_PlayerSlot.Rank = (ERangerRanks)PlayerPrefs.GetInt( "RangerRank", (int)ERangerRanks.eTrainee );
+        m_PlayerSlot.Rank = (ERangerRanks)PlayerPrefs.GetInt( "RangerRank", (int)ERangerRanks.eRecruit );
 		m_PlayerSlot.MaxHealth = PlayerPrefs.GetInt( "MaxHealth", 2 );
-        m_PlayerSlot.LastLevelUnlocked = (ELevels)PlayerPrefs.GetInt( "LastLevelUnlocked", (int)ELevels.eNone );
-		m_PlayerSlot.LastLevelPlayed = (ELevels)PlayerPrefs.GetInt( "LastLevelPlayed", (int)ELevels.eNone );
+        m_PlayerSlot.LastLevelUnlocked = (ELevels)PlayerPrefs.GetInt( "LastLevelUnlocked", (int)ELevels.eNoLevel );
+		m_PlayerSlot.LastLevelPlayed = (ELevels)PlayerPrefs.GetInt( "LastLevelPlayed", (int)ELevels.eNoLevel );
         m_PlayerSlot.SFXVolume = PlayerPrefs.GetFloat( "SFXVolume", 0.85f);
         m_PlayerSlot.MusicVolume = PlayerPrefs.GetFloat( "MusicVolume", 0.85f);
         m_PlayerSlot.InvertedYAxis = PlayerPrefs.GetInt( "InvertedYAxis", 0);
@@ -144,7 +144,7 @@ public class SaveGameManager
         m_PlayerSlot.TotalNumberOfAntidotes = PlayerPrefs.GetInt( "TotalNumberOfAntidotes", 0 );  
         m_PlayerSlot.TotalTimePlayed = PlayerPrefs.GetFloat( "TotalTimePlayed", 0.0f );  
         m_PlayerSlot.LongestSingleEndless = PlayerPrefs.GetFloat( "LongestSingleEndless", 0.0f );  
-		m_PlayerSlot.CurrentDailyChallenge = (EDailyChallengeType)PlayerPrefs.GetInt( "CurrentDailyChallenge", (int)EDailyChallengeType.eNone );
+		m_PlayerSlot.CurrentDailyChallenge = (EDailyChallengeType)PlayerPrefs.GetInt( "CurrentDailyChallenge", (int)EDailyChallengeType.None );
 		// The fallback is MinValue as text, so a profile with no stored date counts as a new day
 		// on its first check.
 		m_PlayerSlot.LastPlayingDate = PlayerPrefs.GetString( "LastPlayingDate", System.DateTimeOffset.MinValue.ToString() );

@@ -118,7 +118,7 @@ public class StoreManager : MonoSingleton<StoreManager>
 
         if (isRebuyable)
         {
-            if (HudShopsManager.Instance == null || (HudShopsManager.Instance != null && HudShopsManager.Instance.CurrentShop == HudShopsManager.EShop.MainShop))
+            if (HudShopsManager.Instance == null || (HudShopsManager.Instance != null && HudShopsManager.Instance.CurrentShop == HudShopsManager.EShopType.HudMenuShop))
             {
                 if (MonoSingleton<SRC_MainMenu>.Instance != null)
                 {
@@ -134,7 +134,7 @@ public class StoreManager : MonoSingleton<StoreManager>
             return true;
         }
 
-        if (HudShopsManager.Instance == null || HudShopsManager.Instance != null && HudShopsManager.Instance.CurrentShop == HudShopsManager.EShop.MainShop)
+        if (HudShopsManager.Instance == null || HudShopsManager.Instance != null && HudShopsManager.Instance.CurrentShop == HudShopsManager.EShopType.HudMenuShop)
         {
             if( MonoSingleton<SRC_MainMenu>.Instance != null )
             {
@@ -278,7 +278,7 @@ public class StoreManager : MonoSingleton<StoreManager>
                 MonoSingleton<SRC_MainMenu>.Instance.HideWaitPopup();
             }
 
-            if (HudShopsManager.Instance == null || HudShopsManager.Instance != null && HudShopsManager.Instance.CurrentShop == HudShopsManager.EShop.MainShop)
+            if (HudShopsManager.Instance == null || HudShopsManager.Instance != null && HudShopsManager.Instance.CurrentShop == HudShopsManager.EShopType.HudMenuShop)
             {
                 if (MonoSingleton<SRC_MainMenu>.Instance != null)
                 {

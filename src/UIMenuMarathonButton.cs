@@ -50,8 +50,8 @@ public class UIMenuMarathonButton : MonoBehaviour {
 		case Unlock.EType.MarathonLvl1:	
 			bResult = profile.GetUnlockAmount(Unlock.EType.MarathonLvl1) == 0;
 			// Relies on ELevels order. For example, LastLevelUnlocked at or past
-			// eChapter1_Mission1 unlocks MarathonLvl1.
-			if (bResult && profile.LastLevelUnlocked >= ELevels.eChapter1_Mission1)
+			// eChapter1Level1 unlocks MarathonLvl1.
+			if (bResult && profile.LastLevelUnlocked >= ELevels.eChapter1Level1)
 			{
 				profile.SetUnlockAmount(Unlock.EType.MarathonLvl1, 1);//Unlock this level cause the user has completed this same level as Story Overall
 				bResult = false;
@@ -59,7 +59,7 @@ public class UIMenuMarathonButton : MonoBehaviour {
 			break;
 		case Unlock.EType.MarathonLvl2:
 			bResult = profile.GetUnlockAmount(Unlock.EType.MarathonLvl2) == 0;
-			if (bResult && profile.LastLevelUnlocked >= ELevels.eChapter2_Mission1)
+			if (bResult && profile.LastLevelUnlocked >= ELevels.eChapter2Level1)
 			{
 				profile.SetUnlockAmount(Unlock.EType.MarathonLvl2, 1);//Unlock this level cause the user has completed this same level as Story Overall
 				bResult = false;
@@ -67,7 +67,7 @@ public class UIMenuMarathonButton : MonoBehaviour {
 			break;
 		case Unlock.EType.MarathonLvl3:
 			bResult = profile.GetUnlockAmount(Unlock.EType.MarathonLvl3) == 0;
-			if (bResult && profile.LastLevelUnlocked >= ELevels.eChapter3_Mission1)
+			if (bResult && profile.LastLevelUnlocked >= ELevels.eChapter3Level1)
 			{
 				profile.SetUnlockAmount(Unlock.EType.MarathonLvl3, 1);//Unlock this level cause the user has completed this same level as Story Overall
 				bResult = false;
@@ -75,7 +75,7 @@ public class UIMenuMarathonButton : MonoBehaviour {
 			break;
 		case Unlock.EType.MarathonLvl4:
 			bResult = profile.GetUnlockAmount(Unlock.EType.MarathonLvl4) == 0;
-			if (bResult && profile.LastLevelUnlocked >= ELevels.eChapter4_Mission1)
+			if (bResult && profile.LastLevelUnlocked >= ELevels.eChapter4Level1)
 			{
 				profile.SetUnlockAmount(Unlock.EType.MarathonLvl4, 1);//Unlock this level cause the user has completed this same level as Story Overall
 				bResult = false;
@@ -83,7 +83,7 @@ public class UIMenuMarathonButton : MonoBehaviour {
 			break;
 		case Unlock.EType.MarathonLvl5:
 			bResult = profile.GetUnlockAmount(Unlock.EType.MarathonLvl5) == 0;
-			if (bResult && profile.LastLevelUnlocked >= ELevels.eChapter5_Mission1)
+			if (bResult && profile.LastLevelUnlocked >= ELevels.eChapter5Level1)
 			{
 				profile.SetUnlockAmount(Unlock.EType.MarathonLvl5, 1);//Unlock this level cause the user has completed this same level as Story Overall
 				bResult = false;
