@@ -62,10 +62,18 @@ public class FacebookMenuManager : MonoSingleton<FacebookMenuManager> {
 	
 	void OnEnable() 
 	{
+		FacebookManager.sessionOpenedEvent += sessionOpenedEvent;
+		FacebookManager.loginFailedEvent += loginFailedEvent;
+		FacebookManager.reauthorizationSucceededEvent += reauthorizationSucceededEvent;
+		FacebookManager.reauthorizationFailedEvent += reauthorizationFailedEvent;
 	}
 	
 	void OnDisable()
 	{
+		FacebookManager.sessionOpenedEvent -= sessionOpenedEvent;
+		FacebookManager.loginFailedEvent -= loginFailedEvent;
+		FacebookManager.reauthorizationSucceededEvent -= reauthorizationSucceededEvent;
+		FacebookManager.reauthorizationFailedEvent -= reauthorizationFailedEvent;
 	}
 	
 	public void OnIconClick()

@@ -180,8 +180,8 @@ public class GameLogic : MonoSingleton<GameLogic>
 
 		Debug.Log("== SaveGameManager.Instance.PlayerSlot.LastLevelPlayed " + SaveGameManager.Instance.PlayerSlot.LastLevelPlayed +
 				" SaveGameManager.Instance.PlayerSlot.IsUserNotFirstTime " + SaveGameManager.Instance.PlayerSlot.IsUserNotFirstTime );
-		// A returning player whose last level was Story01 is flagged as not coming from a level.
-		if((SaveGameManager.Instance.PlayerSlot.LastLevelPlayed == ELevels.eChapter1Level1)&& SaveGameManager.Instance.PlayerSlot.IsUserNotFirstTime)
+		// A returning player whose last level was the tutorial (eNoLevel) is flagged as not coming from a level.
+		if((SaveGameManager.Instance.PlayerSlot.LastLevelPlayed == ELevels.eNoLevel)&& SaveGameManager.Instance.PlayerSlot.IsUserNotFirstTime)
 		{
 			//This means that you come from the first level!!!!
 			PlayerPrefs.SetString("LoadingFromLevel", "no");

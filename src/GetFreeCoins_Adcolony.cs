@@ -39,7 +39,7 @@ public class GetFreeCoins_Adcolony : MonoBehaviour
             Debug.Log("V4VC SUCCESS: name = " + this.name + ", amount = " + 1);
             SaveGameManager.Instance.PlayerSlot.JewelsAmount++;
             labelCoinAmount.text = SaveGameManager.Instance.PlayerSlot.JewelsAmount.ToString();
-            PlayerPrefs.SetFloat("Credits",SaveGameManager.Instance.PlayerSlot.JewelsAmount);
+            PlayerPrefs.SetFloat("Jewels",SaveGameManager.Instance.PlayerSlot.JewelsAmount);
         }
     }
     

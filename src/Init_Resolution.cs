@@ -37,6 +37,6 @@ public class Init_Resolution : MonoBehaviour
             }
         }
 
-        Facebook_Handler.Init();
+        Facebook_Handler.FB_Init();
     }
 }

@@ -28,7 +28,7 @@ public class SRC_LevelSectionLoadLevel : MonoBehaviour
 			MonoSingleton<SRC_MainMenu>.Instance.SoundFXCookeryBook.ExecuteRecipe(Recipe.ERecipeName.eMenuPlayLevelAudio);
 
                 SaveGameManager.Instance.PlayerSlot.LastLevelPlayed = ELevels.eChapter1Level1;
-                UIButtonManager.Instance.LoadLevel("Nova_Tangredi_L1");
+                UIButtonManager.Instance.LoadLevel("NovaPrime_Ranger_L1");
         }
 
         if (selectedChapter == 1 && level == 2)
@@ -36,7 +36,7 @@ public class SRC_LevelSectionLoadLevel : MonoBehaviour
 			MonoSingleton<SRC_MainMenu>.Instance.SoundFXCookeryBook.ExecuteRecipe(Recipe.ERecipeName.eMenuPlayLevelAudio);
 
                 SaveGameManager.Instance.PlayerSlot.LastLevelPlayed = ELevels.eChapter1Level2;
-                UIButtonManager.Instance.LoadLevel("Nova_Tangredi_L2");
+                UIButtonManager.Instance.LoadLevel("NovaPrime_Ranger_L2");
         }
 
         if (selectedChapter == 1 && level == 3)
@@ -44,7 +44,7 @@ public class SRC_LevelSectionLoadLevel : MonoBehaviour
 			MonoSingleton<SRC_MainMenu>.Instance.SoundFXCookeryBook.ExecuteRecipe(Recipe.ERecipeName.eMenuPlayLevelAudio);
 
                 SaveGameManager.Instance.PlayerSlot.LastLevelPlayed = ELevels.eChapter1Level3;
-                UIButtonManager.Instance.LoadLevel("Nova_Tangredi_LBonus1");
+                UIButtonManager.Instance.LoadLevel("NovaPrime_Ranger_LBonus1");
         }
 
         if (selectedChapter == 1 && level == 4)
@@ -55,7 +55,7 @@ public class SRC_LevelSectionLoadLevel : MonoBehaviour
 				// this point.
 				bMarathonLevelSelected = true;
                 SaveGameManager.Instance.PlayerSlot.LastLevelPlayed = ELevels.eChapter1Level4;
-                UIButtonManager.Instance.LoadLevel("Nova_Tangredi_L3");
+                UIButtonManager.Instance.LoadLevel("NovaPrime_Ranger_L3");
         }
 
         if (selectedChapter == 2 && level == 1)
@@ -91,7 +91,6 @@ public class SRC_LevelSectionLoadLevel : MonoBehaviour
                 UIButtonManager.Instance.LoadLevel("NovaPrime_City_L3");
         }
 
-        // Chapter 3 reuses the chapter 1 scenes but records its own level value.
         if (selectedChapter == 3 && level == 1)
         {
 			MonoSingleton<SRC_MainMenu>.Instance.SoundFXCookeryBook.ExecuteRecipe(Recipe.ERecipeName.eMenuPlayLevelAudio);

@@ -8,6 +8,7 @@ public class SplashScreen : MonoBehaviour {
 	VservPlugin vservPlugin;
 
 	void Start() {
+		Social.localUser.Authenticate(ProcessAuthentication);
         SaveGameManager.Instance.Load();
 		
 		MenuMusic.Instance.PlayMusic();

@@ -1,4 +1,5 @@
-// The first scene: the two logos, the expansion-file check and the start-up objects.
+// The first scene: the two logos, the expansion-file check, the start-up (SDK) objects, the
+// persistent managers the later scenes expect, and the menu music asset.
 using UnityEngine;
 
 namespace Host
@@ -12,9 +13,31 @@ namespace Host
 			Build.Add<SRC_LogosAnimation>(root, a =>
 			{
 				a.logos = root;
-				a.CNLogo = Build.Go("CNLogo", root, false);
-				a.RalletecLogo = Build.Go("RalletecLogo", root, false);
+				a.CNLogo = Build.Label(root, "CNLogo", "CN logo").gameObject;
+				a.RalletecLogo = Build.Label(root, "RalletecLogo", "Ralletec logo").gameObject;
+				a.CNLogo.SetActive(false);
+				a.RalletecLogo.SetActive(false);
 			});
+
+			GameObject startUp = Build.Go("StartUp");
+			Build.Add<GenericActivator>(startUp, g => g.m_entitiesToActivate = new GenericActivator.Entity[0]);
+			Build.Add<Init_Resolution>(startUp);
+			Build.Add<QualitySettingsManager>(startUp);
+			// These three keep themselves (DontDestroyOnLoad), so each is a root of its own.
+			Build.Add<CharBoostScripts>(Build.Go("CharBoost"));
+			Build.Add<TapJoyScripts>(Build.Go("TapJoy"));
+			Build.Add<AdMobManagerScript>(Build.Go("AdMob"));
+
+			// MenuMusic.Instance makes the track from this asset (GAPS: a scene copy is never initialized).
+			Resources.Register("Prefabs/MenuMusic", Engine.Prefab("MenuMusic", go =>
+			{
+				Build.Add<AudioSource>(go, s => s.loop = true);
+				Build.Add<MenuMusic>(go);
+			}));
+
+			ShopManagers(Build.Go("ShopManagers"));
+			ProgressManagers(Build.Go("ProgressManagers"));
+			SocialManagers(Build.Go("SocialManagers"));
 		}
 	}
 }

@@ -18,13 +18,14 @@ namespace UnityEngine
 		byte[] m_Bytes = new byte[0];
 		string m_Error;
 		readonly Dictionary<string, string> m_Headers = new Dictionary<string, string>();
+		readonly Task m_Fetch;
 
 		public WWW(string url) : this(url, null, null) { }
 		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 		public WWW(string url, byte[] postData, Hashtable headers)
 		{
 			m_Url = url;
-			Task.Run(() => Fetch(postData, headers));
+			m_Fetch = Task.Run(() => Fetch(postData, headers));
 		}
 
 		public static WWW LoadFromCacheOrDownload(string url, int version)
@@ -68,7 +69,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal override bool KeepWaiting { get { return !m_Done; } }
+		// A frame's worth of real time passes for a coroutine waiting on a request, so the simulated
+		// clock does not run ahead of the network (a timeout in game seconds means what it says).
+		internal override bool KeepWaiting { get { if (!m_Done) m_Fetch.Wait(TimeSpan.FromSeconds(Engine.FrameTime)); return !m_Done; } }
 
 		public string url { get { return m_Url; } }
 		public bool isDone { get { return m_Done; } }

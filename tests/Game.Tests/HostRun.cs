@@ -12,6 +12,9 @@ namespace Game.Tests
 		public readonly string Dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		public string PrefsFile { get { return Path.Combine(Dir, "prefs.json"); } }
 
+		// More settings (environment variables) for the runs, e.g. http_proxy.
+		public readonly Dictionary<string, string> Env = new Dictionary<string, string>();
+
 		public HostRun() { Directory.CreateDirectory(Dir); }
 
 		// Starts the game, types the commands, then quit; returns what it printed.
@@ -24,6 +27,7 @@ namespace Game.Tests
 			};
 			psi.Environment["GAME_PREFS"] = PrefsFile;
 			psi.Environment["GAME_DATA"] = Dir;
+			foreach (var e in Env) psi.Environment[e.Key] = e.Value;
 			using (Process p = Process.Start(psi))
 			{
 				var err = p.StandardError.ReadToEndAsync();

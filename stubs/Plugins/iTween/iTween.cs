@@ -114,6 +114,7 @@ public class iTween : MonoBehaviour
 			if (delay > 0f) return;
 			dt = -delay;
 			Begin();
+			if (done) return;
 		}
 		running += dt;
 		float p = time > 0f ? Mathf.Clamp01(running / time) : 1f;
@@ -124,12 +125,17 @@ public class iTween : MonoBehaviour
 	void OnDestroy() { done = true; }
 
 	// Reads the start and end values once the delay is over; a running tween of the same kind on
-	// the same object gives way to this one.
+	// the same object gives way to this one, unless it is the same tween (same arguments): then
+	// this one is dropped, as iTween does.
 	void Begin()
 	{
 		started = true;
 		foreach (iTween t in Live())
-			if (t != this && t.started && t.gameObject == gameObject && t.type == type) t.Finish();
+			if (t != this && t.started && t.gameObject == gameObject && t.type == type)
+			{
+				if (t.method == method && Same(t.args, args)) { Finish(); return; }
+				t.Finish();
+			}
 
 		Transform tr = transform;
 		if (type == "move")
@@ -183,6 +189,14 @@ public class iTween : MonoBehaviour
 		if (speed > 0f && (type == "move" || type == "rotate" || type == "scale")) time = (to - from).magnitude / speed;
 		prev = from;
 		if (method == "from") Apply(0f);
+	}
+
+	static bool Same(Hashtable a, Hashtable b)
+	{
+		if (a.Count != b.Count) return false;
+		foreach (DictionaryEntry e in a)
+			if (!b.Contains(e.Key) || !Equals(e.Value, b[e.Key])) return false;
+		return true;
 	}
 
 	// A target given as a vector or a transform, or per axis with "x", "y", "z".

@@ -25,7 +25,6 @@ namespace UnityEngine
 		static readonly List<Object> s_DestroyQueue = new List<Object>();
 		static readonly List<KeyValuePair<float, Object>> s_TimedDestroy = new List<KeyValuePair<float, Object>>();
 		static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
-		static readonly List<GameObject> s_Built = new List<GameObject>();
 
 		class InvokeEntry { public MonoBehaviour owner; public string method; public float at; public float rate; }
 
@@ -116,12 +115,10 @@ namespace UnityEngine
 			s_LoadedLevel = name;
 			Time.s_LevelLoadTime = Time.s_Time;
 			s_Building = true;
-			s_Built.Clear();
 			try { build(); }
 			finally { s_Building = false; }
-			foreach (GameObject go in s_Built.ToArray())
+			foreach (GameObject go in SceneObjects())
 				if (go && go.transform.m_Parent == null) Activate(go);
-			s_Built.Clear();
 			int index = s_SceneOrder.IndexOf(name);
 			foreach (GameObject go in SceneObjects())
 				if (go.activeInHierarchy) Messages.Send(go, "OnLevelWasLoaded", index, true);
@@ -158,7 +155,7 @@ namespace UnityEngine
 		{
 			GameObject go = c.gameObject;
 			if (go.m_IsAsset) return;
-			if (s_Building) { if (!s_Built.Contains(go.transform.root.gameObject)) s_Built.Add(go.transform.root.gameObject); return; }
+			if (s_Building) return;
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb != null && go.activeInHierarchy) Wake(mb);
 		}
@@ -167,7 +164,7 @@ namespace UnityEngine
 		internal static void Activate(GameObject root)
 		{
 			if (root.m_IsAsset) return;
-			if (s_Building) { if (!s_Built.Contains(root)) s_Built.Add(root); return; }
+			if (s_Building) return;
 			if (!root.activeInHierarchy) return;
 			foreach (Component c in root.m_Components.ToArray())
 			{

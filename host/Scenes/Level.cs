@@ -1,0 +1,182 @@
+// The story levels: one builder for every story mission scene, given the level's chunk file (the
+// game's data in src/Resources/Levels, read by LevelGenerator). The track pieces, the hero, the
+// enemy and the pick-ups are blank prefabs of the right shape; the state machines get small
+// controllers, and the recipe books carry what only scene data would do.
+using System;
+using System.IO;
+using UnityEngine;
+using com.sellaria;
+using Fsm = AnimatorIngredient.EStateMachineAnimator;
+
+namespace Host
+{
+	static partial class Scenes
+	{
+		const float PieceLength = 25f, Lane = 1.5f;
+		static GameObject s_Male, s_Female;
+
+		// A story mission's scene, by the name the menu loads, for each level's chunk file shipped.
+		static partial void RegisterLevels()
+		{
+			foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "Levels"), "*.txt"))
+			{
+				string level = Path.GetFileNameWithoutExtension(file);
+				Engine.RegisterScene(level, () => Level(new TextAsset(level, File.ReadAllText(file)), EChunkType.NovaPrime_Tangredi_J));
+			}
+		}
+
+		static void Level(TextAsset chunks, EChunkType world)
+		{
+			if (s_Male == null) LevelAssets();
+			GameObject logic = Build.Go("GameLogic");
+			logic.tag = "GameLogic";
+			Build.Add<GameLogic>(logic, g => { g.gameMode = EGameMode.Story; g.DistanceBetweenCoins = 10f; g.playerMale = g.MaleSkipJack = s_Male; g.playerFemale = g.FemaleSkipJack = s_Female; });
+			Machine(logic, Build.Add<GameBehaviour>(logic), "Init", "SimpleRun", "GameOver", "SecondChance", "EndLevel", "Idle");
+			Build.Add<PlayerHealth>(logic);
+			Build.Add<CalmBalance>(logic);
+			Build.Add<PlayerProgressionManager>(logic);
+			Build.Add<PlayerConsumablesManager>(logic);
+			Build.Add<PlayerUpgradesManager>(logic);
+			Build.Add<LevelGenerator>(logic, g => { g.filePath = chunks; g.chunkType = world; });
+
+			GameObject books = Build.Go("Books");
+			GameObject rules = Book(books, "GameLogic");
+			// The run starts once the level is in: the hero leaves Idle for Run.
+			Recipe(rules, global::Recipe.ERecipeName.eStartLevel, Fsm.Player, "1", "Run");
+			// After the death animation the game goes to GameOver (then the second chance).
+			Recipe(rules, global::Recipe.ERecipeName.eGamePlayerDie, Fsm.GameLogic, "1.5", "GameOver");
+			// A revived hero comes back through Idle, which sets him running again.
+			Recipe(rules, global::Recipe.ERecipeName.eSecondChanceRestart, Fsm.Player, "Idle", "0.2", "!Idle", "Run");
+			foreach (string title in new[] { "Player", "Camera", "SoundFX", "Music" }) Book(books, title);
+
+			GameObject input = Build.Go("InputManager");
+			Build.Add<InputManager>(input);
+			AreaGestureRecognizerDelegate area = Build.Add<AreaGestureRecognizerDelegate>(input);
+			Build.Add<SwipeRecognizer>(input, r => r.Delegate = area);
+			Build.Add<DragRecognizer>(input, r => r.Delegate = area);
+			Build.Add<TapRecognizer>(input, r => r.Delegate = area);
+
+			GameObject cam = Build.Go("CameraLogic");
+			Build.Add<CameraLogic>(cam);
+			GameObject view = Build.Go("CameraFSM", cam);
+			Machine(view, Build.Add<CameraMechanimBehaviour>(view, c => c.UseAutomatedParamaters = true), "Idle", "RunView");
+			Build.Add<Camera>(Build.Go("Main Camera", view)).tag = "MainCamera";
+
+			LevelHud();
+		}
+
+		// The HUD (HudManager's objects), the pause menu, the countdown and the second-chance pop-up.
+		static void LevelHud()
+		{
+			GameObject ui = Build.Go("UI Root (HUD)");
+			GameObject uiCam = Build.Go("2D UICamera", ui);
+			Build.Add<Camera>(uiCam);
+			GameObject hud = Build.Go("HUD", ui);
+			HudManager h = Build.Add<HudManager>(hud);
+			h.guiHud = hud;
+			h.distanceLabel = Build.Label(hud, "Distance");
+			h.distanceMultiplierLabel = Build.Label(hud, "DistanceMultiplier");
+			h.coinLabel = Build.Label(hud, "Credits Text");
+			h.pauseButton = Build.Button<UIButtonOnClick>(hud, "PauseButton", b => b.function = EUIButtonFunctions.Pause).gameObject;
+			Build.Go("CalmIndex", hud).tag = "HUD_CalmIndex";
+			h.calmMultiplier = Build.Add<Animation>(Build.Label(hud, "Multiplier").gameObject, a => { a.AddClip(new AnimationClip("HUD_Multiplier", 0.5f)); a.AddClip(new AnimationClip("HUD_Multiplier_Change", 0.5f)); });
+			h.calmMultiplierTitle = Build.Go("MultiplierTitle", hud, false);
+			h.PlayerHealthBar = Build.Add<UIHealthBar>(Build.Go("HealthBar", hud));
+
+			GameObject pause = h.guiPause = Build.Go("Pause", ui, false);
+			Build.Add<HudPause>(pause);
+			GameObject buttons = Build.Go("Buttons", pause);
+			Build.Button<UIButtonOnClick>(buttons, "Resume", b => b.function = EUIButtonFunctions.Resume);
+			Build.Button<UIButtonOnClick>(buttons, "MainMenu", b => { b.function = EUIButtonFunctions.LoadLevel; b.parameter = "menu"; });
+			Build.Button<UIButtonOnClick>(buttons, "Restart", b => { b.function = EUIButtonFunctions.LoadLevel; b.parameter = ""; });
+			Build.Button<UIButtonOnClick>(buttons, "Restart_tutorial", b => { b.function = EUIButtonFunctions.LoadLevel; b.parameter = "Tutorial"; });
+			h.skinMale = Build.Go("SkinMale", pause);
+			h.skinFemale = Build.Go("SkinFemale", pause);
+			h.nickNameLabel = Build.Label(pause, "Name");
+			h.rankLabel = Localized(pause, "Rank", null);
+
+			GameObject count = h.countdown = Build.Go("Countdown", ui, false);
+			Build.Add<SRC_HUDCountdown>(count, c =>
+			{
+				c.countdown = count;
+				c.anim = Build.Add<Animation>(count, a => a.AddClip(new AnimationClip("HUD_Countdown", 3f)));
+				c.count1 = Build.Label(count, "Count1", "1").gameObject;
+				c.count2 = Build.Label(count, "Count2", "2").gameObject;
+				c.count3 = Build.Label(count, "Count3", "3").gameObject;
+				c.blockCollider = Build.Go("BlockCollider", count);
+			});
+
+			GameObject second = h.guiSecondChance = Build.Go("SecondChance", ui, false);
+			h.secondChanceDescription = Localized(second, "Description", null);
+			h.secondChanceSlider = Build.Add<UISlider>(Build.Go("Timer", second));
+			GameObject use = Build.Button<UIButtonOnClick>(second, "SecondChanceButton", b => b.function = EUIButtonFunctions.UseSecondChance).gameObject;
+			h.secondChanceUseButtonTitle = Localized(use, "UseTitle", "PopUp_Title_SecondChance_Use").gameObject;
+			h.secondChanceBuyButtonTitle = Localized(use, "BuyTitle", "Common_But_Buy").gameObject;
+			h.secondChanceGemsCostLabel = Build.Label(use, "GemsCost");
+			h.secondChanceAmountLabel = Build.Label(second, "Amount");
+			Build.Button<UIButtonOnClick>(second, "Cancel", b => b.function = EUIButtonFunctions.CancelSecondChance);
+
+			// Where a coin won from an enemy flies to the HUD (Enemy.OnHit).
+			GameObject fx = Build.Go("CoinFxManager", ui);
+			fx.tag = "CoinFxManager";
+			Build.Add<CoinPickupFx>(Build.Go("CoinFXManager", fx), c =>
+			{
+				c.coinToCreate = c.GoldCoinToCreate = Engine.Prefab("FxCoin", g => Build.Add<MeshFilter>(Build.Go("Mesh", g)));
+				c.fxCamera = Build.Add<Camera>(Build.Go("FxCamera", fx));
+				c.offset = new float[2];
+			});
+		}
+
+		static UILocalize Localized(GameObject parent, string name, string key)
+		{
+			return Build.Add<UILocalize>(Build.Label(parent, name).gameObject, l => l.key = key);
+		}
+
+		// A state machine with a small controller: every state is entered when its bool is set;
+		// the timed ones go back to the state after '>' ("Jump:0.6>Run"), "Turn~Run" goes back
+		// when its bool is cleared.
+		static void Machine(GameObject go, MecanimBehaviour fsm, params string[] states)
+		{
+			RuntimeAnimatorController c = new RuntimeAnimatorController();
+			foreach (string s in states)
+			{
+				string[] p = s.Split(':', '>', '~');
+				fsm.mecanim_states.Add(p[0]);
+				AnimatorControllerState st = c.AddState(p[0], p.Length > 2 ? float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture) : 1f, p.Length > 1 ? p[p.Length - 1] : null);
+				st.returnWhenFalse = s.Contains("~");
+			}
+			Build.Add<Animator>(go, a => a.runtimeAnimatorController = c);
+		}
+
+		static GameObject Book(GameObject parent, string title)
+		{
+			GameObject b = Build.Go(title, parent);
+			Build.Add<CookeryBook>(b, c => c.m_Title = title);
+			return b;
+		}
+
+		// A recipe of steps one after another: a delay ("1.5" seconds) or setting a bool ("!Name"
+		// clears it) of a state machine's animator.
+		static void Recipe(GameObject book, Recipe.ERecipeName type, Fsm fsm, params string[] steps)
+		{
+			GameObject r = Build.Go(type.ToString(), book);
+			Build.Add<Recipe>(r, x => x.m_Type = type);
+			Build.Add<IngredientSequence>(r);
+			for (int i = 0; i < steps.Length; i++)
+			{
+				string step = steps[i];
+				GameObject go = Build.Go((i + 1).ToString(), r);
+				float delay;
+				if (float.TryParse(step, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out delay))
+					Build.Add<DelayIngredient>(go, d => d.m_Amount = delay);
+				else Build.Add<AnimatorIngredient>(go, a =>
+				{
+					a.m_eStateMachineAnimator = fsm;
+					a.m_eEventType = AnimatorIngredient.EEventType.Bool;
+					a.m_ParameterName = step.TrimStart('!');
+					a.m_bValue = !step.StartsWith("!");
+				});
+			}
+		}
+	}
+}
