@@ -58,6 +58,18 @@ namespace Host
 					FingerGestures.HostSwipe(dir, new Vector2(Screen.width / 2f, Screen.height / 2f));
 					Engine.Frame();
 					return true;
+				case "touch":
+				{
+					// A finger on an object where its UI camera shows it: a tap, or a swipe from there.
+					GameObject go = Find(w[1], false);
+					Camera cam = go == null ? null : go.transform.root.GetComponentInChildren<Camera>();
+					if (cam == null) { Console.WriteLine("no object on a camera: " + w[1]); return true; }
+					Vector3 at = cam.WorldToScreenPoint(go.transform.position);
+					if (w.Length > 2) FingerGestures.HostSwipe((FingerGestures.SwipeDirection)Enum.Parse(typeof(FingerGestures.SwipeDirection), w[2], true), at);
+					else FingerGestures.HostTap(at);
+					Engine.Frame();
+					return true;
+				}
 				case "slide":
 				{
 					UISlider s = Component<UISlider>(w[1]);

@@ -126,9 +126,7 @@ public class AnimatorIngredient : Ingredient
 
 
     /* Set parameters for a specific event */
-    private void SetEventParameter() //DBG
-    { System.Console.WriteLine("DBG set " + m_ParameterName + "=" + m_bValue + " f=" + Time.frameCount); SetEventParameter2(); }
-    private void SetEventParameter2()
+    private void SetEventParameter()
     {
         // A null name skips the set, but the step still ends below.
         if (m_ParameterName != null)

@@ -44,7 +44,7 @@ public class IngredientSequence : Ingredient
         if (m_IngredientSequence.Count > 0)
         {
             m_CurrentElement.MoveNext();
-            System.Console.WriteLine("DBG step " + name + "/" + m_CurrentElement.Current.Key + " " + m_CurrentElement.Current.Value.GetType().Name + " f=" + Time.frameCount); m_CurrentElement.Current.Value.Execute(); //DBG
+            m_CurrentElement.Current.Value.Execute();
         }
     }
     
@@ -91,7 +91,7 @@ public class IngredientSequence : Ingredient
             {
                 if (m_CurrentElement.MoveNext())
                 {
-                    System.Console.WriteLine("DBG step " + name + "/" + m_CurrentElement.Current.Key + " " + m_CurrentElement.Current.Value.GetType().Name + " f=" + Time.frameCount); m_CurrentElement.Current.Value.Execute(); //DBG
+                    m_CurrentElement.Current.Value.Execute();
                 }
                 else
                 {

@@ -41,9 +41,7 @@ public class MecanimBehaviour : MonoBehaviour
         return false;
     }
 
-    public void TriggerState(string str) //DBG
-    { if (GetType().Name == "PlayerMecanimBehaviour") System.Console.WriteLine("DBG trigger " + str + " f=" + Time.frameCount); TriggerState2(str); }
-    public void TriggerState2(string str)
+    public void TriggerState(string str)
     {
         // Skipped while already in the state, so the parameter is not set again.
         if (currentState.name == str) { return; }
@@ -109,7 +107,7 @@ public class MecanimBehaviour : MonoBehaviour
         if (d_states.ContainsKey(hash) && !m_currentState.Equals(d_states[hash]))
         {
             currentState = d_states[hash];
-            currentState.OnEnter(); System.Console.WriteLine("DBG " + GetType().Name + " -> " + currentState.name + " f=" + Time.frameCount); //DBG
+            currentState.OnEnter();
         }
     }
 
@@ -136,7 +134,7 @@ public class MecanimBehaviour : MonoBehaviour
             currentState.OnExit();
             currentState = m_nextState;
             ConfigureActions();
-            currentState.OnEnter(); System.Console.WriteLine("DBG " + GetType().Name + " -> " + currentState.name + " f=" + Time.frameCount); //DBG
+            currentState.OnEnter();
             if (UseAutomatedParamaters)
             {
                 // Clears the bool parameter named after the state so TriggerState acts as a

@@ -1312,9 +1312,7 @@ public class Player : MonoSingleton<Player>, IInputListener
 	/// </summary>
 	/// <param name="bEnemy">if set to <c>true</c> [b enemy].</param>
 	/// <param name="isAlive">if set to <c>true</c> [is alive].</param>
-    void AliveAfterHit(bool bEnemy, bool isAlive = true) //DBG
-    { System.Console.WriteLine("DBG hit health=" + MonoSingleton<PlayerHealth>.Instance.Health + " wound=" + MonoSingleton<PlayerHealth>.Instance.EnableWound + " inv=" + m_isInvulnerable + " pos=" + transform.position + " t=" + Time.time); AliveAfterHit2(bEnemy, isAlive); }
-    void AliveAfterHit2(bool bEnemy, bool isAlive = true)
+    void AliveAfterHit(bool bEnemy, bool isAlive = true)
     {
 		// Hit resolution runs only while health is above zero. A deadly hit (isAlive false) is
 		// cancelled entirely by active FenixWings. An ordinary hit is absorbed by FenixShield,
@@ -1436,7 +1434,7 @@ public class Player : MonoSingleton<Player>, IInputListener
         else
         {
             //now its dead so remember this last state
-            MonoSingleton<GameLogic>.Instance.DieStateName = MonoSingleton<GameLogic>.Instance.GetCurrentStateName(); System.Console.WriteLine("DBG dead in " + MonoSingleton<GameLogic>.Instance.GetCurrentStateName() + " player " + m_playerStates.currentState.name);
+            MonoSingleton<GameLogic>.Instance.DieStateName = MonoSingleton<GameLogic>.Instance.GetCurrentStateName();
             switch (MonoSingleton<GameLogic>.Instance.GetCurrentStateName())
             {
                 case "SimpleRun":

@@ -172,9 +172,7 @@ public class PlayerMecanimBehaviour : MecanimBehaviour
 		{
 		}
 
-		void Dead_OnEnter () //DBG
-		{ System.Console.WriteLine("DBG Dead_OnEnter pos=" + transform.position + " t=" + Time.time); Dead_OnEnter2(); }
-		void Dead_OnEnter2 ()
+		void Dead_OnEnter ()
 		{
 				if (MonoSingleton<GameLogic>.Instance.IsInState ("SideView") == false) {
 						CameraLogic.Instance.PlayerDie ();

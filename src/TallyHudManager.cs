@@ -205,7 +205,7 @@ public class TallyHudManager : MonoSingleton<TallyHudManager>
 						case "Nova Prime_City":
 							maxdisname +="Endless2MaxDistance";
 							break;
-						case "Nova Prime_Tangredi_J":
+						case "Nova Prime_Sector_B":
 							maxdisname +="Endless3MaxDistance";
 							break;
 						case "Iphitos_Wildlands":

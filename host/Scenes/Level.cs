@@ -63,6 +63,7 @@ namespace Host
 			Build.Add<Camera>(Build.Go("Main Camera", view)).tag = "MainCamera";
 
 			LevelHud();
+			LevelSpecial(chunks);
 		}
 
 		// The HUD (HudManager's objects), the pause menu, the countdown and the second-chance pop-up.
@@ -90,8 +91,8 @@ namespace Host
 			Build.Button<UIButtonOnClick>(buttons, "MainMenu", b => { b.function = EUIButtonFunctions.LoadLevel; b.parameter = "menu"; });
 			Build.Button<UIButtonOnClick>(buttons, "Restart", b => { b.function = EUIButtonFunctions.LoadLevel; b.parameter = ""; });
 			Build.Button<UIButtonOnClick>(buttons, "Restart_tutorial", b => { b.function = EUIButtonFunctions.LoadLevel; b.parameter = "Tutorial"; });
-			h.skinMale = Build.Go("SkinMale", pause);
-			h.skinFemale = Build.Go("SkinFemale", pause);
+			h.skinMale = Build.Label(pause, "SkinMale", "male ranger").gameObject;
+			h.skinFemale = Build.Label(pause, "SkinFemale", "female ranger").gameObject;
 			h.nickNameLabel = Build.Label(pause, "Name");
 			h.rankLabel = Localized(pause, "Rank", null);
 
@@ -110,7 +111,7 @@ namespace Host
 			h.secondChanceDescription = Localized(second, "Description", null);
 			h.secondChanceSlider = Build.Add<UISlider>(Build.Go("Timer", second));
 			GameObject use = Build.Button<UIButtonOnClick>(second, "SecondChanceButton", b => b.function = EUIButtonFunctions.UseSecondChance).gameObject;
-			h.secondChanceUseButtonTitle = Localized(use, "UseTitle", "PopUp_Title_SecondChance_Use").gameObject;
+			h.secondChanceUseButtonTitle = Localized(use, "UseTitle", "Common_But_Use").gameObject;
 			h.secondChanceBuyButtonTitle = Localized(use, "BuyTitle", "Common_But_Buy").gameObject;
 			h.secondChanceGemsCostLabel = Build.Label(use, "GemsCost");
 			h.secondChanceAmountLabel = Build.Label(second, "Amount");
@@ -125,6 +126,7 @@ namespace Host
 				c.fxCamera = Build.Add<Camera>(Build.Go("FxCamera", fx));
 				c.offset = new float[2];
 			});
+			LevelInventory(ui, h);
 		}
 
 		static UILocalize Localized(GameObject parent, string name, string key)

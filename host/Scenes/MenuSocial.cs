@@ -45,7 +45,7 @@ namespace Host
 			Build.Add<FacebookMenuManager>(fbMenu, m =>
 			{
 				m.popup_dialog = popup; m.popup_text = popupText; m.yesButton = yes; m.noButton = no; m.closeButton = close;
-				m.table = table; m.friend_prefab = row; m.no_friends = noFriends; m.name_popup = badge; m.widget_name = badgeName;
+				m.table = table; m.name_popup = badge; m.widget_name = badgeName;
 			});
 
 			// Free gems video: the no-video popup and the gem count.
@@ -87,12 +87,11 @@ namespace Host
 			GameObject popup = Build.Go("SharePopup", root, false);
 			UILabel text = Build.Label(popup, "Text");
 			GameObject reward = Build.Label(popup, "Reward", "+50").gameObject;
-			FacebookPost yes = Build.Button<FacebookPost>(popup, "Yes", p => { p.post_widget = popup; });
-			yes.label = text;
+			FacebookPost yes = Build.Button<FacebookPost>(popup, "Yes", p => p.label = text);
 			GameObject no = SocialHide(popup, "No", popup), close = SocialHide(popup, "Close", popup);
 			FacebookShareButton share = Build.Button<FacebookShareButton>(root, "Share", s =>
 			{
-				s.post_menu = popup; s.yesButton = yes.gameObject; s.noButton = no; s.closeButton = close;
+				s.yesButton = yes.gameObject; s.noButton = no; s.closeButton = close;
 			});
 			Build.Add<UIButton>(share.gameObject);
 			GameObject board = Build.Go("Leaderboard", root), table = Build.Go("Table", board);

@@ -15,6 +15,8 @@ namespace Host
 			Engine.RegisterScene("menu", Menu);
 			RegisterLevels();
 			RegisterTally();
+			RegisterEndless();
+			RegisterTutorial();
 		}
 
 		static partial void RegisterLevels();

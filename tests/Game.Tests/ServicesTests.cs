@@ -62,7 +62,7 @@ namespace Game.Tests
 			Assert.Contains("Added 50 credits for Facebook Posting, times today: 5", output);
 			Assert.Contains("MAX POSTING REACHED", output);
 			Assert.Equal("5", run.Pref("FacebookPostsToday"));
-			Assert.Contains("local.", File.ReadAllText(Path.Combine(run.Dir, "prefs.facebook.json")).Split("\"posts\"")[1].Split("\"id\": \"")[2]);
+			Assert.Equal(3, File.ReadAllText(Path.Combine(run.Dir, "prefs.facebook.json")).Split("\"message\"").Length); // both shares posted
 		}
 
 		[Fact]

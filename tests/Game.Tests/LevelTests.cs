@@ -1,0 +1,162 @@
+// Jobs 12-17 and 20: chapter 1 mission 1 started from the menu, run to death or to the tally.
+// The level's track (src/Resources/Levels/NovaPrime_Ranger_L1.txt): the left lane is barred on
+// pieces 9-11, an enemy stands in the middle lane on piece 12, the End is piece 15.
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class LevelTests
+	{
+		static readonly string[] ToLevel = { "wait 5", "tap Play", "wait 5", "tap Story", "wait 2", "tap 01 Button Lvl/Normal", "tap 01 Button Lvl/Selected", "wait 3" };
+
+		// A ranger saved by an earlier run (male, 3 gems unless given), past the tutorial.
+		static HostRun Ranger(string prefs = "")
+		{
+			HostRun run = new HostRun();
+			File.WriteAllText(run.PrefsFile, "{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ann\"],\"RangerSex\":[\"i\",\"0\"]," +
+				"\"IsUserNotFirstTime\":[\"i\",\"1\"],\"LastLevelUnlocked\":[\"i\",\"1\"]" + prefs + "}");
+			return run;
+		}
+
+		static string Play(HostRun run, params string[] commands) { return run.Run(ToLevel.Concat(commands).ToArray()); }
+
+		// The text printed by the n-th "look" (0-based).
+		static string Look(string output, int n) { return output.Split("> look")[n + 1].Split("\n> ")[0]; }
+
+		static int Number(string look, string label) { return int.Parse(Regex.Match(look, label + ": ([0-9]+)").Groups[1].Value); }
+
+		// The left lane's barriers: three hits kill (the first only breaks the calm).
+		static readonly string[] DieInLeftLane = { "wait 5", "swipe left", "wait 14", "look" };
+
+		// Job 12: a new ranger (female) starts the mission; the hero runs, the HUD counts down the
+		// distance; swipes to the left lane and back leave the hero safe.
+		[Fact]
+		public void NewRangerRunsChapter1Mission1AndSwipes()
+		{
+			HostRun run = new HostRun();
+			File.WriteAllText(run.PrefsFile, "{\"IsUserNotFirstTime\":[\"i\",\"1\"]}");
+			string output = run.Run("wait 5", "tap Play", "wait 5", "tap Story", "tap Female", "tap OK", "tap Story", "wait 2",
+				"tap 01 Button Lvl/Normal", "tap 01 Button Lvl/Selected", "wait 3", "look", "wait 5", "look", "tap PauseButton", "look", "tap Resume", "wait 3",
+				"swipe left", "wait 0.5", "swipe right", "swipe up", "wait 1", "swipe down", "wait 25", "look");
+			string start = Look(output, 0), later = Look(output, 1);
+			Assert.Contains("scene: NovaPrime_Ranger_L1", start);
+			Assert.Contains("Pause/SkinFemale: female ranger", Look(output, 2));
+			Assert.DoesNotContain("SkinMale", Look(output, 2));
+			Assert.True(Number(later, "HUD/Distance") < Number(start, "HUD/Distance") - 50);
+			Assert.DoesNotContain("Exception", output);
+			Assert.Contains("scene: tally", Look(output, 3));
+			Assert.Equal("0", run.Pref("PlayerDead"));
+		}
+
+		// Job 13: coins on the track are picked up by running through them and counted.
+		[Fact]
+		public void CoinsArePickedUpAndCounted()
+		{
+			HostRun run = Ranger();
+			string output = Play(run, "look", "wait 15", "look", "wait 15");
+			Assert.Equal(0, Number(Look(output, 0), "Credits Text"));
+			int coins = Number(Look(output, 1), "Credits Text");
+			Assert.True(coins > 0);
+			Assert.True(int.Parse(run.Pref("Coins")) >= coins);
+		}
+
+		// Job 14: barriers hurt; enough hits kill and the game goes over to the second chance.
+		[Fact]
+		public void HitsKillTheHeroAndTheGameIsOver()
+		{
+			string look = Look(Play(Ranger(), DieInLeftLane), 0);
+			Assert.Contains("scene: NovaPrime_Ranger_L1", look);
+			Assert.DoesNotContain("HUD/Distance", look);
+			Assert.Contains("SecondChance/Description: Not enough gems.", look);
+			Assert.Contains("button UI Root (HUD)/SecondChance/Cancel", look);
+		}
+
+		// Job 15: an owned revive is used, one is bought with gems, or the offer is cancelled or
+		// runs out: then the tally shows a dead run.
+		[Fact]
+		public void SecondChanceUsedBoughtCancelledOrTimedOut()
+		{
+			HostRun owned = Ranger(",\"SecondChance\":[\"i\",\"1\"]");
+			string output = Play(owned, DieInLeftLane.Concat(new[] { "tap SecondChanceButton", "wait 1", "look", "wait 2", "look" }).ToArray());
+			Assert.Contains("SecondChanceButton/UseTitle: Use", Look(output, 0));
+			Assert.True(Number(Look(output, 2), "HUD/Distance") < Number(Look(output, 1), "HUD/Distance"));
+			Assert.Equal("0", owned.Pref("SecondChance"));
+
+			HostRun bought = Ranger(",\"SecondChance\":[\"i\",\"0\"],\"Jewels\":[\"f\",\"50\"]");
+			output = Play(bought, DieInLeftLane.Concat(new[] { "tap SecondChanceButton", "wait 2", "look" }).ToArray());
+			Assert.Contains("SecondChanceButton/GemsCost: 10", Look(output, 0));
+			Assert.Contains("HUD/Distance", Look(output, 1));
+			Assert.Equal("40", bought.Pref("Jewels"));
+
+			HostRun cancelled = Ranger();
+			output = Play(cancelled, DieInLeftLane.Concat(new[] { "tap Cancel", "wait 2", "look" }).ToArray());
+			Assert.Contains("scene: tally", Look(output, 1));
+			Assert.Equal("1", cancelled.Pref("PlayerDead"));
+
+			output = Play(Ranger(), DieInLeftLane.Concat(new[] { "wait 2", "look", "wait 4", "look" }).ToArray());
+			Assert.Contains("scene: NovaPrime_Ranger_L1", Look(output, 1));
+			Assert.Contains("scene: tally", Look(output, 2));
+		}
+
+		// Job 16: pause stops the run, resume counts down, quitting to the menu banks the coins.
+		[Fact]
+		public void PauseResumeAndQuitToTheMenu()
+		{
+			HostRun run = Ranger();
+			string output = Play(run, "wait 15", "look", "tap PauseButton", "wait 2", "look", "tap Resume", "look", "wait 4", "look",
+				"tap PauseButton", "tap MainMenu", "wait 3", "look");
+			string running = Look(output, 0), paused = Look(output, 1), counting = Look(output, 2), resumed = Look(output, 3);
+			Assert.Contains("button UI Root (HUD)/Pause/Buttons/Resume", paused);
+			Assert.Contains("Pause/Name: Ann", paused);
+			Assert.DoesNotContain("HUD/Distance", paused);
+			Assert.Contains("Countdown/Count3: 3", counting);
+			int stopped = Number(counting, "HUD/Distance");
+			Assert.True(stopped >= Number(running, "HUD/Distance") - 5);
+			Assert.True(Number(resumed, "HUD/Distance") < stopped);
+			Assert.Contains("scene: menu", Look(output, 4));
+			Assert.True(float.Parse(run.Pref("Credits")) >= Number(running, "Credits Text"));
+			Assert.True(float.Parse(run.Pref("TotalDistance")) > 200);
+		}
+
+		// Job 17: taps swing the cutlass; the enemy in the middle lane dies and is counted.
+		[Fact]
+		public void TapsKillTheEnemy()
+		{
+			HostRun run = Ranger();
+			var taps = Enumerable.Range(0, 15).SelectMany(i => new[] { "tap", "wait 0.3" });
+			Play(run, new[] { "wait 14" }.Concat(taps).Concat(new[] { "wait 15" }).ToArray());
+			Assert.Equal("1", run.Pref("EnemiesKilled"));
+			Assert.Equal("0", run.Pref("PlayerDead"));
+		}
+
+		// Job 20: the End piece ends the level: the run's results are handed to the tally.
+		[Fact]
+		public void ReachingTheEndGoesToTheTallyWithTheResults()
+		{
+			HostRun run = Ranger();
+			string output = Play(run, "wait 30", "look");
+			Assert.Contains("index = ", output.Substring(output.IndexOf("> wait 30")));
+			Assert.Contains("scene: tally", Look(output, 0));
+			Assert.Equal("NovaPrime_Ranger_L1", run.Pref("CurrentScene"));
+			Assert.Equal("0", run.Pref("PlayerDead"));
+			Assert.Equal("0", run.Pref("GameMode"));
+			Assert.True(float.Parse(run.Pref("Distance")) > 350);
+			Assert.True(float.Parse(run.Pref("Time")) > 20);
+			Assert.True(int.Parse(run.Pref("Coins")) > 0);
+			Assert.True(int.Parse(run.Pref("Score")) >= int.Parse(run.Pref("Coins")) * 5);
+		}
+
+		// A swipe while paused is refused: the hero is still in the middle lane after the resume.
+		[Fact]
+		public void SwipeWhilePausedIsRefused()
+		{
+			HostRun run = Ranger();
+			Play(run, "wait 5", "tap PauseButton", "swipe left", "tap Resume", "wait 30");
+			Assert.Equal("0", run.Pref("PlayerDead"));
+			Assert.Equal("NovaPrime_Ranger_L1", run.Pref("CurrentScene"));
+		}
+	}
+}
