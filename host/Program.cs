@@ -120,13 +120,24 @@ namespace Host
 			return all.FirstOrDefault(UICamera.IsClickable) ?? (clickable ? null : all.FirstOrDefault());
 		}
 
+		// A UI object: one of its scripts answers NGUI's touch messages (world colliders don't).
+		static bool TakesClicks(GameObject g)
+		{
+			if (g.GetComponent<UISlider>() != null || g.GetComponent<UIPopupList>() != null) return true;
+			foreach (MonoBehaviour m in g.GetComponents<MonoBehaviour>())
+				for (Type t = m.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+					if (t.GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly)
+						.Any(x => x.Name == "OnClick" || x.Name == "OnPress")) return true;
+			return false;
+		}
+
 		static void Look()
 		{
 			Console.WriteLine("scene: " + Application.loadedLevelName);
 			foreach (UILabel l in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
 				if (l.enabled && !string.IsNullOrEmpty(l.text)) Console.WriteLine("label " + PathOf(l.transform) + ": " + l.text.Replace("\n", "\\n"));
 			foreach (GameObject g in Active())
-				if (UICamera.IsClickable(g)) Console.WriteLine("button " + PathOf(g.transform));
+				if (UICamera.IsClickable(g) && TakesClicks(g)) Console.WriteLine("button " + PathOf(g.transform));
 		}
 	}
 }

@@ -45,13 +45,14 @@ namespace Game.Tests
 		}
 
 		// Job 22: a new player's Play starts the tutorial; a death shows "Try again!" and starts it
-		// over; running it to the end goes to the tutorial tally, then on to the menu.
+		// over; running it to the end goes to the tutorial tally, whose store offer (accepted) makes
+		// the player a returning one, then on to the main menu.
 		[Fact]
 		public void TutorialRetriesAfterADeathAndEndsOnTheTutorialTally()
 		{
 			HostRun run = new HostRun();
 			string output = run.Run("wait 5", "tap Play", "wait 8", "swipe left", "wait 12", "look", "wait 3.5", "look", "wait 30", "look",
-				"tap Cancel", "tap Continue", "wait 5", "look");
+				"tap Accept", "tap Continue", "wait 5", "look");
 			string dead = Look(output, 0), again = Look(output, 1);
 			Assert.Contains("scene: Tutorial", dead);
 			Assert.Contains("TryAgain/Message: Try again!", dead);
@@ -61,8 +62,10 @@ namespace Game.Tests
 			Assert.Contains("HUD/Distance: 1509m", again);
 			Assert.Contains("scene: tally_tutorial", Look(output, 2));
 			Assert.Contains("scene: menu", Look(output, 3));
-			Assert.Equal("Ranger", run.Pref("RangerName"));
+			Assert.Contains("Main/Name: Ranger", Look(output, 3));
 			Assert.Equal("0", run.Pref("PlayerDead"));
+			Assert.Equal("1", run.Pref("IsUserNotFirstTime"));
+			Assert.True(float.Parse(run.Pref("Credits")) >= 300);
 		}
 
 		// Job 23: the inventory pauses the run, a consumable is used (its count drops, the magnet
