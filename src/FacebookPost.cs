@@ -126,7 +126,7 @@ public class FacebookPost : MonoBehaviour
 					sceneName = "Endless_02";
 					break;
 					
-				case "Nova Prime_Tangredi_J":
+				case "Nova Prime_Sector_B":
 					sceneName = "Endless_03";
 					break;
 					

@@ -18,11 +18,18 @@ namespace Host
 		// A story mission's scene, by the name the menu loads, for each level's chunk file shipped.
 		static partial void RegisterLevels()
 		{
-			foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "Levels"), "*.txt"))
-			{
-				string level = Path.GetFileNameWithoutExtension(file);
-				Engine.RegisterScene(level, () => Level(new TextAsset(level, File.ReadAllText(file)), EChunkType.NovaPrime_Tangredi_J));
-			}
+			string folder = Path.Combine(AppContext.BaseDirectory, "Resources", "Levels");
+			foreach (string file in Directory.GetFiles(folder, "*.txt"))
+				StoryScene(Path.GetFileNameWithoutExtension(file), file);
+			// The other story scenes the code loads (SRC_LevelSectionLoadLevel) run chapter 1 mission 1's track.
+			foreach (string world in new[] { "NovaPrime_Ranger", "NovaPrime_City", "Nova_Tangredi", "Iphitos_Wildland", "Iphitos_lab" })
+				foreach (string mission in new[] { "_L1", "_L2", "_LBonus1", "_L3" })
+					if (!Engine.HasScene(world + mission)) StoryScene(world + mission, Path.Combine(folder, "NovaPrime_Ranger_L1.txt"));
+		}
+
+		static void StoryScene(string level, string file)
+		{
+			Engine.RegisterScene(level, () => Level(new TextAsset(level, File.ReadAllText(file)), EChunkType.NovaPrime_Tangredi_J));
 		}
 
 		static void Level(TextAsset chunks, EChunkType world)
@@ -34,7 +41,8 @@ namespace Host
 			Machine(logic, Build.Add<GameBehaviour>(logic), "Init", "SimpleRun", "GameOver", "SecondChance", "EndLevel", "Idle");
 			Build.Add<PlayerHealth>(logic);
 			Build.Add<CalmBalance>(logic);
-			Build.Add<PlayerProgressionManager>(logic);
+			// A reference time for each of the 20 story levels (LastLevelPlayed - 1 indexes it).
+			Build.Add<PlayerProgressionManager>(logic, p => p.m_PerfectTimePerLevel = new float[20]);
 			Build.Add<PlayerConsumablesManager>(logic);
 			Build.Add<PlayerUpgradesManager>(logic);
 			Build.Add<LevelGenerator>(logic, g => { g.filePath = chunks; g.chunkType = world; });
