@@ -1,39 +1,24 @@
 // Jobs 9-11: the chapter wheel and mission brief, starting a story mission, endless unlocks.
-using System.IO;
 using Xunit;
+using static Game.Tests.HostRun;
 
 namespace Game.Tests
 {
 	public class ChaptersTests
 	{
-		// A saved ranger: last level unlocked (ELevels value), rank, coins; then the way to the menu.
+		// A saved ranger: last level unlocked (ELevels value), rank, coins.
 		static HostRun Ranger(int lastUnlocked, int rank = 0, int coins = 0)
 		{
-			HostRun run = new HostRun();
-			File.WriteAllText(run.PrefsFile, "{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ann\"],\"RangerSex\":[\"i\",\"0\"]," +
+			return new HostRun("{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ann\"],\"RangerSex\":[\"i\",\"0\"]," +
 				"\"IsUserNotFirstTime\":[\"i\",\"1\"],\"LastLevelUnlocked\":[\"i\",\"" + lastUnlocked + "\"],\"RangerRank\":[\"i\",\"" + rank + "\"]," +
 				"\"Credits\":[\"f\",\"" + coins + "\"]}");
-			return run;
 		}
-
-		static readonly string[] ToMenu = { "wait 5", "tap Play", "wait 5" };
-
-		static string[] Then(params string[] commands)
-		{
-			string[] all = new string[ToMenu.Length + commands.Length];
-			ToMenu.CopyTo(all, 0);
-			commands.CopyTo(all, ToMenu.Length);
-			return all;
-		}
-
-		// The text printed by the n-th "look" (0-based).
-		static string Look(string output, int n) { return output.Split("> look")[n + 1].Split("\n> ")[0]; }
 
 		[Fact]
 		public void WheelTurnsBySwipeAndButtonLocksChaptersByRankAndShowsBriefs()
 		{
 			// Chapter 2 finished, rank Recruit: the wheel opens on chapter 3, locked for want of rank.
-			string output = Ranger(8).Run(Then("tap Story", "wait 2", "look", "swipe up", "wait 1", "tap 02 Button Lvl/Normal", "look",
+			string output = Ranger(8).Run(ToMenu("tap Story", "wait 2", "look", "swipe up", "wait 1", "tap 02 Button Lvl/Normal", "look",
 				"tap Chapter3", "wait 2", "look"));
 			string ch3 = Look(output, 0), ch2 = Look(output, 1), back = Look(output, 2);
 			Assert.Contains("Brief/Text: Chapter 3 briefing", ch3);
@@ -45,7 +30,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("button UI Root/Story/01 Button Lvl", back);
 
 			// The same progress at rank Ranger 1st class opens chapter 3's first mission (picked at once).
-			string ranked = Look(Ranger(8, 2).Run(Then("tap Story", "wait 2", "look")), 0);
+			string ranked = Look(Ranger(8, 2).Run(ToMenu("tap Story", "wait 2", "look")), 0);
 			Assert.Contains("Brief/Text: Chapter 3 - Mission 1", ranked);
 			Assert.DoesNotContain("Finish chapter 2 to unlock", ranked);
 			Assert.Contains("button UI Root/Story/01 Button Lvl/Selected", ranked);
@@ -55,7 +40,7 @@ namespace Game.Tests
 		public void StartingChapter1Mission1SavesTheSelectionAndLoadsItsScene()
 		{
 			HostRun run = Ranger(1);
-			string output = run.Run(Then("tap Story", "wait 2", "tap 01 Button Lvl/Normal", "tap 01 Button Lvl/Selected", "wait 3", "look"));
+			string output = run.Run(ToMenu("tap Story", "wait 2", "tap 01 Button Lvl/Normal", "tap 01 Button Lvl/Selected", "wait 3", "look"));
 			Assert.Equal("1", run.Pref("SelectedChapter"));
 			Assert.Equal("NovaPrime_Ranger_L1", run.Pref("CurrentScene"));
 			// The level scene it names (loaded through "loading" when the host has it).
@@ -67,7 +52,7 @@ namespace Game.Tests
 		{
 			// Chapter 1 reached: endless 1 is open, endless 2 locked; 12000 coins, 3 gems.
 			HostRun run = Ranger(2, 0, 12000);
-			string output = run.Run(Then("tap Endless", "wait 1", "look", "tap Endless 2", "look", "tap BuyWithCoins", "wait 1", "look"));
+			string output = run.Run(ToMenu("tap Endless", "wait 1", "look", "tap Endless 2", "look", "tap BuyWithCoins", "wait 1", "look"));
 			Assert.Contains("Endless 1/Button/Title: Endless 1", Look(output, 0));
 			Assert.Contains("Endless 2/Lock/Title: Unlock endless level 2.", Look(output, 0));
 			Assert.Contains("BuyWithCoins/Price: 10000", Look(output, 1));
@@ -76,7 +61,7 @@ namespace Game.Tests
 			Assert.Equal("1", run.Pref("MarathonLvl2"));
 
 			// After a restart endless 2 stays open; endless 3 (150 gems) is refused and the store opens.
-			output = run.Run(Then("tap Endless", "wait 1", "look", "tap Endless 3", "tap BuyWithGems", "wait 1", "look"));
+			output = run.Run(ToMenu("tap Endless", "wait 1", "look", "tap Endless 3", "tap BuyWithGems", "wait 1", "look"));
 			Assert.Contains("Endless 2/Button/Title: Endless 2", Look(output, 0));
 			Assert.Contains("Store/PopUp Purchase/Message: Not enough gems.", Look(output, 1));
 			Assert.DoesNotContain("UI Root/Endless/", Look(output, 1));

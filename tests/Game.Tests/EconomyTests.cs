@@ -8,27 +8,24 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using Xunit;
+using static Game.Tests.HostRun;
 
 namespace Game.Tests
 {
 	public class EconomyTests
 	{
-		static readonly string[] ToMenu = { "wait 5", "tap Play", "wait 5" };
-		static readonly string[] ToStore = { "wait 5", "tap Play", "wait 5", "tap Store", "wait 1" };
+		static readonly string[] ToStore = ToMenu("tap Store", "wait 1");
 		static readonly string[] PlayMission1 = { "tap Story", "wait 2", "tap 01 Button Lvl/Normal", "tap 01 Button Lvl/Selected", "wait 50" };
 
 		// A saved ranger past the tutorial (the prefs keys SaveGameManager reads), plus more keys.
 		static HostRun Ranger(string more = "")
 		{
-			HostRun run = new HostRun();
-			File.WriteAllText(run.PrefsFile, "{\"IsUserNotFirstTime\":[\"i\",\"1\"],\"ProfileCreated\":[\"i\",\"1\"],\"RangerSex\":[\"i\",\"0\"]," +
+			return new HostRun("{\"IsUserNotFirstTime\":[\"i\",\"1\"],\"ProfileCreated\":[\"i\",\"1\"],\"RangerSex\":[\"i\",\"0\"]," +
 				"\"RangerName\":[\"s\",\"Ann\"],\"NextLevelSkillPoints\":[\"f\",\"12000\"]" + more + "}");
-			return run;
 		}
 
 		static string Key(string key, string type, object value) { return ",\"" + key + "\":[\"" + type + "\",\"" + value + "\"]"; }
 		static string[] Cmds(params string[][] parts) { return parts.SelectMany(p => p).ToArray(); }
-		static string Look(string output, int n) { return output.Split("> look")[n + 1].Split("\n> ")[0]; }
 		static float F(HostRun run, string key) { return float.Parse(run.Pref(key), System.Globalization.CultureInfo.InvariantCulture); }
 
 		// Job 24: a won mission is counted up and banked (coins, skill points to a rank-up with its
@@ -37,7 +34,7 @@ namespace Game.Tests
 		public void TallyBanksTheRunRanksUpAndContinuesToTheStoryPanel()
 		{
 			HostRun run = Ranger(Key("SkillPoints", "f", 11990) + Key("Credits", "f", 1000));
-			string output = run.Run(Cmds(ToMenu, PlayMission1, new[] { "wait 10", "look", "tap Continue", "wait 5", "look" }));
+			string output = run.Run(ToMenu(Cmds(PlayMission1, new[] { "wait 10", "look", "tap Continue", "wait 5", "look" })));
 			string tally = Look(output, 0), menu = Look(output, 1);
 			int coins = int.Parse(run.Pref("Coins"));
 			Assert.True(coins > 0);
@@ -52,7 +49,7 @@ namespace Game.Tests
 			Assert.Equal("0", run.Pref("CreditMagnet"));
 			Assert.Contains("scene: menu", menu);
 			Assert.Contains("button UI Root/Story/01 Button Lvl/Normal", menu);
-			Assert.Contains("label UI Root/Main/Rank: Cadet", Look(run.Run(Cmds(ToMenu, new[] { "look" })), 0));
+			Assert.Contains("label UI Root/Main/Rank: Cadet", Look(run.Run(ToMenu("look")), 0));
 		}
 
 		// Job 24: a first-time player's run ends on the tutorial tally; its store popup gives the
@@ -60,8 +57,7 @@ namespace Game.Tests
 		[Fact]
 		public void FirstTimePlayerGetsTheStoreTutorialPopup()
 		{
-			HostRun run = new HostRun();
-			File.WriteAllText(run.PrefsFile, "{\"LoadingFromLevel\":[\"s\",\"yes\"]" + Key("Coins", "i", 40) + Key("PlayerDead", "i", 0) + "}");
+			HostRun run = new HostRun("{\"LoadingFromLevel\":[\"s\",\"yes\"]" + Key("Coins", "i", 40) + Key("PlayerDead", "i", 0) + "}");
 			string output = run.Run("wait 5", "tap Play", "wait 5", "look", "tap Accept", "wait 5", "look");
 			Assert.Contains("scene: tally_tutorial", Look(output, 0));
 			Assert.Contains("label UI Root/PopUpFTUEStore/Coins: 300", Look(output, 0));
@@ -128,14 +124,14 @@ namespace Game.Tests
 		public void DailyChallengeIsPickedProgressesAndIsRewarded()
 		{
 			HostRun fresh = Ranger();
-			string picked = fresh.Run(Cmds(ToMenu, new[] { "wait 1", "look" }));
+			string picked = fresh.Run(ToMenu("wait 1", "look"));
 			Assert.Contains("New Day! Daily challenge chosen is:", picked);
 			Assert.Contains("label UI Root/Main/DailyChallenge: ", Look(picked, 0));
 			Assert.NotEqual("0", fresh.Pref("CurrentDailyChallenge"));
 
 			HostRun run = Ranger(Key("CurrentDailyChallenge", "i", (int)EDailyChallengeType.CollectNumberOfCredits) +
 				Key("CollectNumberOfCredits", "f", 10) + Key("LastPlayingDate", "s", "12/31/2099 00:00:00 +00:00"));
-			string output = run.Run(Cmds(ToMenu, PlayMission1, new[] { "wait 3", "look" }));
+			string output = run.Run(ToMenu(Cmds(PlayMission1, new[] { "wait 3", "look" })));
 			Assert.Contains("Daily challenge CollectNumberOfCredits completed!", output);
 			Assert.Contains("label UI Root/DailyChallenge/Text: Collect 10 coins", Look(output, 0));
 			Assert.Equal(int.Parse(run.Pref("Coins")) + 100, F(run, "Credits"));
@@ -156,17 +152,17 @@ namespace Game.Tests
 				string unlocked = string.Concat(new[] { "CreditMagnet", "FenixWings", "FenixShield", "HealthGel", "DropZone", "SecondChance", "PsychGel" }.Select(c => Key(c, "i", 0)));
 				HostRun run = Ranger(unlocked);
 				run.Env["http_proxy"] = "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port;
-				string output = run.Run(Cmds(ToMenu, new[] { "wait 5", "look" }));
+				string output = run.Run(ToMenu("wait 5", "look"));
 				Assert.Equal(3, output.Split("New FreeDaily Supply").Length - 1);
 				Assert.Contains("label UI Root/Popups/PopUpCrates/Crate2/Name: ", Look(output, 0));
 				string[] kinds = { "CreditMagnet", "FenixWings", "FenixShield", "HealthGel", "DropZone", "SecondChance", "PsychGel" };
 				Assert.True(kinds.Sum(k => int.Parse(run.Pref(k))) >= 3);
 				Assert.Equal("3", run.Pref("FreeSupplyCrates"));
-				Assert.DoesNotContain("New FreeDaily Supply", run.Run(Cmds(ToMenu, new[] { "wait 5" })));
+				Assert.DoesNotContain("New FreeDaily Supply", run.Run(ToMenu("wait 5")));
 
 				HostRun offline = Ranger(unlocked);
 				offline.Env["http_proxy"] = "http://127.0.0.1:1";
-				string local = offline.Run(Cmds(ToMenu, new[] { "wait 5" }));
+				string local = offline.Run(ToMenu("wait 5"));
 				Assert.Contains("InitializeRequestForDateTime - Try Parse fail!", local);
 				Assert.DoesNotContain("New FreeDaily Supply", local);
 			}

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 
 namespace Game.Tests
@@ -16,6 +17,18 @@ namespace Game.Tests
 		public readonly Dictionary<string, string> Env = new Dictionary<string, string>();
 
 		public HostRun() { Directory.CreateDirectory(Dir); }
+
+		// A run whose PlayerPrefs file is already saved: the JSON body, e.g. "{\"IsUserNotFirstTime\":[\"i\",\"1\"]}".
+		public HostRun(string prefs) : this() { File.WriteAllText(PrefsFile, prefs); }
+
+		// The way to the main menu (Play on the splash, then the loading), then the commands.
+		public static string[] ToMenu(params string[] then) { return ToMenu(5, then); }
+
+		// The same with another wait, in seconds, after Play.
+		public static string[] ToMenu(int wait, params string[] then) { return new[] { "wait 5", "tap Play", "wait " + wait }.Concat(then).ToArray(); }
+
+		// The text printed by the n-th "look" (0-based).
+		public static string Look(string output, int n) { return output.Split("> look")[n + 1].Split("\n> ")[0]; }
 
 		// Starts the game, types the commands, then quit; returns what it printed.
 		public string Run(params string[] commands)

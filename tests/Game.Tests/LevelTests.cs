@@ -1,30 +1,25 @@
 // Jobs 12-17 and 20: chapter 1 mission 1 started from the menu, run to death or to the tally.
 // The level's track (src/Resources/Levels/NovaPrime_Ranger_L1.txt): the left lane is barred on
 // pieces 9-11, an enemy stands in the middle lane on piece 12, the End is piece 15.
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Game.Tests.HostRun;
 
 namespace Game.Tests
 {
 	public class LevelTests
 	{
-		static readonly string[] ToLevel = { "wait 5", "tap Play", "wait 5", "tap Story", "wait 2", "tap 01 Button Lvl/Normal", "tap 01 Button Lvl/Selected", "wait 3" };
+		static readonly string[] ToLevel = ToMenu("tap Story", "wait 2", "tap 01 Button Lvl/Normal", "tap 01 Button Lvl/Selected", "wait 3");
 
 		// A ranger saved by an earlier run (male, 3 gems unless given), past the tutorial.
 		static HostRun Ranger(string prefs = "")
 		{
-			HostRun run = new HostRun();
-			File.WriteAllText(run.PrefsFile, "{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ann\"],\"RangerSex\":[\"i\",\"0\"]," +
+			return new HostRun("{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ann\"],\"RangerSex\":[\"i\",\"0\"]," +
 				"\"IsUserNotFirstTime\":[\"i\",\"1\"],\"LastLevelUnlocked\":[\"i\",\"1\"]" + prefs + "}");
-			return run;
 		}
 
 		static string Play(HostRun run, params string[] commands) { return run.Run(ToLevel.Concat(commands).ToArray()); }
-
-		// The text printed by the n-th "look" (0-based).
-		static string Look(string output, int n) { return output.Split("> look")[n + 1].Split("\n> ")[0]; }
 
 		static int Number(string look, string label) { return int.Parse(Regex.Match(look, label + ": ([0-9]+)").Groups[1].Value); }
 
@@ -36,11 +31,10 @@ namespace Game.Tests
 		[Fact]
 		public void NewRangerRunsChapter1Mission1AndSwipes()
 		{
-			HostRun run = new HostRun();
-			File.WriteAllText(run.PrefsFile, "{\"IsUserNotFirstTime\":[\"i\",\"1\"]}");
-			string output = run.Run("wait 5", "tap Play", "wait 5", "tap Story", "tap Female", "tap OK", "tap Story", "wait 2",
+			HostRun run = new HostRun("{\"IsUserNotFirstTime\":[\"i\",\"1\"]}");
+			string output = run.Run(ToMenu("tap Story", "tap Female", "tap OK", "tap Story", "wait 2",
 				"tap 01 Button Lvl/Normal", "tap 01 Button Lvl/Selected", "wait 3", "look", "wait 5", "look", "tap PauseButton", "look", "tap Resume", "wait 3",
-				"swipe left", "wait 0.5", "swipe right", "swipe up", "wait 1", "swipe down", "wait 25", "look");
+				"swipe left", "wait 0.5", "swipe right", "swipe up", "wait 1", "swipe down", "wait 25", "look"));
 			string start = Look(output, 0), later = Look(output, 1);
 			Assert.Contains("scene: NovaPrime_Ranger_L1", start);
 			Assert.Contains("Pause/SkinFemale: female ranger", Look(output, 2));

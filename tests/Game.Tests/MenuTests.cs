@@ -1,27 +1,13 @@
-using System.IO;
 using Xunit;
+using static Game.Tests.HostRun;
 
 namespace Game.Tests
 {
 	// Jobs 2-8: splash, loading, ranger creation, main menu, Ranger HQ, settings, language.
 	public class MenuTests
 	{
-		static readonly string[] ToMenu = { "wait 5", "tap Play", "wait 5" };
-
 		// A player past the tutorial (the tutorial level is another job), with saved prefs of its own.
-		static HostRun Returning(string prefs = "")
-		{
-			HostRun run = new HostRun();
-			File.WriteAllText(run.PrefsFile, "{\"IsUserNotFirstTime\":[\"i\",\"1\"]" + prefs + "}");
-			return run;
-		}
-
-		static string[] Cmds(params string[] more)
-		{
-			var all = new System.Collections.Generic.List<string>(ToMenu);
-			all.AddRange(more);
-			return all.ToArray();
-		}
+		static HostRun Returning(string prefs = "") { return new HostRun("{\"IsUserNotFirstTime\":[\"i\",\"1\"]" + prefs + "}"); }
 
 		// Job 2: the save is loaded, the music made from its asset; a first-time player goes to the tutorial.
 		[Fact]
@@ -53,7 +39,7 @@ namespace Game.Tests
 		public void CreateAFemaleRanger()
 		{
 			HostRun run = Returning();
-			string output = run.Run(Cmds("tap Story", "look", "tap Female", "tap OK", "look"));
+			string output = run.Run(ToMenu("tap Story", "look", "tap Female", "tap OK", "look"));
 			Assert.Contains("button UI Root/CharacterSelection/Female", output);
 			Assert.Contains("label UI Root/Main/Name: Ranger", output);
 			Assert.Contains("label UI Root/Main/Rank: Recruit", output);
@@ -67,10 +53,10 @@ namespace Game.Tests
 		public void MainMenuButtonsFollowTheProfileAndBackKeyClosesAPanel()
 		{
 			HostRun run = Returning();
-			string before = run.Run(Cmds("look", "tap Store", "look"));
+			string before = run.Run(ToMenu("look", "tap Store", "look"));
 			Assert.DoesNotContain("button UI Root/Main/Store", before);
 			Assert.DoesNotContain("UI Root/Store", before.Substring(before.LastIndexOf("> look")));
-			string output = run.Run(Cmds("tap Story", "tap Male", "tap OK", "wait 2", "look", "tap RangerHQ", "look", "key Escape", "look"));
+			string output = run.Run(ToMenu("tap Story", "tap Male", "tap OK", "wait 2", "look", "tap RangerHQ", "look", "key Escape", "look"));
 			string[] looks = output.Split("> look");
 			Assert.Contains("button UI Root/Main/Store", looks[1]);
 			Assert.Contains("button UI Root/Main/RangerHQ", looks[1]);
@@ -84,7 +70,7 @@ namespace Game.Tests
 		public void RangerHQShowsStatsAndDeleteResetsThem()
 		{
 			HostRun run = Returning(",\"RangerSex\":[\"i\",\"1\"],\"ProfileCreated\":[\"i\",\"1\"],\"TotalDistance\":[\"f\",\"1234\"],\"Credits\":[\"f\",\"50\"]");
-			string output = run.Run(Cmds("tap RangerHQ", "look", "tap Delete", "tap Yes", "look"));
+			string output = run.Run(ToMenu("tap RangerHQ", "look", "tap Delete", "tap Yes", "look"));
 			string[] looks = output.Split("> look");
 			Assert.Contains("TotalDistance: 1234 m", looks[1]);
 			Assert.Contains("Coins: 50", looks[1]);
@@ -100,14 +86,14 @@ namespace Game.Tests
 		public void SettingsAreSavedAndKeptAfterARestart()
 		{
 			HostRun run = Returning();
-			run.Run(Cmds("tap Settings", "slide MusicVolume 0.25", "slide SFXVolume 0.5", "check InvertY on", "check UseTilt on",
+			run.Run(ToMenu("tap Settings", "slide MusicVolume 0.25", "slide SFXVolume 0.5", "check InvertY on", "check UseTilt on",
 				"slide TiltSensitivity 0.75", "tap Back"));
 			Assert.Equal("0.25", run.Pref("MusicVolume"));
 			Assert.Equal("0.5", run.Pref("SFXVolume"));
 			Assert.Equal("1", run.Pref("InvertedYAxis"));
 			Assert.Equal("1", run.Pref("UseTiltForRun"));
 			Assert.Equal("0.75", run.Pref("TiltSensitivity"));
-			string output = run.Run(Cmds("tap Settings", "look", "tap Back"));
+			string output = run.Run(ToMenu("tap Settings", "look", "tap Back"));
 			Assert.Contains("button UI Root/Settings/TiltSensitivity", output);
 			Assert.Equal("0.25", run.Pref("MusicVolume"));
 			Assert.Equal("0.75", run.Pref("TiltSensitivity"));
@@ -118,10 +104,10 @@ namespace Game.Tests
 		public void LanguageChangesTheLabelsAndIsKept()
 		{
 			HostRun run = Returning();
-			string output = run.Run(Cmds("tap Settings", "pick Language French", "tap Back", "look"));
+			string output = run.Run(ToMenu("tap Settings", "pick Language French", "tap Back", "look"));
 			Assert.Contains("label UI Root/Main/Rank: Recrue", output);
 			Assert.Equal("French", run.Pref("Language"));
-			Assert.Contains("label UI Root/Main/Rank: Recrue", run.Run(Cmds("look")));
+			Assert.Contains("label UI Root/Main/Rank: Recrue", run.Run(ToMenu("look")));
 		}
 	}
 }

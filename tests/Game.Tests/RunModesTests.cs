@@ -1,26 +1,21 @@
 // Jobs 21-23 and 27: an endless run with its objectives, the tutorial for a new player, the
 // in-level inventory and in-game shop, and an upgrade bought in the shop at work in a run.
-using System.IO;
 using System.Linq;
 using Xunit;
+using static Game.Tests.HostRun;
 
 namespace Game.Tests
 {
 	public class RunModesTests
 	{
-		static readonly string[] ToEndless = { "wait 5", "tap Play", "wait 5", "tap Endless", "tap Endless 1", "wait 3" };
+		static readonly string[] ToEndless = ToMenu("tap Endless", "tap Endless 1", "wait 3");
 
 		// A ranger past the tutorial, with more saved prefs (",\"Key\":[\"i\",\"1\"]").
 		static HostRun Ranger(string prefs = "")
 		{
-			HostRun run = new HostRun();
-			File.WriteAllText(run.PrefsFile, "{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ann\"],\"RangerSex\":[\"i\",\"0\"]," +
+			return new HostRun("{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ann\"],\"RangerSex\":[\"i\",\"0\"]," +
 				"\"IsUserNotFirstTime\":[\"i\",\"1\"],\"LastLevelUnlocked\":[\"i\",\"1\"]" + prefs + "}");
-			return run;
 		}
-
-		// The text printed by the n-th "look" (0-based).
-		static string Look(string output, int n) { return output.Split("> look")[n + 1].Split("\n> ")[0]; }
 
 		// Job 21: endless level 1 from the menu; after 400 m a power-up is due; the left lane's
 		// barriers kill; the objective screen shows the objectives' counts; skip goes to the tally.
@@ -98,7 +93,7 @@ namespace Game.Tests
 		[Fact]
 		public void UpgradesBoughtInTheShopWorkInARun()
 		{
-			string[] toUpgrades = { "wait 5", "tap Play", "wait 5", "tap Store", "wait 1", "tap 02 Upgrades" };
+			string[] toUpgrades = ToMenu("tap Store", "wait 1", "tap 02 Upgrades");
 			HostRun health = Ranger(",\"Credits\":[\"f\",\"5000\"]");
 			health.Run(toUpgrades.Concat(new[] { "tap SmallHealth/BuyCoins", "tap OK", "tap Back", "tap Story", "wait 2", "tap 01 Button Lvl/Normal",
 				"tap 01 Button Lvl/Selected", "wait 8", "swipe left", "wait 30" }).ToArray());

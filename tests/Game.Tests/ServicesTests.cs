@@ -1,35 +1,24 @@
 using System.IO;
 using Xunit;
+using static Game.Tests.HostRun;
 
 namespace Game.Tests
 {
 	// Jobs 31-35: Facebook, ads, rate us and links, cheats, analytics; driven from the menu.
 	public class ServicesTests
 	{
-		// A returning player (120 coins, 3 gems, last score 1234) who taps play on the splash.
-		static readonly string[] ToMenu = { "wait 5", "tap Play", "wait 3" };
-
+		// A returning player (120 coins, 3 gems, last score 1234); the tests wait 3 s after Play for the menu.
 		static HostRun Player(string extra = "")
 		{
-			HostRun run = new HostRun();
-			File.WriteAllText(run.PrefsFile, "{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ace\"],\"RangerSex\":[\"i\",\"0\"]," +
+			return new HostRun("{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ace\"],\"RangerSex\":[\"i\",\"0\"]," +
 				"\"IsUserNotFirstTime\":[\"i\",\"1\"],\"Credits\":[\"f\",\"120\"],\"Jewels\":[\"f\",\"3\"],\"Score\":[\"i\",\"1234\"]" + extra + "}");
-			return run;
-		}
-
-		static string[] Menu(params string[] commands)
-		{
-			string[] all = new string[ToMenu.Length + commands.Length];
-			ToMenu.CopyTo(all, 0);
-			commands.CopyTo(all, ToMenu.Length);
-			return all;
 		}
 
 		[Fact]
 		public void FacebookLoginPaysOnceSubmitsTheScoreShowsItAndLogsOut()
 		{
 			HostRun run = Player();
-			string output = run.Run(Menu("tap FacebookButton", "look", "tap Yes", "wait 1", "look", "tap Logout",
+			string output = run.Run(ToMenu(3, "tap FacebookButton", "look", "tap Yes", "wait 1", "look", "tap Logout",
 				"tap FacebookButton", "tap Yes", "wait 1", "tap Logout"));
 			Assert.Contains("label UI Root/Facebook/FacebookPopup/Text: Connect to Facebook?", output);
 			Assert.Contains("Table/FriendRow(Clone)/Score: 1234", output);
@@ -42,7 +31,7 @@ namespace Game.Tests
 		// sends the loading screen to the tally; there the result is shared twice.
 		static string ShareTwiceOnTheTally(HostRun run)
 		{
-			return run.Run(Menu("tap FacebookButton", "tap Yes", "wait 1", "tap Back", "tap Story", "wait 2",
+			return run.Run(ToMenu(3, "tap FacebookButton", "tap Yes", "wait 1", "tap Back", "tap Story", "wait 2",
 				"tap 01 Button Lvl/Normal", "tap 01 Button Lvl/Selected", "wait 3", "tap Share", "tap Yes", "wait 1", "look",
 				"tap Close", "tap Share", "tap Yes", "wait 1"));
 		}
@@ -79,7 +68,7 @@ namespace Game.Tests
 		public void FreeGemsWithoutVideoAddsAGemAndAdsReachTheirStandIns()
 		{
 			HostRun run = Player();
-			string output = run.Run(Menu("tap FreeGems", "wait 1", "look", "tap Offers", "tap MoreGames"));
+			string output = run.Run(ToMenu(3, "tap FreeGems", "wait 1", "look", "tap Offers", "tap MoreGames"));
 			Assert.Contains("FreeGemsPopup/Message: No free video right now.", output);
 			Assert.Contains("label UI Root/Main/Gems: 4", output);
 			Assert.Equal("4", run.Pref("Jewels"));
@@ -92,7 +81,7 @@ namespace Game.Tests
 		[Fact]
 		public void RateUsWebsiteAndNotificationsButtons()
 		{
-			string output = Player().Run(Menu("tap RateUs", "tap Website", "tap Notifications", "wait 1", "tap Notifications"));
+			string output = Player().Run(ToMenu(3, "tap RateUs", "tap Website", "tap Notifications", "wait 1", "tap Notifications"));
 			Assert.Contains("[OpenURL] market://details?id=com.seldetro.cb1", output);
 			Assert.Contains("[OpenURL] https://website.example/game", output);
 			Assert.DoesNotContain("could not be played", output);
@@ -102,7 +91,7 @@ namespace Game.Tests
 		public void CheatButtonsHideThemselvesSoNoCheatIsReached()
 		{
 			HostRun run = Player(",\"Invincibility\":[\"i\",\"1\"]");
-			string output = run.Run(Menu("tap Cheat eGodMode", "tap Cheat eUnlockLevels"));
+			string output = run.Run(ToMenu(3, "tap Cheat eGodMode", "tap Cheat eUnlockLevels"));
 			Assert.Contains("no clickable object: Cheat eGodMode", output);
 			Assert.Equal("0", run.Pref("Invincibility"));
 		}
@@ -110,7 +99,7 @@ namespace Game.Tests
 		[Fact]
 		public void AnalyticsEventsArePrinted()
 		{
-			string output = Player().Run(Menu("tap RateUs", "tap FacebookButton"));
+			string output = Player().Run(ToMenu(3, "tap RateUs", "tap FacebookButton"));
 			Assert.Contains("[analytics] Stats | ", output);
 			Assert.Contains("[analytics] Main_Menu | Rate_Us", output);
 			Assert.Contains("[analytics] Main_Menu | Facebook", output);

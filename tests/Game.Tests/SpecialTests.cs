@@ -2,29 +2,25 @@
 // on piece 3, then side view, action sequence, split path, free fall and zip line sections, and the
 // boss at the BossEnd piece; after a death there the mission restarts on the short track in
 // Levels/TutorialBoss.
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Game.Tests.HostRun;
 
 namespace Game.Tests
 {
 	public class SpecialTests
 	{
-		static readonly string[] ToMission3 = { "wait 5", "tap Play", "wait 5", "tap Story", "wait 2", "tap 03 Button Lvl/Normal", "tap 03 Button Lvl/Selected", "wait 3" };
+		static readonly string[] ToMission3 = ToMenu("tap Story", "wait 2", "tap 03 Button Lvl/Normal", "tap 03 Button Lvl/Selected", "wait 3");
 		// From the start of the mission to the boss, whose tutorial waits for a swipe to the right.
 		static readonly string[] ToBoss = ToMission3.Concat(new[] { "wait 44", "look", "touch SwipeBase right", "wait 5", "look" }).ToArray();
 
 		// A ranger past chapter 1 mission 2 (male, health 2), with more saved prefs if given.
 		static HostRun Ranger(string prefs = "")
 		{
-			HostRun run = new HostRun();
-			File.WriteAllText(run.PrefsFile, "{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ann\"],\"RangerSex\":[\"i\",\"0\"]," +
+			return new HostRun("{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ann\"],\"RangerSex\":[\"i\",\"0\"]," +
 				"\"IsUserNotFirstTime\":[\"i\",\"1\"],\"LastLevelUnlocked\":[\"i\",\"3\"]" + prefs + "}");
-			return run;
 		}
-
-		static string Look(string output, int n) { return output.Split("> look")[n + 1].Split("\n> ")[0]; }
 
 		static int Count(string look, string part) { return Regex.Matches(look, Regex.Escape(part)).Count; }
 
