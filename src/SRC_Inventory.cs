@@ -86,13 +86,13 @@ public class SRC_Inventory : MonoBehaviour
             {
                 player.StopFootStepAudio();
             }
-            if (player.m_playerStates.IsInState("Freefall") || player.m_playerStates.IsInState("FreeFall_Damage") ||
+            if (player.m_playerStates.IsInState("FreeFall") || player.m_playerStates.IsInState("FreeFall_Damage") ||
                 player.m_playerStates.IsInState("FreeFall_Dead"))
             {
                 player.StopFreeFallAudio();
             }
 
-            if (player.m_playerStates.IsInState("ZipLine"))
+            if (player.m_playerStates.IsInState("ZipLine_IN"))
             {
                 player.StopZipLineAudio();
             }

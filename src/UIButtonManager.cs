@@ -227,11 +227,11 @@ public sealed class UIButtonManager {
             {
                 thePlayer.PlayFootStepAudio();
             }
-            if (thePlayer.m_playerStates.IsInState("Freefall") || thePlayer.m_playerStates.IsInState("FreeFall_Damage") || thePlayer.m_playerStates.IsInState("FreeFall_Dead"))
+            if (thePlayer.m_playerStates.IsInState("FreeFall") || thePlayer.m_playerStates.IsInState("FreeFall_Damage") || thePlayer.m_playerStates.IsInState("FreeFall_Dead"))
             {
                 thePlayer.PlayFreeFallAudio();
             }
-            if (thePlayer.m_playerStates.IsInState("ZipLine"))
+            if (thePlayer.m_playerStates.IsInState("ZipLine_IN"))
             {
                 thePlayer.PlayZipLineAudio();
             }
@@ -284,9 +284,9 @@ public sealed class UIButtonManager {
         {
             if(thePlayer.m_playerStates.IsInState("Run"))
                 thePlayer.StopFootStepAudio();
-            if(thePlayer.m_playerStates.IsInState("Freefall") || thePlayer.m_playerStates.IsInState("FreeFall_Damage") || thePlayer.m_playerStates.IsInState("FreeFall_Dead"))
+            if(thePlayer.m_playerStates.IsInState("FreeFall") || thePlayer.m_playerStates.IsInState("FreeFall_Damage") || thePlayer.m_playerStates.IsInState("FreeFall_Dead"))
                 thePlayer.StopFreeFallAudio();
-            if(thePlayer.m_playerStates.IsInState("ZipLine"))
+            if(thePlayer.m_playerStates.IsInState("ZipLine_IN"))
                 thePlayer.StopZipLineAudio();
         }
 		if(MonoSingleton<RadarActivator>.Instance != null)
