@@ -9,7 +9,7 @@ public class Localization : MonoBehaviour
 	static Localization mInst;
 
 	public string startingLanguage = "English";
-	// One text asset per language, named after it; filled from Plugins/NGUI/Languages/*.txt when the scene gives none.
+	// One text asset per language, named after it; filled from the game's Resources/Languages/*.txt when the scene gives none.
 	public TextAsset[] languages;
 
 	Dictionary<string, string> mTexts = new Dictionary<string, string>();
@@ -45,7 +45,7 @@ public class Localization : MonoBehaviour
 		if (mLanguage != null) return;
 		if (languages == null || languages.Length == 0)
 		{
-			string dir = Path.Combine(AppContext.BaseDirectory, "Plugins", "NGUI", "Languages");
+			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", "Languages");
 			string[] files = Directory.Exists(dir) ? Directory.GetFiles(dir, "*.txt") : new string[0];
 			Array.Sort(files, StringComparer.Ordinal);
 			languages = new TextAsset[files.Length];
