@@ -136,6 +136,8 @@ namespace Host
 			Console.WriteLine("scene: " + Application.loadedLevelName);
 			foreach (UILabel l in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
 				if (l.enabled && !string.IsNullOrEmpty(l.text)) Console.WriteLine("label " + PathOf(l.transform) + ": " + l.text.Replace("\n", "\\n"));
+			foreach (MecanimBehaviour m in UnityEngine.Object.FindObjectsOfType(typeof(MecanimBehaviour)))
+				if (!string.IsNullOrEmpty(m.currentState.name)) Console.WriteLine("state " + PathOf(m.transform) + ": " + m.currentState.name);
 			foreach (GameObject g in Active())
 				if (UICamera.IsClickable(g) && TakesClicks(g)) Console.WriteLine("button " + PathOf(g.transform));
 		}
