@@ -15,6 +15,8 @@ namespace Host
 			// A barrier in the left lane.
 			Piece("Jump", PathType.Jump, EPathCategory.Obstacle, p => Box(p, "triggerJump", new Vector3(-Lane, 1f, 0f), new Vector3(1f, 2f, 1f)));
 			Piece("End", PathType.End, EPathCategory.End, null);
+			TurnPiece("TurnLeft", PathType.TurnLeft, -1f);
+			TurnPiece("TurnRight", PathType.TurnRight, 1f);
 			Resources.Register("Prefabs/Enemies/BMScavenger", Engine.Prefab("BMScavenger", e =>
 			{
 				Build.Add<Enemy>(e, x => { x.enemyType = Enemy.EnemyList.BMScavenger; x.Enemyshadow = Build.Go("Shadow", e); x.deathFx = Engine.Prefab("DeathFx", null); });
@@ -58,6 +60,45 @@ namespace Host
 				Build.Add<PathSpline>(p, s => { s.FirstLaneGroup = group; s.BonusItemSplineRoot = Points(p, "Bonus", 0f, 1f); });
 				if (more != null) more(p);
 			}));
+		}
+
+		// A turn piece (dir -1 left, 1 right): the root lane group runs to the corner in the middle,
+		// the second and third lead off to that side, where the next piece follows, turned; the turn
+		// zone ("inputZone", the piece's turn colliders) lies before the corner.
+		static void TurnPiece(string name, PathType type, float dir)
+		{
+			Resources.Register("Chunks/NovaPrime_Tangredi_J/" + name, Engine.Prefab(name, p =>
+			{
+				float h = PieceLength / 2f;
+				GameObject zone = Build.Go("TurnColliders", p);
+				Box(zone, "inputZone", new Vector3(0f, 1f, -h / 2f), new Vector3(4f * Lane, 4f, h));
+				Build.Add<PathElement>(p, e => { e.Category = EPathCategory.Turn; e.m_type = type; e.bounds = new Vector3(dir * PieceLength, 0f, 0f); e.rotation = new Vector3(0f, dir * 90f, 0f); e.turnColliders = zone; });
+				Build.Add<PathMesh>(p, m => { m.Category = EPathCategory.Turn; m.m_type = type; m.ZiplineObstacleCenter = m.ZiplineObstacleLeft = m.ZiplineObstacleRight = m.m_plants = new GameObject[0]; });
+				Build.Add<PathInfo>(p);
+				Vector3 corner = Vector3.zero, side = new Vector3(dir * h / 2f, 0f, 0f), right = new Vector3(0f, 0f, -dir);
+				Build.Add<PathSpline>(p, s =>
+				{
+					s.BonusItemSplineRoot = Line(p, "Bonus", new Vector3(0f, 1f, -h), new Vector3(0f, 1f, 0f));
+					s.FirstLaneGroup = Lanes(p, ELaneGroup.ELaneGroupRoot, new Vector3(0f, 0f, -h), corner, Vector3.right);
+					s.SecondLaneGroup = Lanes(p, ELaneGroup.ELaneGroupSecond, corner, side, right);
+					s.ThirdLaneGroup = Lanes(p, ELaneGroup.ELaneGroupThird, side, side * 2f, right);
+				});
+			}));
+		}
+
+		// A lane group from one point to another, its side lanes a lane apart ('right': the hero's right).
+		static LaneGroup Lanes(GameObject piece, ELaneGroup type, Vector3 from, Vector3 to, Vector3 right)
+		{
+			GameObject lanes = Build.Go(type.ToString(), piece);
+			return Build.Add<LaneGroup>(lanes, g => { g.Type = type; g.LaneLeft = Line(lanes, "Left", from - right * Lane, to - right * Lane); g.LaneCenter = Line(lanes, "Center", from, to); g.LaneRight = Line(lanes, "Right", from + right * Lane, to + right * Lane); });
+		}
+
+		static GameObject Line(GameObject parent, string name, Vector3 from, Vector3 to)
+		{
+			GameObject s = Build.Go(name, parent);
+			Build.Go("P0", s).transform.localPosition = from;
+			Build.Go("P1", s).transform.localPosition = to;
+			return s;
 		}
 
 		// A spline along the piece (its pivot in the middle, where the hero starts): its points,

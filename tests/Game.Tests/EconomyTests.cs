@@ -161,7 +161,6 @@ namespace Game.Tests
 				Assert.DoesNotContain("New FreeDaily Supply", run.Run(ToMenu("wait 5")));
 
 				HostRun offline = Ranger(unlocked);
-				offline.Env["http_proxy"] = "http://127.0.0.1:1";
 				string local = offline.Run(ToMenu("wait 5"));
 				Assert.Contains("InitializeRequestForDateTime - Try Parse fail!", local);
 				Assert.DoesNotContain("New FreeDaily Supply", local);

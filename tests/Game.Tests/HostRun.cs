@@ -13,8 +13,9 @@ namespace Game.Tests
 		public readonly string Dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		public string PrefsFile { get { return Path.Combine(Dir, "prefs.json"); } }
 
-		// More settings (environment variables) for the runs, e.g. http_proxy.
-		public readonly Dictionary<string, string> Env = new Dictionary<string, string>();
+		// More settings (environment variables) for the runs. The game's web requests go to a port of
+		// this machine where nothing answers, unless a test points http_proxy at its own server.
+		public readonly Dictionary<string, string> Env = new Dictionary<string, string> { { "http_proxy", "http://127.0.0.1:1" }, { "no_proxy", "" } };
 
 		public HostRun() { Directory.CreateDirectory(Dir); }
 

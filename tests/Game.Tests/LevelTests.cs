@@ -1,6 +1,7 @@
 // Jobs 12-17 and 20: chapter 1 mission 1 started from the menu, run to death or to the tally.
 // The level's track (src/Resources/Levels/NovaPrime_Ranger_L1.txt): the left lane is barred on
-// pieces 9-11, an enemy stands in the middle lane on piece 12, the End is piece 15.
+// pieces 9-11, an enemy stands in the middle lane on piece 12, the End is piece 15. Mission 2's
+// track (NovaPrime_Ranger_L2.txt) turns left on piece 6.
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -12,11 +13,12 @@ namespace Game.Tests
 	{
 		static readonly string[] ToLevel = ToMenu("tap Story", "wait 2", "tap 01 Button Lvl/Normal", "tap 01 Button Lvl/Selected", "wait 3");
 
-		// A ranger saved by an earlier run (male, 3 gems unless given), past the tutorial.
-		static HostRun Ranger(string prefs = "")
+		// A ranger saved by an earlier run (male, 3 gems unless given), past the tutorial, with
+		// missions up to the given one unlocked.
+		static HostRun Ranger(string prefs = "", int unlocked = 1)
 		{
 			return new HostRun("{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ann\"],\"RangerSex\":[\"i\",\"0\"]," +
-				"\"IsUserNotFirstTime\":[\"i\",\"1\"],\"LastLevelUnlocked\":[\"i\",\"1\"]" + prefs + "}");
+				"\"IsUserNotFirstTime\":[\"i\",\"1\"],\"LastLevelUnlocked\":[\"i\",\"" + unlocked + "\"]" + prefs + "}");
 		}
 
 		static string Play(HostRun run, params string[] commands) { return run.Run(ToLevel.Concat(commands).ToArray()); }
@@ -37,6 +39,7 @@ namespace Game.Tests
 				"swipe left", "wait 0.5", "swipe right", "swipe up", "wait 1", "swipe down", "wait 25", "look"));
 			string start = Look(output, 0), later = Look(output, 1);
 			Assert.Contains("scene: NovaPrime_Ranger_L1", start);
+			Assert.Contains("state GameLogic: SimpleRun", start);
 			Assert.Contains("Pause/SkinFemale: female ranger", Look(output, 2));
 			Assert.DoesNotContain("SkinMale", Look(output, 2));
 			Assert.True(Number(later, "HUD/Distance") < Number(start, "HUD/Distance") - 50);
@@ -141,6 +144,21 @@ namespace Game.Tests
 			Assert.True(float.Parse(run.Pref("Time")) > 20);
 			Assert.True(int.Parse(run.Pref("Coins")) > 0);
 			Assert.True(int.Parse(run.Pref("Score")) >= int.Parse(run.Pref("Coins")) * 5);
+		}
+
+		// Job 12 (mission 2): a swipe left before the turn zone only changes lane, no turn; in the
+		// zone it turns the hero left at the corner, unhurt, and the run goes on to the tally.
+		[Fact]
+		public void TurnSwipeTurnsOnlyInTheTurnZone()
+		{
+			HostRun run = Ranger(unlocked: 2);
+			string output = run.Run(ToMenu("tap Story", "wait 2", "tap 02 Button Lvl/Normal", "tap 02 Button Lvl/Selected", "wait 3",
+				"wait 5.5", "swipe left", "look", "wait 1", "swipe left", "wait 0.1", "look", "wait 20", "look"));
+			Assert.Contains("scene: NovaPrime_Ranger_L2", Look(output, 0));
+			Assert.Contains("state PlayerMale: Run", Look(output, 0));
+			Assert.Contains("state PlayerMale: Turn", Look(output, 1));
+			Assert.Contains("scene: tally", Look(output, 2));
+			Assert.Equal("0", run.Pref("PlayerDead"));
 		}
 
 		// A swipe while paused is refused: the hero is still in the middle lane after the resume.

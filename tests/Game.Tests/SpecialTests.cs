@@ -24,17 +24,23 @@ namespace Game.Tests
 
 		static int Count(string look, string part) { return Regex.Matches(look, Regex.Escape(part)).Count; }
 
-		// Job 18: a swipe left into the left lane and another by the wall runs on it; the enemy of
-		// the action sequence goes through its phases; the free fall and the zip line count their
-		// distance; the hero comes back to the run after each and reaches the boss.
+		// Job 18: a swipe left into the left lane and another by the wall runs on it; the game goes
+		// to side view and back to the run, the enemy of the action sequence goes through its phases,
+		// the split path comes back to the run; the free fall and the zip line count their distance;
+		// the hero comes back to the run after each and reaches the boss.
 		[Fact]
 		public void SpecialSectionsAreRunThroughToTheBoss()
 		{
-			string output = Ranger().Run(ToMission3.Concat(new[] { "swipe left", "wait 1.8", "swipe left", "wait 42", "look" }).ToArray());
+			string output = Ranger().Run(ToMission3.Concat(new[] { "swipe left", "wait 1.8", "swipe left", "wait 4", "look", "wait 3", "look",
+				"wait 12", "look", "wait 4", "look", "wait 19", "look" }).ToArray());
+			Assert.Contains("state GameLogic: SideView", Look(output, 0));
+			Assert.Contains("state GameLogic: SimpleRun", Look(output, 1));
+			Assert.Contains("state GameLogic: SplitPath", Look(output, 2));
+			Assert.Contains("state GameLogic: SimpleRun", Look(output, 3));
 			Assert.Contains("achievement progress: VerticalRunner", output);
 			Assert.Matches("Enter State Entering\\s+==>>> Enemy Phase Phase1[\\s\\S]+Enter State Fighting\\s+==>>> Enemy Phase Phase2[\\s\\S]+Enter State Exiting[\\s\\S]+Enter State Idle", output);
 			Assert.True(output.IndexOf("progress: BaseJumper") < output.IndexOf("progress: HangInThere") && output.Contains("progress: BaseJumper"));
-			Assert.Contains("BossTutorial/Intro/Swipe: Swipe right", Look(output, 0));
+			Assert.Contains("BossTutorial/Intro/Swipe: Swipe right", Look(output, 4));
 			Assert.DoesNotContain("Exception", output);
 		}
 
