@@ -22,6 +22,13 @@ namespace Game.Tests
 		// A run whose PlayerPrefs file is already saved: the JSON body, e.g. "{\"IsUserNotFirstTime\":[\"i\",\"1\"]}".
 		public HostRun(string prefs) : this() { File.WriteAllText(PrefsFile, prefs); }
 
+		// A saved ranger (Ann, male) past the tutorial, with the last level unlocked and more keys.
+		public static HostRun Ranger(int unlocked, string prefs = "")
+		{
+			return new HostRun("{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ann\"],\"RangerSex\":[\"i\",\"0\"]," +
+				"\"IsUserNotFirstTime\":[\"i\",\"1\"],\"LastLevelUnlocked\":[\"i\",\"" + unlocked + "\"]" + prefs + "}");
+		}
+
 		// The way to the main menu (Play on the splash, then the loading), then the commands.
 		public static string[] ToMenu(params string[] then) { return ToMenu(5, then); }
 

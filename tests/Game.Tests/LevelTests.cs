@@ -15,11 +15,7 @@ namespace Game.Tests
 
 		// A ranger saved by an earlier run (male, 3 gems unless given), past the tutorial, with
 		// missions up to the given one unlocked.
-		static HostRun Ranger(string prefs = "", int unlocked = 1)
-		{
-			return new HostRun("{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ann\"],\"RangerSex\":[\"i\",\"0\"]," +
-				"\"IsUserNotFirstTime\":[\"i\",\"1\"],\"LastLevelUnlocked\":[\"i\",\"" + unlocked + "\"]" + prefs + "}");
-		}
+		static HostRun Ranger(string prefs = "", int unlocked = 1) { return HostRun.Ranger(unlocked, prefs); }
 
 		static string Play(HostRun run, params string[] commands) { return run.Run(ToLevel.Concat(commands).ToArray()); }
 

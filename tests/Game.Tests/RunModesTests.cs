@@ -11,11 +11,7 @@ namespace Game.Tests
 		static readonly string[] ToEndless = ToMenu("tap Endless", "tap Endless 1", "wait 3");
 
 		// A ranger past the tutorial, with more saved prefs (",\"Key\":[\"i\",\"1\"]").
-		static HostRun Ranger(string prefs = "")
-		{
-			return new HostRun("{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ann\"],\"RangerSex\":[\"i\",\"0\"]," +
-				"\"IsUserNotFirstTime\":[\"i\",\"1\"],\"LastLevelUnlocked\":[\"i\",\"1\"]" + prefs + "}");
-		}
+		static HostRun Ranger(string prefs = "") { return HostRun.Ranger(1, prefs); }
 
 		// Job 21: endless level 1 from the menu; after 400 m a power-up is due; the left lane's
 		// barriers kill; the objective screen shows the objectives' counts; skip goes to the tally.

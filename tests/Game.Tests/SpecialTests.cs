@@ -16,11 +16,7 @@ namespace Game.Tests
 		static readonly string[] ToBoss = ToMission3.Concat(new[] { "wait 44", "look", "touch SwipeBase right", "wait 5", "look" }).ToArray();
 
 		// A ranger past chapter 1 mission 2 (male, health 2), with more saved prefs if given.
-		static HostRun Ranger(string prefs = "")
-		{
-			return new HostRun("{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ann\"],\"RangerSex\":[\"i\",\"0\"]," +
-				"\"IsUserNotFirstTime\":[\"i\",\"1\"],\"LastLevelUnlocked\":[\"i\",\"3\"]" + prefs + "}");
-		}
+		static HostRun Ranger(string prefs = "") { return HostRun.Ranger(3, prefs); }
 
 		static int Count(string look, string part) { return Regex.Matches(look, Regex.Escape(part)).Count; }
 
