@@ -1,7 +1,7 @@
 // Jobs 12-17 and 20: chapter 1 mission 1 started from the menu, run to death or to the tally.
 // The level's track (src/Resources/Levels/NovaPrime_Ranger_L1.txt): the left lane is barred on
 // pieces 9-11, an enemy stands in the middle lane on piece 12, the End is piece 15. Mission 2's
-// track (NovaPrime_Ranger_L2.txt) turns left on piece 6.
+// track (NovaPrime_Ranger_L2.txt) turns left on piece 6; mission 4 runs mission 1's track.
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -44,9 +44,12 @@ namespace Game.Tests
 			Assert.Equal("0", run.Pref("PlayerDead"));
 		}
 
-		// Job 13: coins on the track are picked up by running through them and counted.
+		// Job 13: coins on the track are picked up and counted; a calmer hero (a psych gel from the
+		// inventory: the HUD shows 2x) counts each coin twice until the enemy's hit. Each chapter's
+		// mission 4 puts a gem on its End piece until it is won: it adds to the gems (Ranger HQ) once.
+		// Power-ups are never placed in a story run (LevelGenerator: endless mode only).
 		[Fact]
-		public void CoinsArePickedUpAndCounted()
+		public void CoinsAndTheGemArePickedUpAndCounted()
 		{
 			HostRun run = Ranger();
 			string output = Play(run, "look", "wait 15", "look", "wait 15");
@@ -54,6 +57,20 @@ namespace Game.Tests
 			int coins = Number(Look(output, 1), "Credits Text");
 			Assert.True(coins > 0);
 			Assert.True(int.Parse(run.Pref("Coins")) >= coins);
+
+			HostRun calm = Ranger(",\"PsychGel\":[\"i\",\"1\"]");
+			string look = Look(Play(calm, "tap InventoryButton", "tap PsychGel", "tap InventoryButton", "wait 15", "look", "wait 20"), 0);
+			Assert.Contains("HUD/Multiplier: 2x", look);
+			Assert.True(Number(look, "Credits Text") > 0 && Number(look, "Credits Text") % 2 == 0);
+			Assert.True(int.Parse(calm.Pref("Coins")) > int.Parse(run.Pref("Coins")));
+
+			// Skill points far from the next rank: no rank-up reward (a gem) at the tally.
+			HostRun gem = Ranger(",\"Jewels\":[\"f\",\"3\"],\"NextLevelSkillPoints\":[\"f\",\"30000\"]", 4);
+			string[] mission4 = ToMenu("tap Story", "wait 2", "tap 04 Button Lvl/Normal", "tap 04 Button Lvl/Selected", "wait 33",
+				"tap Continue", "wait 5", "key Escape", "tap RangerHQ", "look");
+			Assert.Contains("RangerHQ/Gems: 4", Look(gem.Run(mission4), 0));
+			Assert.Equal("1", gem.Pref("eChapter1Level4"));
+			Assert.Contains("RangerHQ/Gems: 4", Look(gem.Run(mission4), 0));
 		}
 
 		// Job 14: barriers hurt; enough hits kill and the game goes over to the second chance.
