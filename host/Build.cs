@@ -27,6 +27,18 @@ namespace Host
 			return Add<UILabel>(Go(name, parent), l => l.text = text);
 		}
 
+		// A child with a label that UILocalize fills from a key (given here, or set by the game).
+		public static UILocalize LocLabel(GameObject parent, string name, string key = null)
+		{
+			return Add<UILocalize>(Label(parent, name).gameObject, l => l.key = key);
+		}
+
+		// An Animation with clips of that length.
+		public static Animation Clips(GameObject go, float seconds, params string[] clips)
+		{
+			return Add<Animation>(go, a => { foreach (string clip in clips) a.AddClip(new AnimationClip(clip, seconds)); });
+		}
+
 		// A clickable child (an enabled box collider) with a script.
 		public static T Button<T>(GameObject parent, string name, Action<T> set = null) where T : Component
 		{

@@ -84,19 +84,14 @@ public class TerrainPool {
 	}
 
 	/// <summary>
-	/// Makes count inactive copies of the prefab, filed under the type of its PathMesh.
+	/// Makes count inactive copies of the prefab, filed under the type of its PathMesh, in the folder
+	/// PreloadLogic made.
 	/// </summary>
 	public void Preload(GameObject prefab, int count)
 	{
 		if(prefab == null)
 		{
 			return;
-		}
-
-		if(TerrainFolder == null)
-		{
-			TerrainFolder = new GameObject();
-			TerrainFolder.name = "__TerrainPool";
 		}
 
 		PathType type = prefab.GetComponent<PathMesh>().m_type;

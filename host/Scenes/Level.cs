@@ -5,7 +5,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using com.sellaria;
 using Fsm = AnimatorIngredient.EStateMachineAnimator;
 
 namespace Host
@@ -15,21 +14,18 @@ namespace Host
 		const float PieceLength = 25f, Lane = 1.5f;
 		static GameObject s_Male, s_Female;
 
-		// A story mission's scene, by the name the menu loads, for each level's chunk file shipped.
-		static partial void RegisterLevels()
+		// The story missions' scenes, by the names the menu loads (SRC_LevelSectionLoadLevel): each
+		// runs its level's chunk file, or chapter 1 mission 1's where it has none.
+		static void RegisterLevels()
 		{
 			string folder = Path.Combine(AppContext.BaseDirectory, "Resources", "Levels");
-			foreach (string file in Directory.GetFiles(folder, "*.txt"))
-				StoryScene(Path.GetFileNameWithoutExtension(file), file);
-			// The other story scenes the code loads (SRC_LevelSectionLoadLevel) run chapter 1 mission 1's track.
 			foreach (string world in new[] { "NovaPrime_Ranger", "NovaPrime_City", "Nova_Tangredi", "Iphitos_Wildland", "Iphitos_lab" })
 				foreach (string mission in new[] { "_L1", "_L2", "_LBonus1", "_L3" })
-					if (!Engine.HasScene(world + mission)) StoryScene(world + mission, Path.Combine(folder, "NovaPrime_Ranger_L1.txt"));
-		}
-
-		static void StoryScene(string level, string file)
-		{
-			Engine.RegisterScene(level, () => Level(new TextAsset(level, File.ReadAllText(file)), EChunkType.NovaPrime_Tangredi_J));
+				{
+					string level = world + mission, file = Path.Combine(folder, level + ".txt");
+					if (!File.Exists(file)) file = Path.Combine(folder, "NovaPrime_Ranger_L1.txt");
+					Engine.RegisterScene(level, () => Level(new TextAsset(level, File.ReadAllText(file)), EChunkType.NovaPrime_Tangredi_J));
+				}
 		}
 
 		static void Level(TextAsset chunks, EChunkType world)
@@ -38,7 +34,7 @@ namespace Host
 			GameObject logic = Build.Go("GameLogic");
 			logic.tag = "GameLogic";
 			Build.Add<GameLogic>(logic, g => { g.gameMode = EGameMode.Story; g.DistanceBetweenCoins = 10f; g.playerMale = g.MaleSkipJack = s_Male; g.playerFemale = g.FemaleSkipJack = s_Female; });
-			Machine(logic, Build.Add<GameBehaviour>(logic), "Init", "SimpleRun", "GameOver", "SecondChance", "EndLevel", "Idle");
+			Machine(Build.Add<GameBehaviour>(logic), "Init", "SimpleRun", "GameOver", "SecondChance", "EndLevel", "Idle");
 			Build.Add<PlayerHealth>(logic);
 			Build.Add<CalmBalance>(logic);
 			// A reference time for each of the 20 story levels (LastLevelPlayed - 1 indexes it).
@@ -57,17 +53,12 @@ namespace Host
 			Recipe(rules, global::Recipe.ERecipeName.eSecondChanceRestart, Fsm.Player, "Idle", "0.2", "!Idle", "Run");
 			foreach (string title in new[] { "Player", "Camera", "SoundFX", "Music" }) Book(books, title);
 
-			GameObject input = Build.Go("InputManager");
-			Build.Add<InputManager>(input);
-			AreaGestureRecognizerDelegate area = Build.Add<AreaGestureRecognizerDelegate>(input);
-			Build.Add<SwipeRecognizer>(input, r => r.Delegate = area);
-			Build.Add<DragRecognizer>(input, r => r.Delegate = area);
-			Build.Add<TapRecognizer>(input, r => r.Delegate = area);
+			MenuInput(null);
 
 			GameObject cam = Build.Go("CameraLogic");
 			Build.Add<CameraLogic>(cam);
 			GameObject view = Build.Go("CameraFSM", cam);
-			Machine(view, Build.Add<CameraMechanimBehaviour>(view, c => c.UseAutomatedParamaters = true), "Idle", "RunView");
+			Machine(Build.Add<CameraMechanimBehaviour>(view, c => c.UseAutomatedParamaters = true), "Idle", "RunView");
 			Build.Add<Camera>(Build.Go("Main Camera", view)).tag = "MainCamera";
 
 			LevelHud();
@@ -88,7 +79,7 @@ namespace Host
 			h.coinLabel = Build.Label(hud, "Credits Text");
 			h.pauseButton = Build.Button<UIButtonOnClick>(hud, "PauseButton", b => b.function = EUIButtonFunctions.Pause).gameObject;
 			Build.Go("CalmIndex", hud).tag = "HUD_CalmIndex";
-			h.calmMultiplier = Build.Add<Animation>(Build.Label(hud, "Multiplier").gameObject, a => { a.AddClip(new AnimationClip("HUD_Multiplier", 0.5f)); a.AddClip(new AnimationClip("HUD_Multiplier_Change", 0.5f)); });
+			h.calmMultiplier = Build.Clips(Build.Label(hud, "Multiplier").gameObject, 0.5f, "HUD_Multiplier", "HUD_Multiplier_Change");
 			h.calmMultiplierTitle = Build.Go("MultiplierTitle", hud, false);
 			h.PlayerHealthBar = Build.Add<UIHealthBar>(Build.Go("HealthBar", hud));
 
@@ -102,13 +93,13 @@ namespace Host
 			h.skinMale = Build.Label(pause, "SkinMale", "male ranger").gameObject;
 			h.skinFemale = Build.Label(pause, "SkinFemale", "female ranger").gameObject;
 			h.nickNameLabel = Build.Label(pause, "Name");
-			h.rankLabel = Localized(pause, "Rank", null);
+			h.rankLabel = Build.LocLabel(pause, "Rank");
 
 			GameObject count = h.countdown = Build.Go("Countdown", ui, false);
 			Build.Add<SRC_HUDCountdown>(count, c =>
 			{
 				c.countdown = count;
-				c.anim = Build.Add<Animation>(count, a => a.AddClip(new AnimationClip("HUD_Countdown", 3f)));
+				c.anim = Build.Clips(count, 3f, "HUD_Countdown");
 				c.count1 = Build.Label(count, "Count1", "1").gameObject;
 				c.count2 = Build.Label(count, "Count2", "2").gameObject;
 				c.count3 = Build.Label(count, "Count3", "3").gameObject;
@@ -116,11 +107,11 @@ namespace Host
 			});
 
 			GameObject second = h.guiSecondChance = Build.Go("SecondChance", ui, false);
-			h.secondChanceDescription = Localized(second, "Description", null);
+			h.secondChanceDescription = Build.LocLabel(second, "Description");
 			h.secondChanceSlider = Build.Add<UISlider>(Build.Go("Timer", second));
 			GameObject use = Build.Button<UIButtonOnClick>(second, "SecondChanceButton", b => b.function = EUIButtonFunctions.UseSecondChance).gameObject;
-			h.secondChanceUseButtonTitle = Localized(use, "UseTitle", "Common_But_Use").gameObject;
-			h.secondChanceBuyButtonTitle = Localized(use, "BuyTitle", "Common_But_Buy").gameObject;
+			h.secondChanceUseButtonTitle = Build.LocLabel(use, "UseTitle", "Common_But_Use").gameObject;
+			h.secondChanceBuyButtonTitle = Build.LocLabel(use, "BuyTitle", "Common_But_Buy").gameObject;
 			h.secondChanceGemsCostLabel = Build.Label(use, "GemsCost");
 			h.secondChanceAmountLabel = Build.Label(second, "Amount");
 			Build.Button<UIButtonOnClick>(second, "Cancel", b => b.function = EUIButtonFunctions.CancelSecondChance);
@@ -137,25 +128,27 @@ namespace Host
 			LevelInventory(ui, h);
 		}
 
-		static UILocalize Localized(GameObject parent, string name, string key)
+		// A state machine with a small controller (an Animator on the machine's object) and its states.
+		static void Machine(MecanimBehaviour fsm, params string[] states)
 		{
-			return Build.Add<UILocalize>(Build.Label(parent, name).gameObject, l => l.key = key);
+			Build.Add<Animator>(fsm.gameObject, a => a.runtimeAnimatorController = new RuntimeAnimatorController());
+			AddStates(fsm, states);
 		}
 
-		// A state machine with a small controller: every state is entered when its bool is set;
-		// the timed ones go back to the state after '>' ("Jump:0.6>Run"), "Turn~Run" goes back
-		// when its bool is cleared.
-		static void Machine(GameObject go, MecanimBehaviour fsm, params string[] states)
+		// States for a machine: every state is entered when its bool is set; "Name:seconds>Back" goes
+		// back after the time, "Name~Back" when its bool is cleared, "Name@Bool" is entered by
+		// another bool than its name.
+		static void AddStates(MecanimBehaviour fsm, params string[] states)
 		{
-			RuntimeAnimatorController c = new RuntimeAnimatorController();
+			RuntimeAnimatorController c = fsm.GetComponent<Animator>().runtimeAnimatorController;
 			foreach (string s in states)
 			{
-				string[] p = s.Split(':', '>', '~');
+				string[] p = s.Split(':', '>', '~', '@');
 				fsm.mecanim_states.Add(p[0]);
-				AnimatorControllerState st = c.AddState(p[0], p.Length > 2 ? float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture) : 1f, p.Length > 1 ? p[p.Length - 1] : null);
+				AnimatorControllerState st = c.AddState(p[0], s.Contains(":") ? float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture) : 1f, s.Contains(">") || s.Contains("~") ? p[p.Length - 1] : null);
 				st.returnWhenFalse = s.Contains("~");
+				if (s.Contains("@")) st.parameter = p[1];
 			}
-			Build.Add<Animator>(go, a => a.runtimeAnimatorController = c);
 		}
 
 		static GameObject Book(GameObject parent, string title)

@@ -22,19 +22,9 @@ namespace Host
 		static void Endless(EChunkType world)
 		{
 			Level(new TextAsset(world.ToString(), ""), world);
-			// The world's pieces: the story's straight and left-barred jump, and a slide and a
-			// slide-jump barred the same way.
-			if (Resources.Load("Chunks/NovaPrime_Tangredi_J/Slide") == null)
-			{
-				Piece("Slide", PathType.Slide, EPathCategory.Obstacle, p => Box(p, "triggerSlide", new Vector3(-Lane, 1f, 0f), new Vector3(1f, 2f, 1f)));
-				Piece("Slide_jump", PathType.Slide_jump, EPathCategory.Obstacle, p => Box(p, "triggerJumpSlide", new Vector3(-Lane, 1f, 0f), new Vector3(1f, 2f, 1f)));
-			}
+			// The world's pieces: the story's straight, jump, slide and slide-jump (the left lane barred).
 			foreach (string piece in new[] { "Straight", "Jump", "Slide", "Slide_jump" })
 				Resources.Register(world + "/" + piece, Resources.Load("Chunks/NovaPrime_Tangredi_J/" + piece));
-			// The power-ups EventProcessManager lets the track carry.
-			string[] powerUps = { BonusItem.GePsyche_GelPrefabPath(), BonusItem.GeRanger_Wings_prefabPath(), BonusItem.GeRanger_Shield_prefabPath(), BonusItem.GeCredit_Magnet_prefabPath(), BonusItem.GeHealth_Gel_prefabPath() };
-			for (int i = 0; i < powerUps.Length; i++)
-				if (Resources.Load(powerUps[i]) == null) Pickup(powerUps[i], BonusItem.BonusItemType.kBonusItemPsycheGel + i);
 			GameObject logic = GameObject.Find("GameLogic");
 			LevelGenerator gen = logic.GetComponent<LevelGenerator>();
 			gen.plainPercent = gen.obstaclePercent = 1;

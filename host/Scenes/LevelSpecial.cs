@@ -1,9 +1,9 @@
-// The story levels' special sections and boss (jobs 18, 19), added to a level by Level(): the
-// states the game, camera and hero machines go through there; the track pieces of side view,
-// action sequence, split path, free fall, zip line, wall run and the boss end (blank pieces whose
-// lane groups follow each other along the piece, with the triggers the hero meets); the
-// action-sequence enemy; the boss, the battle's state machine, books, camera rigs and HUD, the
-// boss tutorial and the retry after a death. Chapter 1 mission 3 has them all (its chunk file),
+// The story levels' special sections and boss (jobs 18, 19), added to a level by Level() (the
+// track pieces and the hero's part with the levels' assets): the states the game, camera and hero
+// machines go through there; the track pieces of side view, action sequence, split path, free
+// fall, zip line, wall run and the boss end (blank pieces whose lane groups follow each other
+// along the piece, with the triggers the hero meets); the action-sequence enemy; the boss, the
+// battle's state machine, books, camera rigs and HUD, the boss tutorial and the retry after a death. Chapter 1 mission 3 has them all (its chunk file),
 // and after a death in its boss battle the short track in Levels/TutorialBoss.
 using System;
 using System.IO;
@@ -14,11 +14,8 @@ namespace Host
 {
 	static partial class Scenes
 	{
-		static bool s_SpecialAssets;
-
 		static void LevelSpecial(TextAsset chunks)
 		{
-			if (!s_SpecialAssets) SpecialAssets();
 			GameObject logic = GameObject.Find("GameLogic");
 			AddStates(logic.GetComponent<GameBehaviour>(), "SideView", "ActionSequence", "SplitPath", "EnteringFreeFall", "FreeFall", "ExitingFreeFall", "ZipLine", "BossBattle");
 			AddStates(GameObject.Find("CameraFSM").GetComponent<CameraMechanimBehaviour>(), "SideView", "ActionSequenceView", "FreeFallView", "ZipLineView");
@@ -29,88 +26,41 @@ namespace Host
 			BossBattle();
 		}
 
-		static void SpecialAssets()
+		// The special sections' track pieces (made with the levels' assets).
+		static void SpecialPieces()
 		{
-			s_SpecialAssets = true;
-			Engine.Prefab("HeroSpecials", _ => { HeroSpecials(s_Male); HeroSpecials(s_Female); });
-			SpecialPiece("SideViewStart", PathType.SideViewStart, EPathCategory.Sideview, 1);
-			SpecialPiece("SideViewStraight", PathType.SideViewStraight, EPathCategory.Sideview, 1);
-			SpecialPiece("SideViewEnd", PathType.SideViewEnd, EPathCategory.Sideview, 1);
-			SpecialPiece("ActionSequenceStart", PathType.ActionSequenceStart, EPathCategory.ActionSequence, 1);
-			SpecialPiece("ActionSequenceStraight", PathType.SideViewStraight, EPathCategory.ActionSequence, 1);
-			SpecialPiece("ActionSequenceEnd", PathType.ActionSequenceEnd, EPathCategory.ActionSequence, 1);
-			SpecialPiece("SplitPathStart", PathType.SplitPathStart, EPathCategory.SplitPath, 2);
-			SpecialPiece("SplitPathStraight", PathType.SplitPathStraight, EPathCategory.SplitPath, 1);
-			SpecialPiece("SplitPathEnd", PathType.SplitPathEnd, EPathCategory.SplitPath, 2);
-			SpecialPiece("FreeFallStart", PathType.FreeFallStart, EPathCategory.Freefall, 1);
-			SpecialPiece("FreeFallRockFree", PathType.FreeFallRockFree, EPathCategory.Freefall, 1);
+			Piece("SideViewStart", PathType.SideViewStart, EPathCategory.Sideview, 1);
+			Piece("SideViewStraight", PathType.SideViewStraight, EPathCategory.Sideview, 1);
+			Piece("SideViewEnd", PathType.SideViewEnd, EPathCategory.Sideview, 1);
+			Piece("ActionSequenceStart", PathType.ActionSequenceStart, EPathCategory.ActionSequence, 1);
+			Piece("ActionSequenceStraight", PathType.SideViewStraight, EPathCategory.ActionSequence, 1);
+			Piece("ActionSequenceEnd", PathType.ActionSequenceEnd, EPathCategory.ActionSequence, 1);
+			Piece("SplitPathStart", PathType.SplitPathStart, EPathCategory.SplitPath, 2);
+			Piece("SplitPathStraight", PathType.SplitPathStraight, EPathCategory.SplitPath, 1);
+			Piece("SplitPathEnd", PathType.SplitPathEnd, EPathCategory.SplitPath, 2);
+			Piece("FreeFallStart", PathType.FreeFallStart, EPathCategory.Freefall, 1);
+			Piece("FreeFallRockFree", PathType.FreeFallRockFree, EPathCategory.Freefall, 1);
 			// The hero lands near the end of the fall.
-			SpecialPiece("FreeFallEnd", PathType.FreeFallEnd, EPathCategory.Freefall, 1, p => Box(p, "triggerFreeFallEnd", new Vector3(0f, 1f, 10f), new Vector3(6f, 4f, 2f)));
-			SpecialPiece("Zip_Start", PathType.Zip_Start, EPathCategory.Zipline, 3);
-			SpecialPiece("Zip_Straight", PathType.Zip_Straight, EPathCategory.Zipline, 1);
-			SpecialPiece("Zip_End", PathType.Zip_End, EPathCategory.Zipline, 2, p => Box(p, "triggerEndZipLine", new Vector3(0f, 1f, 5f), new Vector3(6f, 4f, 2f)));
+			Piece("FreeFallEnd", PathType.FreeFallEnd, EPathCategory.Freefall, 1, p => Box(p, "triggerFreeFallEnd", new Vector3(0f, 1f, 10f), new Vector3(6f, 4f, 2f)));
+			Piece("Zip_Start", PathType.Zip_Start, EPathCategory.Zipline, 3);
+			Piece("Zip_Straight", PathType.Zip_Straight, EPathCategory.Zipline, 1);
+			Piece("Zip_End", PathType.Zip_End, EPathCategory.Zipline, 2, p => Box(p, "triggerEndZipLine", new Vector3(0f, 1f, 5f), new Vector3(6f, 4f, 2f)));
 			// The wall along the left lane: a swipe left there, from the left lane, runs on it.
-			SpecialPiece("WallRunLeft", PathType.WallRunLeft, EPathCategory.WallRun, 1, p => Box(p, "EnterWallRunLeft", new Vector3(-Lane, 1f, 0f), new Vector3(1f, 2f, 16f)));
-			SpecialPiece("BossEnd", PathType.BossEnd, EPathCategory.End, 2);
+			Piece("WallRunLeft", PathType.WallRunLeft, EPathCategory.WallRun, 1, p => Box(p, "EnterWallRunLeft", new Vector3(-Lane, 1f, 0f), new Vector3(1f, 2f, 16f)));
+			Piece("BossEnd", PathType.BossEnd, EPathCategory.End, 2);
 		}
 
-		// The hero's states in the special sections and the boss battle; the zip line is held by
-		// the "ZipLine" bool; a hit effect and the free-fall particles.
+		// The hero's states in the special sections and the boss battle (made with the hero's
+		// prefab); the zip line is held by the "ZipLine" bool; a hit effect and the free-fall particles.
 		static void HeroSpecials(GameObject hero)
 		{
-			if (hero.GetComponent<Player>().onHitFx == null) hero.GetComponent<Player>().onHitFx = Build.Go("HitFx", hero, false);
-			if (hero.transform.Find("FreeFallSpeedParticles") == null) Build.Add<ParticleSystem>(Build.Go("FreeFallSpeedParticles", hero));
+			hero.GetComponent<Player>().onHitFx = Build.Go("HitFx", hero, false);
+			Build.Add<ParticleSystem>(Build.Go("FreeFallSpeedParticles", hero));
 			AddStates(hero.GetComponent<PlayerMecanimBehaviour>(), "FreeFall_Jump:0.6>FreeFall", "FreeFall", "FreeFall_Out", "FreeFall_Damage:0.4>FreeFall", "FreeFall_Dead",
 				"ZipLine_IN@ZipLine~ZipLine_OUT", "ZipLine_OUT:0.5>Run", "ZipLine_Damage:0.4>ZipLine_IN", "ZipLine_Dead", "WallRun:1>Run",
 				"ActionSequence_Jump:0.6>Run", "ActionSequence_Slide:0.6>Run", "ActionSequence_Forward:0.3>Run", "ActionSequence_Backward:0.3>Run",
 				"ActionSequence_Damage:0.4>Run", "ActionSequence_Dead", "BossBattleIdle", "BossBattleIntro:1>BossBattleIdle", "BossBattleStartAttack",
 				"BossBattleEndAttack:1>BossBattleIdle", "BossBattleStartDefense", "BossBattleDodge:1>BossBattleIdle", "BossBattleDamage:1>BossBattleIdle", "BossBattleDie");
-		}
-
-		// More states for a machine: "Name:seconds>Back" goes back after the time, "Name~Back" when
-		// its bool is cleared, "Name@Bool" is entered by another bool than its name.
-		static void AddStates(MecanimBehaviour fsm, params string[] states)
-		{
-			RuntimeAnimatorController c = fsm.GetComponent<Animator>().runtimeAnimatorController;
-			foreach (string s in states)
-			{
-				string[] p = s.Split(':', '>', '~', '@');
-				if (fsm.mecanim_states.Contains(p[0])) continue;
-				fsm.mecanim_states.Add(p[0]);
-				AnimatorControllerState st = c.AddState(p[0], s.Contains(":") ? float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture) : 1f, s.Contains(">") || s.Contains("~") ? p[p.Length - 1] : null);
-				st.returnWhenFalse = s.Contains("~");
-				if (s.Contains("@")) st.parameter = p[1];
-			}
-		}
-
-		// A track piece whose lane groups (root, second, third) share its length one after another.
-		static void SpecialPiece(string name, PathType type, EPathCategory category, int groups, Action<GameObject> more = null)
-		{
-			Resources.Register("Chunks/NovaPrime_Tangredi_J/" + name, Engine.Prefab(name, p =>
-			{
-				Build.Add<PathElement>(p, e => { e.Category = category; e.m_type = type; e.bounds = new Vector3(0f, 0f, PieceLength); });
-				Build.Add<PathMesh>(p, m => { m.Category = category; m.m_type = type; m.ZiplineObstacleCenter = m.ZiplineObstacleLeft = m.ZiplineObstacleRight = m.m_plants = new GameObject[0]; });
-				Build.Add<PathInfo>(p);
-				PathSpline spline = Build.Add<PathSpline>(p, s => s.BonusItemSplineRoot = Points(p, "Bonus", 0f, 1f));
-				float length = PieceLength / groups;
-				for (int i = 0; i < groups; i++)
-				{
-					GameObject lanes = Build.Go("Lanes" + i, p);
-					float z = -PieceLength / 2f + i * length;
-					LaneGroup g = Build.Add<LaneGroup>(lanes, x => { x.LaneLeft = LanePoints(lanes, "Left", -Lane, z, length); x.LaneCenter = LanePoints(lanes, "Center", 0f, z, length); x.LaneRight = LanePoints(lanes, "Right", Lane, z, length); });
-					g.Type = i == 0 ? ELaneGroup.ELaneGroupRoot : i == 1 ? ELaneGroup.ELaneGroupSecond : ELaneGroup.ELaneGroupThird;
-					if (i == 0) spline.FirstLaneGroup = g; else if (i == 1) spline.SecondLaneGroup = g; else spline.ThirdLaneGroup = g;
-				}
-				if (more != null) more(p);
-			}));
-		}
-
-		static GameObject LanePoints(GameObject parent, string name, float x, float z, float length)
-		{
-			GameObject s = Build.Go(name, parent);
-			Build.Go("P0", s).transform.localPosition = new Vector3(x, 0f, z);
-			Build.Go("P1", s).transform.localPosition = new Vector3(x, 0f, z + length);
-			return s;
 		}
 
 		// The enemy of the action sequence: it keeps ahead of the hero (its pivot follows him) and
@@ -140,7 +90,7 @@ namespace Host
 		{
 			GameObject boss = Build.Go("Boss");
 			Build.Add<Boss>(boss, b => { b.m_MaxHealth = 3; b.m_SpawnPosition = new Vector3(0f, 0f, 6f); b.m_SpawnRotation = new Vector3(0f, 180f, 0f); b.onHitFx = Build.Go("HitFx", boss, false); });
-			Machine(boss, Build.Add<BossMechanimBehaviour>(boss, m => m.UseAutomatedParamaters = true), "BattleIdle", "BattleStartDefense", "BattleStartAttack",
+			Machine(Build.Add<BossMechanimBehaviour>(boss, m => m.UseAutomatedParamaters = true), "BattleIdle", "BattleStartDefense", "BattleStartAttack",
 				"BattleDamage:1>BattleIdle", "BattleDodge:1>BattleIdle", "BattleEndAttack:1>BattleIdle", "BattleDie");
 			GameObject light = Build.Go("PlayerLight");
 			Build.Add<Light>(light);
@@ -162,7 +112,7 @@ namespace Host
 				x.PlayerAnimInfo = new[] { Build.Add<BossBattleAnimInfo>(battle, i => { i.StartBulletTimePercentage = 25f; i.EndBulletTimePercentage = 80f; i.BulletTimeSpeed = 0.1f; }) };
 				x.BossAnimInfo = x.PlayerAnimInfo;
 			});
-			Machine(battle, b, "Idle", "Intro", "CheckFightStatus", "ShowCutLassSequence", "WaitPlayerInput", "CorrectSequence", "BadSequence", "PlayerWon_Outro", "PlayerLose_Outro", "EndBattle");
+			Machine(b, "Idle", "Intro", "CheckFightStatus", "ShowCutLassSequence", "WaitPlayerInput", "CorrectSequence", "BadSequence", "PlayerWon_Outro", "PlayerLose_Outro", "EndBattle");
 			GameObject books = GameObject.Find("Books");
 			GameObject book = Book(books, "BossBattle");
 			Book(books, "BossBattleFX");
@@ -181,7 +131,7 @@ namespace Host
 			GameObject.Find("HUD").GetComponent<HudManager>().guiBossBattle = hud;
 			Build.Add<HudBossBattle>(hud, h => { h.PlayerHealthBar = HealthNotches(hud, "PlayerHealth", 5); h.BossHealthBar = HealthNotches(hud, "BossHealth", 5); });
 			GameObject names = Build.Go("Names", hud);
-			Build.Add<SRC_HUDBossUpdateNames>(names, n => { n.bossName = Localized(names, "Boss", "BossName_Chapter1"); n.playerName = Build.Label(names, "Player"); });
+			Build.Add<SRC_HUDBossUpdateNames>(names, n => { n.bossName = Build.LocLabel(names, "Boss", "BossName_Chapter1"); n.playerName = Build.Label(names, "Player"); });
 			GameObject cutlass = Build.Go("Cutlass", hud);
 			cutlass.tag = "BossBattleCutlass";
 			for (int i = 1; i <= 4; i++) CutlassElement(cutlass, i < 4 ? "Tap" + i : "Swipe", new Vector3(-1.2f + (i - 1) * 0.8f, -0.5f, 0f), i == 4);
@@ -206,7 +156,7 @@ namespace Host
 		{
 			GameObject rig = Build.Go(name, parent);
 			Build.Go("Slot", Build.Go("Arm", rig));
-			return new[] { Build.Add<Animation>(rig, a => a.AddClip(new AnimationClip(name, seconds))) };
+			return new[] { Build.Clips(rig, seconds, name) };
 		}
 
 		// Notches hp01.. whose "slot" shows a point of health.
@@ -224,7 +174,7 @@ namespace Host
 			GameObject e = Build.Go(name, parent);
 			Build.Label(e, "Area", swipe ? "Swipe" : "Tap").transform.localScale = new Vector3(0.3f, 0.3f, 1f);
 			UIFilledSprite attack = Build.Add<UIFilledSprite>(Build.Go("Attack", e)), defend = Build.Add<UIFilledSprite>(Build.Go("Defend", e));
-			Animation anim = Build.Add<Animation>(e, a => { foreach (string clip in new[] { "HudBoss_FingerButton", "HudBoss_FingerButtonPress", "HudBoss_Swipe", "HudBoss_SwipeDone" }) a.AddClip(new AnimationClip(clip, 0.3f)); });
+			Animation anim = Build.Clips(e, 0.3f, "HudBoss_FingerButton", "HudBoss_FingerButtonPress", "HudBoss_Swipe", "HudBoss_SwipeDone");
 			Build.Add<UICutlassElement>(e, c => c.m_Type = swipe ? UICutlassElement.EElementType.eSlider : UICutlassElement.EElementType.eButton);
 			if (swipe) Build.Add<SRC_FillSwipeButton>(e, f => { f.anim = anim; f.attackTexture = attack; f.defendTexture = defend; f.delta = 0.1f; f.seconds = 0.05f; });
 			else Build.Add<SRC_FillRoundButton>(e, f => { f.anim = anim; f.attackCircle = attack; f.defendCircle = defend; f.delta = 0.1f; f.seconds = 0.05f; });
@@ -234,7 +184,7 @@ namespace Host
 		static GameObject TutorialMessage(GameObject parent, string name, string text)
 		{
 			GameObject m = Build.Label(parent, name, text).gameObject;
-			Build.Add<Animation>(m, a => a.AddClip(new AnimationClip(name, 1f)));
+			Build.Clips(m, 1f, name);
 			m.SetActive(false);
 			return m;
 		}

@@ -9,7 +9,7 @@ namespace Host
 		{
 			Resources.Register("GUI/LoadingBG/loadingBg_0", Engine.Prefab("loadingBg_0", null));
 			GameObject loading = Build.Go("Loading");
-			Build.Add<UILocalize>(Build.Label(loading, "loadingTipText").gameObject);
+			Build.LocLabel(loading, "loadingTipText");
 			Build.Add<SCR_Loading>(loading);
 		}
 	}

@@ -12,7 +12,6 @@ namespace Host
 			Build.Add<GoogleDownloaderInit>(root);
 			Build.Add<SRC_LogosAnimation>(root, a =>
 			{
-				a.logos = root;
 				a.CNLogo = Build.Label(root, "CNLogo", "CN logo").gameObject;
 				a.RalletecLogo = Build.Label(root, "RalletecLogo", "Ralletec logo").gameObject;
 				a.CNLogo.SetActive(false);
@@ -37,7 +36,6 @@ namespace Host
 
 			ShopManagers(Build.Go("ShopManagers"));
 			ProgressManagers(Build.Go("ProgressManagers"));
-			SocialManagers(Build.Go("SocialManagers"));
 		}
 	}
 }

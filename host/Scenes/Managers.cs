@@ -8,31 +8,17 @@ namespace Host
 {
 	static partial class Scenes
 	{
-		// The store's items (scene data) by the ids and names of the catalog (stubs/Plugins/ItemShop/catalog.json): id = index + 1.
-		static readonly string[] s_StoreItems =
-		{
-			"CreditMagnet", "FenixWings", "FenixShield", "HealthGel", "DropZone", "SecondChance", "PsychGel",
-			"GlideJump_Level1", "SlideRoll_Level1", "SmallHealth_Level1", "SmallHealth_Level2", "SmallHealth_Level3",
-			"CutlassDamage_Level1", "CutlassDamage_Level2", "CutlassDamage_Level3", "CutlassDamage_Level4",
-			"DropZoneUpgrade_Level1", "DropZoneUpgrade_Level2", "MagnetBoost_Level1", "MagnetBoost_Level2", "MagnetBoost_Level3",
-			"Meditation_Level1", "Meditation_Level2", "Meditation_Level3", "Meditation_Level4", "Meditation_Level5",
-			"NaviBandLvl1", "NaviBandLvl2", "NaviBandLvl3", "NaviBandLvl4", "NaviBandLvl5",
-			"MarathonLvl1", "MarathonLvl2", "MarathonLvl3", "MarathonLvl4", "MarathonLvl5",
-			"KitaiSkin", "CypherSkin", "CreditBooster",
-			"gems10", "gems20", "gems50", "gems100", "gems1000", "offergems20", "offergems50", "offergems100", "starterpack",
-		};
-
-		static partial void ShopManagers(GameObject root)
+		// The store's items (scene data), one for each entry of the catalog (stubs/Plugins/ItemShop/catalog.json), by its id and name.
+		static void ShopManagers(GameObject root)
 		{
 			Build.Add<StoreManager>(root);
 			Build.Add<StorePurchase>(root);
-			for (int i = 0; i < s_StoreItems.Length; i++)
+			foreach (ItemShop.Item item in ItemShop.ItemShopManager.GetAllItems())
 			{
-				string name = s_StoreItems[i];
-				string[] part = name.Split('_');
+				string name = item.Name;
 				Build.Add<StoreItem>(Build.Go(name, root), s =>
 				{
-					s.m_ItemID = s.m_AndroidItemID = i + 1;
+					s.m_AndroidItemID = item.Id;
 					s.m_Name1 = s.m_Name2 = name;
 					if (Enum.TryParse(name, out s.m_ConsumableType)) s.m_Type = EStoreElementType.Consumable;
 					else if (Enum.TryParse(name, out s.m_UnlockType)) s.m_Type = EStoreElementType.Unlock;
@@ -40,6 +26,7 @@ namespace Host
 					else if (Enum.TryParse(name, out s.m_GemsPackType)) s.m_Type = EStoreElementType.GemsPack;
 					else
 					{
+						string[] part = name.Split('_');
 						s.m_Type = EStoreElementType.Upgrade;
 						s.m_UpgradeType = (Upgrade.EType)Enum.Parse(typeof(Upgrade.EType), part[0]);
 						s.m_UpgradeLevel = (Upgrade.ELevel)Enum.Parse(typeof(Upgrade.ELevel), part[1]);
@@ -48,7 +35,7 @@ namespace Host
 			}
 		}
 
-		static partial void ProgressManagers(GameObject root)
+		static void ProgressManagers(GameObject root)
 		{
 			// Today's challenge is one of these (targets and rewards are scene data).
 			GameObject daily = Build.Go("DailyChallenges", root);

@@ -8,14 +8,14 @@ namespace Host
 {
 	static partial class Scenes
 	{
-		static partial void MenuLevels(GameObject ui)
+		static void MenuLevels(SRC_MainMenu menu, GameObject story, GameObject endless, GameObject store)
 		{
-			GameObject story = MenuPanel("Story"), endless = MenuPanel("Endless");
+			GameObject ui = menu.gameObject;
 			Build.Add<MenusGOHelper>(Build.Go("MenusGOHelper", ui), h =>
 			{
 				h.StoryModeMenu = story;
 				h.MarathonModeMenu = endless;
-				h.StoreMenu = MenuPanel("Store");
+				h.StoreMenu = store;
 			});
 			MenuInput(ui);
 			ChapterWheel(story);
@@ -23,30 +23,21 @@ namespace Host
 			SRC_PopUpMarathonUnlocked popUp = UnlockPopUp(endless);
 			var marathon = new UIMenuMarathonButton[5];
 			for (int i = 0; i < 5; i++) marathon[i] = MarathonButton(endless, i + 1, popUp);
-			// SRC_MainMenu (built with the main menu) checks these buttons' locks at its Start.
-			foreach (SRC_MainMenu m in ui.GetComponentsInChildren<SRC_MainMenu>(true)) LinkMarathon(m, marathon);
+			// SRC_MainMenu checks these buttons' locks at its Start.
+			menu.MarathonLvl1 = marathon[0]; menu.MarathonLvl2 = marathon[1]; menu.MarathonLvl3 = marathon[2]; menu.MarathonLvl4 = marathon[3]; menu.MarathonLvl5 = marathon[4];
 		}
 
-		static void LinkMarathon(SRC_MainMenu m, UIMenuMarathonButton[] b)
+		// The InputManager and its FingerGestures recognizers (the menu's, and a level's: parent
+		// null); the area delegate lets a gesture begin on a widget the wheel registers (through
+		// the "2D UICamera").
+		static void MenuInput(GameObject parent)
 		{
-			m.MarathonLvl1 = b[0]; m.MarathonLvl2 = b[1]; m.MarathonLvl3 = b[2]; m.MarathonLvl4 = b[3]; m.MarathonLvl5 = b[4];
-		}
-
-		// The InputManager and its FingerGestures recognizers; the area delegate lets a gesture
-		// begin on a widget the wheel registers (through the "2D UICamera").
-		static void MenuInput(GameObject ui)
-		{
-			GameObject go = Build.Go("InputManager", ui);
+			GameObject go = Build.Go("InputManager", parent);
 			Build.Add<com.sellaria.InputManager>(go);
 			AreaGestureRecognizerDelegate area = Build.Add<AreaGestureRecognizerDelegate>(go);
 			Build.Add<SwipeRecognizer>(go, r => r.Delegate = area);
 			Build.Add<DragRecognizer>(go, r => r.Delegate = area);
 			Build.Add<TapRecognizer>(go, r => r.Delegate = area);
-		}
-
-		static UILocalize LocLabel(GameObject parent, string name, string key = "")
-		{
-			return Build.Add<UILocalize>(Build.Label(parent, name).gameObject, l => l.key = key);
 		}
 
 		static void ChapterWheel(GameObject story)
@@ -71,12 +62,12 @@ namespace Host
 			rot.SwipeArea.transform.localScale = new Vector3(10000, 10000, 1);
 
 			GameObject brief = Build.Go("Brief", story);
-			rot.levelTitle = LocLabel(brief, "Title");
-			rot.levelBrief = LocLabel(brief, "Text");
+			rot.levelTitle = Build.LocLabel(brief, "Title");
+			rot.levelBrief = Build.LocLabel(brief, "Text");
 			GameObject unlock = Build.Go("Unlock", story);
-			rot.unlockLevel_Title = LocLabel(unlock, "Title");
-			rot.unlockLevel = LocLabel(unlock, "Hint");
-			rot.unlockLevel_Boss = LocLabel(unlock, "Boss");
+			rot.unlockLevel_Title = Build.LocLabel(unlock, "Title");
+			rot.unlockLevel = Build.LocLabel(unlock, "Hint");
+			rot.unlockLevel_Boss = Build.LocLabel(unlock, "Boss");
 
 			// "0N Button Lvl": mission N, shown "Normal" (tap: select it, read its brief) or
 			// "Selected" (tap: start it); "05 Button Lvl" is looked up and hidden by the wheel.
@@ -115,8 +106,8 @@ namespace Host
 			GameObject v = Build.Go(name, lvl);
 			v.AddComponent<BoxCollider>();
 			GameObject font = Build.Go("Font_Resize1", v);
-			if (n == 1 || n == 2) LocLabel(font, "Title", "LevelSelection_But_Mission" + (n + 1));
-			chapter = LocLabel(font, "Chapter");
+			if (n == 1 || n == 2) Build.LocLabel(font, "Title", "LevelSelection_But_Mission" + (n + 1));
+			chapter = Build.LocLabel(font, "Chapter");
 			return v;
 		}
 
@@ -124,7 +115,7 @@ namespace Host
 		{
 			GameObject go = Build.Go("UnlockPopUp", endless, false);
 			SRC_PopUpMarathonUnlocked p = Build.Add<SRC_PopUpMarathonUnlocked>(go);
-			p.m_ChapterName = LocLabel(go, "Chapter");
+			p.m_ChapterName = Build.LocLabel(go, "Chapter");
 			p.m_ButtonCredits = Build.Button<UIUnlockLevelButton>(go, "BuyWithCoins", b => { b.m_Type = UIUnlockLevelButton.EType.BuyWithCredits; b.m_RelatedPopUp = p; }).gameObject;
 			p.m_CreditPriceLabel = Build.Label(p.m_ButtonCredits, "Price");
 			p.m_ButtonJewels = Build.Button<UIUnlockLevelButton>(go, "BuyWithGems", b => { b.m_Type = UIUnlockLevelButton.EType.BuyWithJewels; b.m_RelatedPopUp = p; }).gameObject;
@@ -140,9 +131,9 @@ namespace Host
 				b.m_Level = Unlock.EType.MarathonLvl1 + (n - 1);
 				b.m_BuyPopUp = popUp;
 				b.m_Button = Build.Add<UISprite>(Build.Go("Button", b.gameObject, false));
-				LocLabel(b.m_Button.gameObject, "Title", "Endless_0" + n);
+				Build.LocLabel(b.m_Button.gameObject, "Title", "Endless_0" + n);
 				b.m_LockButton = Build.Add<UISprite>(Build.Go("Lock", b.gameObject));
-				LocLabel(b.m_LockButton.gameObject, "Title", "StoreItem_Unlo_MarathonLvl" + n + "_Description");
+				Build.LocLabel(b.m_LockButton.gameObject, "Title", "StoreItem_Unlo_MarathonLvl" + n + "_Description");
 			});
 		}
 	}

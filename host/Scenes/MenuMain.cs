@@ -1,7 +1,8 @@
 // The "menu" scene's main parts: the NGUI root with the 2D UICamera, SRC_MainMenu with its "SoundFX"
 // cookery book, the main menu buttons, character selection, Ranger HQ, settings and language, the
-// popups, and the back key (BackButtonManager_Menu) on each panel. Other areas fill their panels
-// through the hooks.
+// popups, and the back key (BackButtonManager_Menu) on each panel. The panels' other parts are
+// built by MenuLevels, MenuShop and MenuSocial.
+using System;
 using UnityEngine;
 using BackFn = BackButtonManager_Menu.ButtonFunction;
 using Sound = Recipe.ERecipeName;
@@ -12,26 +13,27 @@ namespace Host
 	{
 		static void Menu()
 		{
-			s_MenuUi = Build.Go("UI Root");
-			Build.Add<UICamera>(Build.Go("2D UICamera", s_MenuUi).AddComponent<Camera>().gameObject);
+			GameObject ui = Build.Go("UI Root");
+			Build.Add<UICamera>(Build.Go("2D UICamera", ui).AddComponent<Camera>().gameObject);
 			Resources.Register("GUI/Font/FNT_Play", Engine.Prefab("FNT_Play", f => f.AddComponent<UIFont>()));
 			Resources.Register("GUI/Font/FNT_Cine", Engine.Prefab("FNT_Cine", f => f.AddComponent<UIFont>()));
-			// Made first so that its back key sees a panel only when it was open at the frame's start.
-			GameObject main = MenuPanel("Main"), story = MenuPanel("Story"), endless = MenuPanel("Endless");
-			GameObject hq = MenuPanel("RangerHQ"), store = MenuPanel("Store"), settings = MenuPanel("Settings");
-			GameObject chars = MenuPanel("CharacterSelection"), popups = MenuPanel("Popups");
-			popups.SetActive(true);
+			// The panels (all inactive but "Popups"), made first so that its back key sees a panel only
+			// when it was open at the frame's start.
+			Func<string, GameObject> panel = name => Build.Go(name, ui, false);
+			GameObject main = panel("Main"), story = panel("Story"), endless = panel("Endless");
+			GameObject hq = panel("RangerHQ"), store = panel("Store"), settings = panel("Settings");
+			GameObject chars = panel("CharacterSelection"), popups = Build.Go("Popups", ui);
 			GameObject exit = MenuPopup(popups, "ExitPopUp", "Exit the game?");
 			Build.Button<UIButtonOnClick>(exit, "Yes", b => b.function = EUIButtonFunctions.Quit);
 			MenuClose(exit, "No");
 
-			SRC_MainMenu menu = Build.Add<SRC_MainMenu>(s_MenuUi, m =>
+			SRC_MainMenu menu = Build.Add<SRC_MainMenu>(ui, m =>
 			{
 				m.mainMenu = main; m.storyMode = story; m.endlessMode = endless; m.rangerHQ = hq;
 				m.store = store; m.configuration = settings; m.charSelection = chars;
 				m.m_PopUpServerDown = MenuPopup(popups, "ServerDown", "");
-				Build.Add<UILocalize>(Build.Label(m.m_PopUpServerDown, "Title", "Sorry").gameObject);
-				Build.Add<UILocalize>(Build.Label(m.m_PopUpServerDown, "Description", "PopUp_Title_ServerDown").gameObject);
+				Build.LocLabel(m.m_PopUpServerDown, "Title", "Sorry");
+				Build.LocLabel(m.m_PopUpServerDown, "Description", "PopUp_Title_ServerDown");
 				MenuClose(m.m_PopUpServerDown, "OK");
 				m.m_PopUpWaiting = MenuPopup(popups, "Waiting", "Please wait...", false);
 			});
@@ -43,9 +45,9 @@ namespace Host
 			MenuBack(story, BackFn.Game, main);
 			MenuBack(endless, BackFn.Game, main);
 
-			MenuLevels(s_MenuUi);
-			MenuShop(s_MenuUi);
-			MenuSocial(s_MenuUi);
+			MenuLevels(menu, story, endless, store);
+			MenuShop(menu, main, store, popups);
+			MenuSocial(ui, main);
 		}
 
 		// The book the menu's scripts play their sounds from: one recipe (an audio step) per sound.
@@ -67,7 +69,7 @@ namespace Host
 			GameObject store, GameObject settings, GameObject chars, GameObject exit)
 		{
 			menu.nickNameLabel = Build.Label(main, "Name");
-			menu.rankLabel = Build.Add<UILocalize>(Build.Label(main, "Rank").gameObject);
+			menu.rankLabel = Build.LocLabel(main, "Rank");
 			Build.Button<SRC_RangerProfile>(main, "Story", p => { p.CreateRanger = chars; p.LevelSelection = story; p.MainMenu = main; });
 			menu.endlessModePanel = MenuToggle(main, "Endless", endless, main).gameObject;
 			menu.rangerHQPanel = MenuMainButton(main, "RangerHQ", UIMainMenuButton.EType.RangerHQ, hq);
@@ -99,8 +101,8 @@ namespace Host
 		{
 			Build.Add<HudRangerHQ>(hq, h =>
 			{
-				h.rankLabel = Build.Add<UILocalize>(Build.Label(hq, "Rank").gameObject);
-				h.nextRankLabel = Build.Add<UILocalize>(Build.Label(hq, "NextRank").gameObject);
+				h.rankLabel = Build.LocLabel(hq, "Rank");
+				h.nextRankLabel = Build.LocLabel(hq, "NextRank");
 				h.xpOwned = Build.Label(hq, "XP");
 				h.xpNeeded = Build.Label(hq, "XPNeeded");
 				h.creditsBalanceLabel = Build.Label(hq, "Coins");
@@ -164,15 +166,15 @@ namespace Host
 			return go;
 		}
 
-		// A button of a popup that closes it (UIButtonManager's Close, which also clears PopUpState).
-		static void MenuClose(GameObject popup, string name)
+		// A button of a popup that closes it (UIButtonManager's Close, by the popup's name, which also clears PopUpState).
+		static GameObject MenuClose(GameObject popup, string name)
 		{
-			Build.Button<UIButtonOnClick>(popup, name, b => { b.function = EUIButtonFunctions.Close; b.parameter = popup.name; });
+			return Build.Button<UIButtonOnClick>(popup, name, b => { b.function = EUIButtonFunctions.Close; b.parameter = popup.name; }).gameObject;
 		}
 
-		static void MenuBack(GameObject panel, BackFn fn, GameObject back, GameObject popup = null)
+		static BackButtonManager_Menu MenuBack(GameObject panel, BackFn fn, GameObject back, GameObject popup = null)
 		{
-			Build.Add<BackButtonManager_Menu>(panel, b =>
+			return Build.Add<BackButtonManager_Menu>(panel, b =>
 			{
 				b.myFunction = fn; b.guiCurrentScreen = panel; b.guiBackButton = back; b.guiPopUpScreen = popup;
 			});

@@ -9,9 +9,9 @@ namespace Host
 {
 	static partial class Scenes
 	{
-		static partial void MenuSocial(GameObject ui)
+		static void MenuSocial(GameObject ui, GameObject main)
 		{
-			GameObject main = MenuPanel("Main"), fb = MenuPanel("Facebook");
+			GameObject fb = Build.Go("Facebook", ui, false);
 
 			// Facebook panel: the leaderboard table, its popup (connect? yes/no), log out, back.
 			GameObject popup = Build.Go("FacebookPopup", fb, false);
@@ -21,17 +21,17 @@ namespace Host
 			GameObject table = Build.Go("Table", fb);
 			Build.Add<UITable>(table);
 			Build.Add<FacebookFriendListRepositionTable>(table);
-			GameObject row = SocialRow(), loading = Engine.Prefab("Loading", go => Build.Label(go, "Text", "..."));
+			GameObject row = SocialRow(), loading = SocialLoading();
 			GameObject noFriends = Build.Label(fb, "NoFriends", "No friends").gameObject, gift = Build.Label(fb, "GiftCoins", "+50").gameObject;
 			Build.Button<FacebookLogout>(fb, "Logout", l => l.popup = popup);
 			Build.Button<FacebookFriendListButton>(fb, "Friends");
-			SocialShowHide(fb, "Back", main, fb);
+			MenuToggle(fb, "Back", main, fb);
 
 			// Name badge on the main panel; the leaderboard button opens the panel.
 			GameObject badge = Build.Go("FacebookBadge", main);
 			UILabel badgeName = Build.Label(badge, "Name");
 			Build.Add<FacebookWidget>(Build.Go("FacebookWidget", main), w => { w.m_widget = badge; w.name_field = badgeName; });
-			Build.Add<FacebookShowLeaderboard>(SocialShowHide(main, "FacebookButton", fb, main).gameObject);
+			Build.Add<FacebookShowLeaderboard>(MenuToggle(main, "FacebookButton", fb, main).gameObject);
 
 			// The Facebook handlers live on an object that is always active, so they hear the login events.
 			GameObject fbMenu = Build.Go("FacebookMenu", ui);
@@ -50,8 +50,7 @@ namespace Host
 
 			// Free gems video: the no-video popup and the gem count.
 			GameObject gemsPopup = Build.Go("FreeGemsPopup", main, false);
-			UILabel title = Build.Label(gemsPopup, "Title"), message = Build.Label(gemsPopup, "Message");
-			Build.Add<UILocalize>(message.gameObject);
+			UILabel title = Build.Label(gemsPopup, "Title"), message = Build.LocLabel(gemsPopup, "Message").GetComponent<UILabel>();
 			SocialHide(gemsPopup, "Close", gemsPopup);
 			UILabel gems = Build.Label(main, "Gems");
 			Build.Add<SRC_PlayerBalance>(gems.gameObject, b => b.m_Currency = SRC_PlayerBalance.ECurrency.Jewels);
@@ -68,8 +67,7 @@ namespace Host
 			more.MoreGamesNotification = Build.Label(more.gameObject, "Badge").gameObject;
 			Build.Button<UIRateUsButton>(main, "RateUs");
 			Build.Button<SRC_GoToWebsiteLink>(main, "Website", w => w.url = "https://website.example/game");
-			Animation notes = Build.Add<Animation>(Build.Go("NotificationsPanel", main));
-			notes.AddClip(new AnimationClip("Notifications", 0.5f));
+			Animation notes = Build.Clips(Build.Go("NotificationsPanel", main), 0.5f, "Notifications");
 			Build.Button<SRC_NotificationsButton>(main, "Notifications", n => n.anim = notes);
 
 			// Cheats: the manager and a button for each cheat the jobs name.
@@ -103,7 +101,7 @@ namespace Host
 				m.FacebookPostRewardCreditsLabel = Build.Label(root, "ShareReward");
 				m.facebookGemRewardGO = reward; m.popup_dialog = popup; m.popup_text = text;
 				m.yesButton = yes.gameObject; m.noButton = no; m.closeButton = close; m.FB_Share_Btn = share.gameObject;
-				m.table = table; m.friend_prefab = SocialRow(); m.loading = Engine.Prefab("Loading", go => Build.Label(go, "Text", "..."));
+				m.table = table; m.friend_prefab = SocialRow(); m.loading = SocialLoading();
 				m.no_friends = Build.Label(board, "NoFriends", "No friends").gameObject;
 				m.leaderboardName = Build.Label(board, "LeaderboardName");
 				m.GiftCoinsObj = Build.Label(board, "GiftCoins", "+50").gameObject;
@@ -120,10 +118,10 @@ namespace Host
 			return Engine.Prefab("FriendRow", go => { Build.Label(go, "Name"); Build.Label(go, "Ranking"); Build.Label(go, "Score"); });
 		}
 
-		// A button that shows one panel and hides another.
-		static SRC_ShowAndHide SocialShowHide(GameObject parent, string name, GameObject show, GameObject hide)
+		// What a leaderboard shows while it loads (prefab).
+		static GameObject SocialLoading()
 		{
-			return Build.Button<SRC_ShowAndHide>(parent, name, s => { s.ShowItems = new[] { show }; s.HideItems = new[] { hide }; });
+			return Engine.Prefab("Loading", go => Build.Label(go, "Text", "..."));
 		}
 
 		// A button that hides target.

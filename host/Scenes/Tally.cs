@@ -7,7 +7,7 @@ namespace Host
 {
 	static partial class Scenes
 	{
-		static partial void RegisterTally()
+		static void RegisterTally()
 		{
 			Engine.RegisterScene("tally", () => Tally(false));
 			Engine.RegisterScene("tally_tutorial", () => Tally(true));
@@ -21,7 +21,7 @@ namespace Host
 			Animation logo = TallyAnimation(rankUp, "Logo", "Tally_RankUp_Logo", false);
 			Animation text = TallyAnimation(rankUp, "Text", "Tally_RankUp", true);
 			Animation items = TallyAnimation(rankUp, "Rewards", "PopUp_DailySupplyCrate_Items", false);
-			Build.Add<UILocalize>(Build.Label(logo.gameObject, "Title").gameObject, l => l.key = "Tally_RankUp");
+			Build.LocLabel(logo.gameObject, "Title", "Tally_RankUp");
 			logo.gameObject.AddComponent<BoxCollider>();
 			Build.Add<SRC_TallyRankUp>(logo.gameObject, r => { r.logoRankUp = logo; r.blackTextRankUp = text; r.itemsRankUp = items; });
 
@@ -29,19 +29,18 @@ namespace Host
 			SRC_PopUpTallyFTUEStore ftue = Build.Add<SRC_PopUpTallyFTUEStore>(popup, p =>
 			{
 				p.m_CoinsQuantityLabel = Build.Label(popup, "Coins");
-				p.m_DescriptionLabel = Build.Add<UILocalize>(Build.Label(popup, "Description").gameObject);
+				p.m_DescriptionLabel = Build.LocLabel(popup, "Description");
 				p.m_FTUE1_DescriptionLocalizerKey = "Tutorial_Store_01_Welcome";
-				p.m_FTUE2_DescriptionLocalizerKey = "Tutorial_Store_02_Welcome";
 			});
 			Build.Button<UIButtonOnClick>(popup, "Accept", b => b.function = EUIButtonFunctions.AcceptFTUEStore);
 			Build.Button<UIButtonOnClick>(popup, "Cancel", b => b.function = EUIButtonFunctions.CancelFTUEStore);
 
 			Build.Add<TallyHudManager>(ui, t =>
 			{
-				t.rankLabel = Build.Add<UILocalize>(Build.Label(ui, "Rank").gameObject);
-				t.nextRankTitle = Build.Add<UILocalize>(Build.Label(ui, "NextRankTitle").gameObject, l => l.key = "Tally_NextRank");
-				t.nextRank = Build.Add<UILocalize>(Build.Label(ui, "NextRank").gameObject);
-				t.nextRankAnim = Build.Add<UILocalize>(Build.Label(text.gameObject, "Rank").gameObject);
+				t.rankLabel = Build.LocLabel(ui, "Rank");
+				t.nextRankTitle = Build.LocLabel(ui, "NextRankTitle", "Tally_NextRank");
+				t.nextRank = Build.LocLabel(ui, "NextRank");
+				t.nextRankAnim = Build.LocLabel(text.gameObject, "Rank");
 				t.nickNameLabel = Build.Label(ui, "Name");
 				t.timeLabel = Build.Label(time, "Time");
 				t.distanceLabel = Build.Label(distance, "Distance");
@@ -77,9 +76,7 @@ namespace Host
 
 		static Animation TallyAnimation(GameObject parent, string name, string clip, bool active)
 		{
-			Animation a = Build.Add<Animation>(Build.Go(name, parent, active));
-			a.AddClip(new AnimationClip(clip, 0.5f));
-			return a;
+			return Build.Clips(Build.Go(name, parent, active), 0.5f, clip);
 		}
 
 		// A tally button (UIButton: the tally turns its collider on and off); an UIButtonOnClick is given its function.

@@ -6,19 +6,15 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Light light { get { return GetComponent<Light>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 
 	public sealed partial class GameObject
 	{
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
@@ -27,7 +23,6 @@ namespace UnityEngine
 	{
 		public int GetChildCount() { return childCount; }
 		// Consistent with TransformPoint: position, rotation and lossy scale.
-		public Matrix4x4 localToWorldMatrix { get { return Matrix4x4.TRS(position, rotation, lossyScale); } }
-		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
+		public Matrix4x4 worldToLocalMatrix { get { return Matrix4x4.TRS(position, rotation, lossyScale).inverse; } }
 	}
 }

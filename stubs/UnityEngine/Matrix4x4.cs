@@ -43,26 +43,6 @@ namespace UnityEngine
 		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
 		public static Matrix4x4 identity { get { Matrix4x4 m = new Matrix4x4(); m.m00 = m.m11 = m.m22 = m.m33 = 1f; return m; } }
 
-		public void SetColumn(int i, Vector4 v) { this[0, i] = v.x; this[1, i] = v.y; this[2, i] = v.z; this[3, i] = v.w; }
-
-		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
-		{
-			Matrix4x4 r = new Matrix4x4();
-			for (int i = 0; i < 4; i++)
-				for (int j = 0; j < 4; j++)
-					r[i, j] = a[i, 0] * b[0, j] + a[i, 1] * b[1, j] + a[i, 2] * b[2, j] + a[i, 3] * b[3, j];
-			return r;
-		}
-
-		public static Vector4 operator *(Matrix4x4 m, Vector4 v)
-		{
-			return new Vector4(
-				m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03 * v.w,
-				m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13 * v.w,
-				m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23 * v.w,
-				m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
-		}
-
 		public Vector3 MultiplyPoint(Vector3 p)
 		{
 			Vector3 r = MultiplyPoint3x4(p);
@@ -78,28 +58,15 @@ namespace UnityEngine
 				m20 * p.x + m21 * p.y + m22 * p.z + m23);
 		}
 
-		public Vector3 MultiplyVector(Vector3 v)
-		{
-			return new Vector3(
-				m00 * v.x + m01 * v.y + m02 * v.z,
-				m10 * v.x + m11 * v.y + m12 * v.z,
-				m20 * v.x + m21 * v.y + m22 * v.z);
-		}
-
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
 			Matrix4x4 m = identity;
 			Vector3 cx = q * new Vector3(s.x, 0, 0), cy = q * new Vector3(0, s.y, 0), cz = q * new Vector3(0, 0, s.z);
-			m.SetColumn(0, new Vector4(cx.x, cx.y, cx.z, 0));
-			m.SetColumn(1, new Vector4(cy.x, cy.y, cy.z, 0));
-			m.SetColumn(2, new Vector4(cz.x, cz.y, cz.z, 0));
-			m.SetColumn(3, new Vector4(pos.x, pos.y, pos.z, 1));
+			m.m00 = cx.x; m.m10 = cx.y; m.m20 = cx.z;
+			m.m01 = cy.x; m.m11 = cy.y; m.m21 = cy.z;
+			m.m02 = cz.x; m.m12 = cz.y; m.m22 = cz.z;
+			m.m03 = pos.x; m.m13 = pos.y; m.m23 = pos.z;
 			return m;
-		}
-
-		public Matrix4x4 transpose
-		{
-			get { Matrix4x4 r = new Matrix4x4(); for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) r[i, j] = this[j, i]; return r; }
 		}
 
 		// Gauss-Jordan with partial pivoting; a singular matrix gives zero, as Unity's.
@@ -128,12 +95,6 @@ namespace UnityEngine
 				for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) m[i, j] = (float)a[i, j + 4];
 				return m;
 			}
-		}
-
-		public override string ToString()
-		{
-			return string.Format("{0:F5}\t{1:F5}\t{2:F5}\t{3:F5}\n{4:F5}\t{5:F5}\t{6:F5}\t{7:F5}\n{8:F5}\t{9:F5}\t{10:F5}\t{11:F5}\n{12:F5}\t{13:F5}\t{14:F5}\t{15:F5}\n",
-				m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33);
 		}
 	}
 }

@@ -28,11 +28,10 @@ namespace UnityEngine
 			}
 		}
 
-		internal static Bounds AxisBox(Vector3 center, float radius, float height, int direction)
+		// An upright capsule's box.
+		internal static Bounds AxisBox(Vector3 center, float radius, float height)
 		{
-			Vector3 size = new Vector3(radius * 2f, radius * 2f, radius * 2f);
-			size[direction] = Math.Max(height, radius * 2f);
-			return new Bounds(center, size);
+			return new Bounds(center, new Vector3(radius * 2f, Math.Max(height, radius * 2f), radius * 2f));
 		}
 
 		static Collider() { Engine.PreUpdate += Triggers.Pass; }
@@ -50,8 +49,7 @@ namespace UnityEngine
 		public Vector3 center;
 		public float radius = 0.5f;
 		public float height = 2f;
-		public int direction = 1;
-		internal override Bounds LocalBox { get { return AxisBox(center, radius, height, direction); } }
+		internal override Bounds LocalBox { get { return AxisBox(center, radius, height); } }
 	}
 
 	public partial class CharacterController : Collider
@@ -59,14 +57,10 @@ namespace UnityEngine
 		public Vector3 center;
 		public float radius = 0.5f;
 		public float height = 2f;
-		internal override Bounds LocalBox { get { return AxisBox(center, radius, height, 1); } }
+		internal override Bounds LocalBox { get { return AxisBox(center, radius, height); } }
 	}
 
-	public partial class Collision
-	{
-		public Collider collider;
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-	}
+	public partial class Collision { }
 
 	internal static class Triggers
 	{

@@ -1,9 +1,9 @@
-// Stand-in for the Unity engine's device side (SystemInfo, iPhone, SleepTimeout, Android JNI): a well-equipped Android device, no Java.
+// Stand-in for the Unity engine's device side (SystemInfo, iPhoneGeneration, SleepTimeout, Android JNI): a well-equipped Android device, no Java.
 using System;
 
 namespace UnityEngine
 {
-	public enum DeviceType { Unknown, Handheld, Console, Desktop }
+	public enum DeviceType { Handheld = 1 }
 
 	public sealed partial class SystemInfo
 	{
@@ -13,17 +13,7 @@ namespace UnityEngine
 		public static DeviceType deviceType { get { return DeviceType.Handheld; } }
 	}
 
-	public enum iPhoneGeneration
-	{
-		Unknown, iPhone, iPhone3G, iPhone3GS, iPodTouch1Gen, iPodTouch2Gen, iPodTouch3Gen, iPad1Gen, iPhone4, iPodTouch4Gen,
-		iPad2Gen, iPhone4S, iPad3Gen, iPhone5, iPodTouch5Gen, iPadMini1Gen, iPad4Gen, iPhone5C, iPhone5S,
-		iPhoneUnknown = 10001, iPadUnknown = 10002, iPodTouchUnknown = 10003
-	}
-
-	public sealed partial class iPhone
-	{
-		public static iPhoneGeneration generation { get { return iPhoneGeneration.Unknown; } }
-	}
+	public enum iPhoneGeneration { Unknown }
 
 	public sealed partial class SleepTimeout
 	{
@@ -31,13 +21,11 @@ namespace UnityEngine
 		public const int SystemSetting = -2;
 	}
 
-	public partial class AndroidJavaClass : IDisposable
+	public partial class AndroidJavaClass
 	{
 		public AndroidJavaClass(string className) { }
 		public IntPtr GetRawClass() { return IntPtr.Zero; }
-		public void CallStatic(string methodName, params object[] args) { }
 		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
-		public void Dispose() { }
 	}
 
 	public sealed partial class AndroidJNI

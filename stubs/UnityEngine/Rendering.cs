@@ -4,45 +4,31 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public partial class Shader : Object
-	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
-	}
+	public partial class Shader : Object { }
 
-	public partial class Texture : Object
-	{
-		public int width { get; set; }
-		public int height { get; set; }
-	}
+	public partial class Texture : Object { }
 
-	public partial class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
+	public partial class Texture2D : Texture { }
 
 	public partial class Material : Object
 	{
 		readonly Dictionary<string, object> m_Props = new Dictionary<string, object>();
-		public Shader shader;
 
-		public Material(Shader shader) { this.shader = shader; }
+		public Material(Shader shader) { }
 		public Material(Material source)
 		{
 			if (source == null) return;
 			name = source.name;
-			shader = source.shader;
 			foreach (KeyValuePair<string, object> kv in source.m_Props) m_Props[kv.Key] = kv.Value;
 		}
 
 		T Get<T>(string prop, T fallback) { object v; return m_Props.TryGetValue(prop, out v) && v is T ? (T)v : fallback; }
 
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
 		public void SetColor(string prop, Color c) { m_Props[prop] = c; }
 		public Color GetColor(string prop) { return Get(prop, Color.white); }
 		public void SetFloat(string prop, float v) { m_Props[prop] = v; }
-		public float GetFloat(string prop) { return Get(prop, 0f); }
 		public void SetTexture(string prop, Texture t) { m_Props[prop] = t; }
 		public Texture GetTexture(string prop) { return Get<Texture>(prop, null); }
 		public void SetTextureOffset(string prop, Vector2 v) { m_Props[prop + "_ST.offset"] = v; }
@@ -60,8 +46,8 @@ namespace UnityEngine
 
 	public partial class MeshFilter : Component
 	{
-		public Mesh sharedMesh;
-		public Mesh mesh { get { if (sharedMesh == null) sharedMesh = new Mesh(); return sharedMesh; } set { sharedMesh = value; } }
+		Mesh m_Mesh;
+		public Mesh mesh { get { if (m_Mesh == null) m_Mesh = new Mesh(); return m_Mesh; } }
 	}
 
 	public partial class Renderer : Component
@@ -72,20 +58,15 @@ namespace UnityEngine
 
 		public bool enabled { get { return m_RendererEnabled; } set { m_RendererEnabled = value; } }
 
-		public Material sharedMaterial
-		{
-			get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
-			set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; }
-		}
-		public Material[] sharedMaterials { get { return m_Materials; } set { m_Materials = value ?? new Material[0]; m_OwnMaterials = false; } }
+		// For the host: the materials the renderer shares with others.
+		public Material[] sharedMaterials { set { m_Materials = value ?? new Material[0]; m_OwnMaterials = false; } }
 
 		// As in Unity, reading material(s) gives this renderer its own copies.
 		public Material material
 		{
 			get { OwnMaterials(); if (m_Materials.Length == 0) m_Materials = new Material[] { new Material((Shader)null) }; return m_Materials[0]; }
-			set { sharedMaterial = value; }
 		}
-		public Material[] materials { get { OwnMaterials(); return m_Materials; } set { sharedMaterials = value; m_OwnMaterials = true; } }
+		public Material[] materials { get { OwnMaterials(); return m_Materials; } }
 
 		void OwnMaterials()
 		{
@@ -100,7 +81,7 @@ namespace UnityEngine
 	public partial class MeshRenderer : Renderer { }
 	public partial class SkinnedMeshRenderer : Renderer { }
 
-	public enum LightShadows { None, Hard, Soft }
+	public enum LightShadows { None, Hard }
 
 	public partial class Light : Behaviour
 	{
@@ -160,22 +141,14 @@ namespace UnityEngine
 
 	public partial class ParticleSystem : Component
 	{
-		bool m_Playing;
-		public bool isPlaying { get { return m_Playing; } }
-		public void Play() { m_Playing = true; }
-		public void Stop() { m_Playing = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
-	public partial class GUIElement : Behaviour { }
+	public partial class GUIText : Behaviour { }
 
-	public partial class GUIText : GUIElement
+	public partial class GUITexture : Behaviour
 	{
-		public string text = "";
-	}
-
-	public partial class GUITexture : GUIElement
-	{
-		public Texture texture;
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 	}
 
@@ -191,8 +164,7 @@ namespace UnityEngine
 		static int s_Level = 2;
 		public static string[] names { get { return new string[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" }; } }
 		public static int GetQualityLevel() { return s_Level; }
-		public static void SetQualityLevel(int index) { SetQualityLevel(index, true); }
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { s_Level = Mathf.Clamp(index, 0, names.Length - 1); }
+		public static void SetQualityLevel(int index) { s_Level = Math.Clamp(index, 0, names.Length - 1); }
 	}
 
 	public sealed partial class Gizmos

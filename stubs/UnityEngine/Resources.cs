@@ -2,22 +2,17 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
 	public partial class TextAsset : Object
 	{
-		string m_Text = "";
-		byte[] m_Bytes;
+		string m_Text;
 
-		public TextAsset() { }
 		// For the host: a text asset with its contents.
 		public TextAsset(string name, string text) { this.name = name; m_Text = text ?? ""; }
 
-		public string text { get { return m_Bytes != null ? Encoding.UTF8.GetString(m_Bytes) : m_Text; } set { m_Text = value ?? ""; m_Bytes = null; } }
-		public byte[] bytes { get { return m_Bytes ?? Encoding.UTF8.GetBytes(m_Text); } set { m_Bytes = value; } }
-		public override string ToString() { return text; }
+		public string text { get { return m_Text; } }
 	}
 
 	public static partial class Resources
@@ -33,9 +28,6 @@ namespace UnityEngine
 			s_Assets[path] = asset;
 			if (asset != null && string.IsNullOrEmpty(asset.name)) asset.name = Path.GetFileName(path);
 		}
-
-		// For the host: forgets every registered asset.
-		public static void Clear() { s_Assets.Clear(); s_Order.Clear(); }
 
 		static string Clean(string path)
 		{
@@ -70,8 +62,7 @@ namespace UnityEngine
 		public static Object Load(string path) { return Find(path); }
 		public static Object Load(string path, Type systemTypeInstance) { return As(Find(path), systemTypeInstance); }
 
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-		public static Object[] LoadAll(string path, Type systemTypeInstance)
+		public static Object[] LoadAll(string path)
 		{
 			string folder = Clean(path);
 			string prefix = folder.Length == 0 ? "" : folder + "/";
@@ -79,7 +70,7 @@ namespace UnityEngine
 			foreach (string key in s_Order)
 			{
 				if (!key.StartsWith(prefix, StringComparison.OrdinalIgnoreCase) && !key.Equals(folder, StringComparison.OrdinalIgnoreCase)) continue;
-				Object o = As(s_Assets[key], systemTypeInstance);
+				Object o = s_Assets[key];
 				if (o != null) found.Add(o);
 			}
 			return found.ToArray();

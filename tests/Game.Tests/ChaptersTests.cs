@@ -6,14 +6,7 @@ namespace Game.Tests
 {
 	public class ChaptersTests
 	{
-		// A saved ranger: last level unlocked (ELevels value), rank, coins.
-		static HostRun Ranger(int lastUnlocked, int rank = 0, int coins = 0)
-		{
-			return new HostRun("{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ann\"],\"RangerSex\":[\"i\",\"0\"]," +
-				"\"IsUserNotFirstTime\":[\"i\",\"1\"],\"LastLevelUnlocked\":[\"i\",\"" + lastUnlocked + "\"],\"RangerRank\":[\"i\",\"" + rank + "\"]," +
-				"\"Credits\":[\"f\",\"" + coins + "\"]}");
-		}
-
+		// Job 9: the wheel turns by swipe and by button, locks a chapter by rank and progress, shows the briefs.
 		[Fact]
 		public void WheelTurnsBySwipeAndButtonLocksChaptersByRankAndShowsBriefs()
 		{
@@ -30,28 +23,29 @@ namespace Game.Tests
 			Assert.DoesNotContain("button UI Root/Story/01 Button Lvl", back);
 
 			// The same progress at rank Ranger 1st class opens chapter 3's first mission (picked at once).
-			string ranked = Look(Ranger(8, 2).Run(ToMenu("tap Story", "wait 2", "look")), 0);
+			string ranked = Look(Ranger(8, Key("RangerRank", "i", 2)).Run(ToMenu("tap Story", "wait 2", "look")), 0);
 			Assert.Contains("Brief/Text: Chapter 3 - Mission 1", ranked);
 			Assert.DoesNotContain("Finish chapter 2 to unlock", ranked);
 			Assert.Contains("button UI Root/Story/01 Button Lvl/Selected", ranked);
 		}
 
+		// Job 10: a story mission started from the wheel saves the selection and loads its scene.
 		[Fact]
 		public void StartingChapter1Mission1SavesTheSelectionAndLoadsItsScene()
 		{
-			HostRun run = Ranger(1);
-			string output = run.Run(ToMenu("tap Story", "wait 2", "tap 01 Button Lvl/Normal", "tap 01 Button Lvl/Selected", "wait 3", "look"));
+			HostRun run = Ranger();
+			string output = run.Run(ToMenu(Mission(1, "wait 3", "look")));
 			Assert.Equal("1", run.Pref("SelectedChapter"));
 			Assert.Equal("NovaPrime_Ranger_L1", run.Pref("CurrentScene"));
-			// The level scene it names (loaded through "loading" when the host has it).
-			Assert.Matches("scene: NovaPrime_Ranger_L1|Level 'NovaPrime_Ranger_L1'", Look(output, 0) + output);
+			Assert.Contains("scene: NovaPrime_Ranger_L1", Look(output, 0));
 		}
 
+		// Job 11: an endless level is opened by progress, bought with coins, refused for want of gems.
 		[Fact]
 		public void EndlessLevelIsBoughtWithCoinsAndKeptButRefusedForWantOfGems()
 		{
 			// Chapter 1 reached: endless 1 is open, endless 2 locked; 12000 coins, 3 gems.
-			HostRun run = Ranger(2, 0, 12000);
+			HostRun run = Ranger(2, Key("Credits", "f", 12000));
 			string output = run.Run(ToMenu("tap Endless", "wait 1", "look", "tap Endless 2", "look", "tap BuyWithCoins", "wait 1", "look"));
 			Assert.Contains("Endless 1/Button/Title: Endless 1", Look(output, 0));
 			Assert.Contains("Endless 2/Lock/Title: Unlock endless level 2.", Look(output, 0));

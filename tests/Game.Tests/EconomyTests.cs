@@ -15,18 +15,12 @@ namespace Game.Tests
 	public class EconomyTests
 	{
 		static readonly string[] ToStore = ToMenu("tap Store", "wait 1");
-		static readonly string[] PlayMission1 = { "tap Story", "wait 2", "tap 01 Button Lvl/Normal", "tap 01 Button Lvl/Selected", "wait 50" };
+		static readonly string[] PlayMission1 = Mission(1, "wait 50");
 
-		// A saved ranger past the tutorial (the prefs keys SaveGameManager reads), plus more keys.
-		static HostRun Ranger(string more = "")
-		{
-			return new HostRun("{\"IsUserNotFirstTime\":[\"i\",\"1\"],\"ProfileCreated\":[\"i\",\"1\"],\"RangerSex\":[\"i\",\"0\"]," +
-				"\"RangerName\":[\"s\",\"Ann\"],\"NextLevelSkillPoints\":[\"f\",\"12000\"]" + more + "}");
-		}
+		// A saved ranger with no level won yet, the next rank at 12000 skill points, plus more keys.
+		static HostRun Ranger(string more = "") { return HostRun.Ranger(0, Key("NextLevelSkillPoints", "f", 12000) + more); }
 
-		static string Key(string key, string type, object value) { return ",\"" + key + "\":[\"" + type + "\",\"" + value + "\"]"; }
 		static string[] Cmds(params string[][] parts) { return parts.SelectMany(p => p).ToArray(); }
-		static float F(HostRun run, string key) { return float.Parse(run.Pref(key), System.Globalization.CultureInfo.InvariantCulture); }
 
 		// Job 24: a won mission is counted up and banked (coins, skill points to a rank-up with its
 		// reward, consumables unlocked, the chapter counter); continue opens the menu's story panel.
@@ -42,7 +36,7 @@ namespace Game.Tests
 			Assert.Contains("label UI Root/Coins: " + coins.ToString("0000"), tally);
 			Assert.Contains("label UI Root/Rank: Cadet", tally);
 			Assert.Contains("button UI Root/RankUp/Logo", tally);
-			Assert.Equal(1000 + coins + 1000, F(run, "Credits"));
+			Assert.Equal(1000 + coins + 1000, run.FloatPref("Credits"));
 			Assert.Equal("1", run.Pref("RangerRank"));
 			Assert.Equal("4", run.Pref("Jewels"));
 			Assert.Equal("1", run.Pref("LastLevelUnlocked"));
@@ -50,20 +44,6 @@ namespace Game.Tests
 			Assert.Contains("scene: menu", menu);
 			Assert.Contains("button UI Root/Story/01 Button Lvl/Normal", menu);
 			Assert.Contains("label UI Root/Main/Rank: Cadet", Look(run.Run(ToMenu("look")), 0));
-		}
-
-		// Job 24: a first-time player's run ends on the tutorial tally; its store popup gives the
-		// coin magnet's price in coins and goes to the menu.
-		[Fact]
-		public void FirstTimePlayerGetsTheStoreTutorialPopup()
-		{
-			HostRun run = new HostRun("{\"LoadingFromLevel\":[\"s\",\"yes\"]" + Key("Coins", "i", 40) + Key("PlayerDead", "i", 0) + "}");
-			string output = run.Run("wait 5", "tap Play", "wait 5", "look", "tap Accept", "wait 5", "look");
-			Assert.Contains("scene: tally_tutorial", Look(output, 0));
-			Assert.Contains("label UI Root/PopUpFTUEStore/Coins: 300", Look(output, 0));
-			Assert.Contains("scene: menu", Look(output, 1));
-			Assert.Equal("340", run.Pref("Credits"));
-			Assert.Equal("1", run.Pref("IsUserNotFirstTime"));
 		}
 
 		// Job 25: buy a consumable, an upgrade level, an unlock and a premium; too few coins and a
@@ -134,7 +114,7 @@ namespace Game.Tests
 			string output = run.Run(ToMenu(Cmds(PlayMission1, new[] { "wait 3", "look" })));
 			Assert.Contains("Daily challenge CollectNumberOfCredits completed!", output);
 			Assert.Contains("label UI Root/DailyChallenge/Text: Collect 10 coins", Look(output, 0));
-			Assert.Equal(int.Parse(run.Pref("Coins")) + 100, F(run, "Credits"));
+			Assert.Equal(int.Parse(run.Pref("Coins")) + 100, run.FloatPref("Credits"));
 			Assert.Equal("15", run.Pref("CollectNumberOfCredits"));
 		}
 

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -19,21 +20,31 @@ namespace Game.Tests
 
 		public HostRun() { Directory.CreateDirectory(Dir); }
 
-		// A run whose PlayerPrefs file is already saved: the JSON body, e.g. "{\"IsUserNotFirstTime\":[\"i\",\"1\"]}".
-		public HostRun(string prefs) : this() { File.WriteAllText(PrefsFile, prefs); }
+		// A run whose PlayerPrefs file is already saved with these keys (Key(...) parts).
+		public HostRun(string keys) : this() { File.WriteAllText(PrefsFile, "{" + keys.TrimStart(',') + "}"); }
 
-		// A saved ranger (Ann, male) past the tutorial, with the last level unlocked and more keys.
-		public static HostRun Ranger(int unlocked, string prefs = "")
+		// A saved ranger (Ann, male unless sex is 1) past the tutorial, with the last level unlocked
+		// (an ELevels value) and more keys (Key(...) parts).
+		public static HostRun Ranger(int unlocked = 1, string more = "", int sex = 0)
 		{
-			return new HostRun("{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ann\"],\"RangerSex\":[\"i\",\"0\"]," +
-				"\"IsUserNotFirstTime\":[\"i\",\"1\"],\"LastLevelUnlocked\":[\"i\",\"" + unlocked + "\"]" + prefs + "}");
+			return new HostRun(Key("ProfileCreated", "i", 1) + Key("RangerName", "s", "Ann") + Key("RangerSex", "i", sex) +
+				Key("IsUserNotFirstTime", "i", 1) + Key("LastLevelUnlocked", "i", unlocked) + more);
 		}
+
+		// A key of the prefs file: ,"key":["type","value"] (type i, f or s).
+		public static string Key(string key, string type, object value) { return ",\"" + key + "\":[\"" + type + "\",\"" + value + "\"]"; }
 
 		// The way to the main menu (Play on the splash, then the loading), then the commands.
 		public static string[] ToMenu(params string[] then) { return ToMenu(5, then); }
 
 		// The same with another wait, in seconds, after Play.
 		public static string[] ToMenu(int wait, params string[] then) { return new[] { "wait 5", "tap Play", "wait " + wait }.Concat(then).ToArray(); }
+
+		// From the main menu: Story, then mission n (1-4) of the chapter the wheel opens on, picked and started; then the commands.
+		public static string[] Mission(int n, params string[] then)
+		{
+			return new[] { "tap Story", "wait 2", "tap 0" + n + " Button Lvl/Normal", "tap 0" + n + " Button Lvl/Selected" }.Concat(then).ToArray();
+		}
 
 		// The text printed by the n-th "look" (0-based).
 		public static string Look(string output, int n) { return output.Split("> look")[n + 1].Split("\n> ")[0]; }
@@ -69,5 +80,8 @@ namespace Game.Tests
 			string[] v;
 			return prefs.TryGetValue(key, out v) ? v[1] : null;
 		}
+
+		// A number the game saved (as the file holds it, in the invariant culture).
+		public float FloatPref(string key) { return float.Parse(Pref(key), CultureInfo.InvariantCulture); }
 	}
 }

@@ -11,11 +11,7 @@ namespace Game.Tests
 {
 	public class LevelTests
 	{
-		static readonly string[] ToLevel = ToMenu("tap Story", "wait 2", "tap 01 Button Lvl/Normal", "tap 01 Button Lvl/Selected", "wait 3");
-
-		// A ranger saved by an earlier run (male, 3 gems unless given), past the tutorial, with
-		// missions up to the given one unlocked.
-		static HostRun Ranger(string prefs = "", int unlocked = 1) { return HostRun.Ranger(unlocked, prefs); }
+		static readonly string[] ToLevel = ToMenu(Mission(1, "wait 3"));
 
 		static string Play(HostRun run, params string[] commands) { return run.Run(ToLevel.Concat(commands).ToArray()); }
 
@@ -24,15 +20,14 @@ namespace Game.Tests
 		// The left lane's barriers: three hits kill (the first only breaks the calm).
 		static readonly string[] DieInLeftLane = { "wait 5", "swipe left", "wait 14", "look" };
 
-		// Job 12: a new ranger (female) starts the mission; the hero runs, the HUD counts down the
-		// distance; swipes to the left lane and back leave the hero safe.
+		// Job 12: a saved female ranger starts the mission: the hero is hers; the hero runs, the HUD
+		// counts down the distance; swipes to the left lane and back leave the hero safe.
 		[Fact]
-		public void NewRangerRunsChapter1Mission1AndSwipes()
+		public void FemaleRangerRunsChapter1Mission1AndSwipes()
 		{
-			HostRun run = new HostRun("{\"IsUserNotFirstTime\":[\"i\",\"1\"]}");
-			string output = run.Run(ToMenu("tap Story", "tap Female", "tap OK", "tap Story", "wait 2",
-				"tap 01 Button Lvl/Normal", "tap 01 Button Lvl/Selected", "wait 3", "look", "wait 5", "look", "tap PauseButton", "look", "tap Resume", "wait 3",
-				"swipe left", "wait 0.5", "swipe right", "swipe up", "wait 1", "swipe down", "wait 25", "look"));
+			HostRun run = Ranger(sex: 1);
+			string output = Play(run, "look", "wait 5", "look", "tap PauseButton", "look", "tap Resume", "wait 3",
+				"swipe left", "wait 0.5", "swipe right", "swipe up", "wait 1", "swipe down", "wait 25", "look");
 			string start = Look(output, 0), later = Look(output, 1);
 			Assert.Contains("scene: NovaPrime_Ranger_L1", start);
 			Assert.Contains("state GameLogic: SimpleRun", start);
@@ -58,16 +53,15 @@ namespace Game.Tests
 			Assert.True(coins > 0);
 			Assert.True(int.Parse(run.Pref("Coins")) >= coins);
 
-			HostRun calm = Ranger(",\"PsychGel\":[\"i\",\"1\"]");
+			HostRun calm = Ranger(1, Key("PsychGel", "i", 1));
 			string look = Look(Play(calm, "tap InventoryButton", "tap PsychGel", "tap InventoryButton", "wait 15", "look", "wait 20"), 0);
 			Assert.Contains("HUD/Multiplier: 2x", look);
 			Assert.True(Number(look, "Credits Text") > 0 && Number(look, "Credits Text") % 2 == 0);
 			Assert.True(int.Parse(calm.Pref("Coins")) > int.Parse(run.Pref("Coins")));
 
 			// Skill points far from the next rank: no rank-up reward (a gem) at the tally.
-			HostRun gem = Ranger(",\"Jewels\":[\"f\",\"3\"],\"NextLevelSkillPoints\":[\"f\",\"30000\"]", 4);
-			string[] mission4 = ToMenu("tap Story", "wait 2", "tap 04 Button Lvl/Normal", "tap 04 Button Lvl/Selected", "wait 33",
-				"tap Continue", "wait 5", "key Escape", "tap RangerHQ", "look");
+			HostRun gem = Ranger(4, Key("Jewels", "f", 3) + Key("NextLevelSkillPoints", "f", 30000));
+			string[] mission4 = ToMenu(Mission(4, "wait 33", "tap Continue", "wait 5", "key Escape", "tap RangerHQ", "look"));
 			Assert.Contains("RangerHQ/Gems: 4", Look(gem.Run(mission4), 0));
 			Assert.Equal("1", gem.Pref("eChapter1Level4"));
 			Assert.Contains("RangerHQ/Gems: 4", Look(gem.Run(mission4), 0));
@@ -89,13 +83,13 @@ namespace Game.Tests
 		[Fact]
 		public void SecondChanceUsedBoughtCancelledOrTimedOut()
 		{
-			HostRun owned = Ranger(",\"SecondChance\":[\"i\",\"1\"]");
+			HostRun owned = Ranger(1, Key("SecondChance", "i", 1));
 			string output = Play(owned, DieInLeftLane.Concat(new[] { "tap SecondChanceButton", "wait 1", "look", "wait 2", "look" }).ToArray());
 			Assert.Contains("SecondChanceButton/UseTitle: Use", Look(output, 0));
 			Assert.True(Number(Look(output, 2), "HUD/Distance") < Number(Look(output, 1), "HUD/Distance"));
 			Assert.Equal("0", owned.Pref("SecondChance"));
 
-			HostRun bought = Ranger(",\"SecondChance\":[\"i\",\"0\"],\"Jewels\":[\"f\",\"50\"]");
+			HostRun bought = Ranger(1, Key("SecondChance", "i", 0) + Key("Jewels", "f", 50));
 			output = Play(bought, DieInLeftLane.Concat(new[] { "tap SecondChanceButton", "wait 2", "look" }).ToArray());
 			Assert.Contains("SecondChanceButton/GemsCost: 10", Look(output, 0));
 			Assert.Contains("HUD/Distance", Look(output, 1));
@@ -127,8 +121,8 @@ namespace Game.Tests
 			Assert.True(stopped >= Number(running, "HUD/Distance") - 5);
 			Assert.True(Number(resumed, "HUD/Distance") < stopped);
 			Assert.Contains("scene: menu", Look(output, 4));
-			Assert.True(float.Parse(run.Pref("Credits")) >= Number(running, "Credits Text"));
-			Assert.True(float.Parse(run.Pref("TotalDistance")) > 200);
+			Assert.True(run.FloatPref("Credits") >= Number(running, "Credits Text"));
+			Assert.True(run.FloatPref("TotalDistance") > 200);
 		}
 
 		// Job 17: taps swing the cutlass; the enemy in the middle lane dies and is counted.
@@ -153,8 +147,8 @@ namespace Game.Tests
 			Assert.Equal("NovaPrime_Ranger_L1", run.Pref("CurrentScene"));
 			Assert.Equal("0", run.Pref("PlayerDead"));
 			Assert.Equal("0", run.Pref("GameMode"));
-			Assert.True(float.Parse(run.Pref("Distance")) > 350);
-			Assert.True(float.Parse(run.Pref("Time")) > 20);
+			Assert.True(run.FloatPref("Distance") > 350);
+			Assert.True(run.FloatPref("Time") > 20);
 			Assert.True(int.Parse(run.Pref("Coins")) > 0);
 			Assert.True(int.Parse(run.Pref("Score")) >= int.Parse(run.Pref("Coins")) * 5);
 		}
@@ -164,9 +158,9 @@ namespace Game.Tests
 		[Fact]
 		public void TurnSwipeTurnsOnlyInTheTurnZone()
 		{
-			HostRun run = Ranger(unlocked: 2);
-			string output = run.Run(ToMenu("tap Story", "wait 2", "tap 02 Button Lvl/Normal", "tap 02 Button Lvl/Selected", "wait 3",
-				"wait 5.5", "swipe left", "look", "wait 1", "swipe left", "wait 0.1", "look", "wait 20", "look"));
+			HostRun run = Ranger(2);
+			string output = run.Run(ToMenu(Mission(2, "wait 3", "wait 5.5", "swipe left", "look", "wait 1", "swipe left", "wait 0.1", "look",
+				"wait 20", "look")));
 			Assert.Contains("scene: NovaPrime_Ranger_L2", Look(output, 0));
 			Assert.Contains("state PlayerMale: Run", Look(output, 0));
 			Assert.Contains("state PlayerMale: Turn", Look(output, 1));

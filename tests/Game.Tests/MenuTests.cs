@@ -6,8 +6,8 @@ namespace Game.Tests
 	// Jobs 2-8: splash, loading, ranger creation, main menu, Ranger HQ, settings, language.
 	public class MenuTests
 	{
-		// A player past the tutorial (the tutorial level is another job), with saved prefs of its own.
-		static HostRun Returning(string prefs = "") { return new HostRun("{\"IsUserNotFirstTime\":[\"i\",\"1\"]" + prefs + "}"); }
+		// A player past the tutorial (the tutorial level is another job), with no ranger yet.
+		static HostRun Returning() { return new HostRun(Key("IsUserNotFirstTime", "i", 1)); }
 
 		// Job 2: the save is loaded, the music made from its asset; a first-time player goes to the tutorial.
 		[Fact]
@@ -48,15 +48,15 @@ namespace Game.Tests
 			Assert.Equal("0", run.Pref("RangerRank"));
 		}
 
-		// Job 5: buttons follow the profile; a panel opens and the back key closes it.
+		// Job 5: buttons follow the profile (none without one, all with a saved ranger); a panel opens
+		// and the back key closes it.
 		[Fact]
 		public void MainMenuButtonsFollowTheProfileAndBackKeyClosesAPanel()
 		{
-			HostRun run = Returning();
-			string before = run.Run(ToMenu("look", "tap Store", "look"));
+			string before = Returning().Run(ToMenu("look", "tap Store", "look"));
 			Assert.DoesNotContain("button UI Root/Main/Store", before);
 			Assert.DoesNotContain("UI Root/Store", before.Substring(before.LastIndexOf("> look")));
-			string output = run.Run(ToMenu("tap Story", "tap Male", "tap OK", "wait 2", "look", "tap RangerHQ", "look", "key Escape", "look"));
+			string output = Ranger().Run(ToMenu("look", "tap RangerHQ", "look", "key Escape", "look"));
 			string[] looks = output.Split("> look");
 			Assert.Contains("button UI Root/Main/Store", looks[1]);
 			Assert.Contains("button UI Root/Main/RangerHQ", looks[1]);
@@ -69,7 +69,7 @@ namespace Game.Tests
 		[Fact]
 		public void RangerHQShowsStatsAndDeleteResetsThem()
 		{
-			HostRun run = Returning(",\"RangerSex\":[\"i\",\"1\"],\"ProfileCreated\":[\"i\",\"1\"],\"TotalDistance\":[\"f\",\"1234\"],\"Credits\":[\"f\",\"50\"]");
+			HostRun run = Ranger(0, Key("TotalDistance", "f", 1234) + Key("Credits", "f", 50), 1);
 			string output = run.Run(ToMenu("tap RangerHQ", "look", "tap Delete", "tap Yes", "look"));
 			string[] looks = output.Split("> look");
 			Assert.Contains("TotalDistance: 1234 m", looks[1]);

@@ -10,9 +10,6 @@ namespace Game.Tests
 	{
 		static readonly string[] ToEndless = ToMenu("tap Endless", "tap Endless 1", "wait 3");
 
-		// A ranger past the tutorial, with more saved prefs (",\"Key\":[\"i\",\"1\"]").
-		static HostRun Ranger(string prefs = "") { return HostRun.Ranger(1, prefs); }
-
 		// Job 21: endless level 1 from the menu; after 400 m a power-up is due; the left lane's
 		// barriers kill; the objective screen shows the objectives' counts; skip goes to the tally.
 		[Fact]
@@ -31,13 +28,14 @@ namespace Game.Tests
 			Assert.Equal("1", run.Pref("GameMode"));
 			Assert.Equal("1", run.Pref("PlayerDead"));
 			Assert.Equal("C_COINS", run.Pref("Challenges_0_tasktype"));
-			Assert.True(float.Parse(run.Pref("Challenges_0_lastPlayCount")) > 0);
+			Assert.True(run.FloatPref("Challenges_0_lastPlayCount") > 0);
 			Assert.Contains("!!!! Poweup Spawing Time has arrived", output);
 		}
 
 		// Job 22: a new player's Play starts the tutorial; a death shows "Try again!" and starts it
-		// over; running it to the end goes to the tutorial tally, whose store offer (accepted) makes
-		// the player a returning one, then on to the main menu.
+		// over; running it to the end goes to the tutorial tally (job 24), which banks the run's coins;
+		// its store popup offers the coin magnet's price (300 coins), added on Accept, which also makes
+		// the player a returning one; then on to the main menu.
 		[Fact]
 		public void TutorialRetriesAfterADeathAndEndsOnTheTutorialTally()
 		{
@@ -52,11 +50,12 @@ namespace Game.Tests
 			Assert.Contains("Tutorials/Hint:", again);
 			Assert.Contains("HUD/Distance: 1509m", again);
 			Assert.Contains("scene: tally_tutorial", Look(output, 2));
+			Assert.Contains("label UI Root/PopUpFTUEStore/Coins: 300", Look(output, 2));
 			Assert.Contains("scene: menu", Look(output, 3));
 			Assert.Contains("Main/Name: Ranger", Look(output, 3));
 			Assert.Equal("0", run.Pref("PlayerDead"));
 			Assert.Equal("1", run.Pref("IsUserNotFirstTime"));
-			Assert.True(float.Parse(run.Pref("Credits")) >= 300);
+			Assert.Equal(int.Parse(run.Pref("Coins")) + 300, run.FloatPref("Credits"));
 		}
 
 		// Job 23: the inventory pauses the run, a consumable is used (its count drops, the magnet
@@ -64,7 +63,7 @@ namespace Game.Tests
 		[Fact]
 		public void InventoryUsesAConsumableAndTheInGameShopBuysOne()
 		{
-			HostRun run = Ranger(",\"CreditMagnet\":[\"i\",\"2\"],\"HealthGel\":[\"i\",\"1\"],\"Credits\":[\"f\",\"5000\"]");
+			HostRun run = Ranger(1, Key("CreditMagnet", "i", 2) + Key("HealthGel", "i", 1) + Key("Credits", "f", 5000));
 			string output = run.Run(ToEndless.Concat(new[] { "wait 2", "tap InventoryButton", "look", "tap CreditMagnet", "look",
 				"tap Store", "tap HealthGel/BuyCoins", "look", "tap OK", "tap Back", "look", "tap InventoryButton", "wait 4", "look" }).ToArray());
 			string open = Look(output, 0), used = Look(output, 1), bought = Look(output, 2), back = Look(output, 3), resumed = Look(output, 4);
@@ -90,14 +89,13 @@ namespace Game.Tests
 		public void UpgradesBoughtInTheShopWorkInARun()
 		{
 			string[] toUpgrades = ToMenu("tap Store", "wait 1", "tap 02 Upgrades");
-			HostRun health = Ranger(",\"Credits\":[\"f\",\"5000\"]");
-			health.Run(toUpgrades.Concat(new[] { "tap SmallHealth/BuyCoins", "tap OK", "tap Back", "tap Story", "wait 2", "tap 01 Button Lvl/Normal",
-				"tap 01 Button Lvl/Selected", "wait 8", "swipe left", "wait 30" }).ToArray());
+			HostRun health = Ranger(1, Key("Credits", "f", 5000));
+			health.Run(toUpgrades.Concat(new[] { "tap SmallHealth/BuyCoins", "tap OK", "tap Back" }).Concat(Mission(1, "wait 8", "swipe left", "wait 30")).ToArray());
 			Assert.Equal("3", health.Pref("MaxHealth"));
 			Assert.Equal("NovaPrime_Ranger_L1", health.Pref("CurrentScene"));
 			Assert.Equal("0", health.Pref("PlayerDead"));
 
-			HostRun magnet = Ranger(",\"CreditMagnet\":[\"i\",\"1\"],\"MagnetBoost\":[\"i\",\"1\"],\"Credits\":[\"f\",\"5000\"]");
+			HostRun magnet = Ranger(1, Key("CreditMagnet", "i", 1) + Key("MagnetBoost", "i", 1) + Key("Credits", "f", 5000));
 			string output = magnet.Run(toUpgrades.Concat(new[] { "tap MagnetBoost/BuyCoins", "tap OK", "tap Back", "tap Endless", "tap Endless 1",
 				"wait 5", "tap InventoryButton", "tap CreditMagnet", "tap InventoryButton", "wait 50", "look" }).ToArray());
 			Assert.Equal("2", magnet.Pref("MagnetBoost"));

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Xunit;
 using static Game.Tests.HostRun;
 
@@ -7,13 +8,10 @@ namespace Game.Tests
 	// Jobs 31-35: Facebook, ads, rate us and links, cheats, analytics; driven from the menu.
 	public class ServicesTests
 	{
-		// A returning player (120 coins, 3 gems, last score 1234); the tests wait 3 s after Play for the menu.
-		static HostRun Player(string extra = "")
-		{
-			return new HostRun("{\"ProfileCreated\":[\"i\",\"1\"],\"RangerName\":[\"s\",\"Ace\"],\"RangerSex\":[\"i\",\"0\"]," +
-				"\"IsUserNotFirstTime\":[\"i\",\"1\"],\"Credits\":[\"f\",\"120\"],\"Jewels\":[\"f\",\"3\"],\"Score\":[\"i\",\"1234\"]" + extra + "}");
-		}
+		// A saved ranger with no level won yet (120 coins, 3 gems, last score 1234); the tests wait 3 s after Play for the menu.
+		static HostRun Player(string more = "") { return Ranger(0, Key("Credits", "f", 120) + Key("Jewels", "f", 3) + Key("Score", "i", 1234) + more); }
 
+		// Job 31: a login is rewarded once, the score is submitted and shown in the friends' board, then logged out.
 		[Fact]
 		public void FacebookLoginPaysOnceSubmitsTheScoreShowsItAndLogsOut()
 		{
@@ -27,26 +25,16 @@ namespace Game.Tests
 			Assert.Null(run.Pref("FB_USER_LOGGEDIN"));
 		}
 
-		// Signs in from the menu, then starts a mission; a finished level's hand-off (LoadingFromLevel)
-		// sends the loading screen to the tally; there the result is shared twice.
-		static string ShareTwiceOnTheTally(HostRun run)
-		{
-			return run.Run(ToMenu(3, "tap FacebookButton", "tap Yes", "wait 1", "tap Back", "tap Story", "wait 2",
-				"tap 01 Button Lvl/Normal", "tap 01 Button Lvl/Selected", "wait 3", "tap Share", "tap Yes", "wait 1", "look",
-				"tap Close", "tap Share", "tap Yes", "wait 1"));
-		}
-
-		static HostRun SharedToday(int posts)
-		{
-			return Player(",\"LastLevelUnlocked\":[\"i\",\"1\"],\"LoadingFromLevel\":[\"s\",\"yes\"],\"FacebookPostsToday\":[\"i\",\"" + posts +
-				"\"],\"LastPlayingDate\":[\"s\",\"" + System.DateTimeOffset.Now + "\"]");
-		}
-
+		// Job 31: signed in from the menu, a mission is started; a finished level's hand-off
+		// (LoadingFromLevel) sends the loading screen to the tally. Four shares were paid today
+		// already: the fifth share is paid, the sixth is posted for nothing.
 		[Fact]
 		public void SharingFromTheTallyPostsAndPaysWithinTheDailyCap()
 		{
-			HostRun run = SharedToday(4);
-			string output = ShareTwiceOnTheTally(run);
+			HostRun run = Ranger(1, Key("LoadingFromLevel", "s", "yes") + Key("FacebookPostsToday", "i", 4) +
+				Key("LastPlayingDate", "s", System.DateTimeOffset.Now));
+			string output = run.Run(ToMenu(3, new[] { "tap FacebookButton", "tap Yes", "wait 1", "tap Back" }.Concat(Mission(1, "wait 3",
+				"tap Share", "tap Yes", "wait 1", "look", "tap Close", "tap Share", "tap Yes", "wait 1")).ToArray()));
 			Assert.Contains("label UI Root/FacebookTally/SharePopup/Text: Posted!", output);
 			Assert.Contains("Added 50 credits for Facebook Posting, times today: 5", output);
 			Assert.Contains("MAX POSTING REACHED", output);
@@ -54,16 +42,7 @@ namespace Game.Tests
 			Assert.Equal(3, File.ReadAllText(Path.Combine(run.Dir, "prefs.facebook.json")).Split("\"message\"").Length); // both shares posted
 		}
 
-		[Fact]
-		public void ASixthShareInADayPaysNothing()
-		{
-			HostRun run = SharedToday(5);
-			string output = ShareTwiceOnTheTally(run);
-			Assert.Contains("Posted!", output);
-			Assert.DoesNotContain("for Facebook Posting", output);
-			Assert.Equal("5", run.Pref("FacebookPostsToday"));
-		}
-
+		// Job 32: free gems without a video add a gem; the offers and interstitials reach their stand-ins.
 		[Fact]
 		public void FreeGemsWithoutVideoAddsAGemAndAdsReachTheirStandIns()
 		{
@@ -78,6 +57,7 @@ namespace Game.Tests
 				Assert.Contains("[ads] " + ad, output);
 		}
 
+		// Job 33: rate us and the website open their links; the notifications panel opens and closes.
 		[Fact]
 		public void RateUsWebsiteAndNotificationsButtons()
 		{
@@ -87,15 +67,17 @@ namespace Game.Tests
 			Assert.DoesNotContain("could not be played", output);
 		}
 
+		// Job 34: the cheat buttons hide themselves at start, so no cheat is reached.
 		[Fact]
 		public void CheatButtonsHideThemselvesSoNoCheatIsReached()
 		{
-			HostRun run = Player(",\"Invincibility\":[\"i\",\"1\"]");
+			HostRun run = Player(Key("Invincibility", "i", 1));
 			string output = run.Run(ToMenu(3, "tap Cheat eGodMode", "tap Cheat eUnlockLevels"));
 			Assert.Contains("no clickable object: Cheat eGodMode", output);
 			Assert.Equal("0", run.Pref("Invincibility"));
 		}
 
+		// Job 35: the menu's events are printed by the analytics stand-in.
 		[Fact]
 		public void AnalyticsEventsArePrinted()
 		{

@@ -11,12 +11,10 @@ namespace Game.Tests
 {
 	public class SpecialTests
 	{
-		static readonly string[] ToMission3 = ToMenu("tap Story", "wait 2", "tap 03 Button Lvl/Normal", "tap 03 Button Lvl/Selected", "wait 3");
+		// Mission 3 started from the menu by the tests' Ranger(3): past mission 2, male, health 2.
+		static readonly string[] ToMission3 = ToMenu(Mission(3, "wait 3"));
 		// From the start of the mission to the boss, whose tutorial waits for a swipe to the right.
 		static readonly string[] ToBoss = ToMission3.Concat(new[] { "wait 44", "look", "touch SwipeBase right", "wait 5", "look" }).ToArray();
-
-		// A ranger past chapter 1 mission 2 (male, health 2), with more saved prefs if given.
-		static HostRun Ranger(string prefs = "") { return HostRun.Ranger(3, prefs); }
 
 		static int Count(string look, string part) { return Regex.Matches(look, Regex.Escape(part)).Count; }
 
@@ -27,7 +25,7 @@ namespace Game.Tests
 		[Fact]
 		public void SpecialSectionsAreRunThroughToTheBoss()
 		{
-			string output = Ranger().Run(ToMission3.Concat(new[] { "swipe left", "wait 1.8", "swipe left", "wait 4", "look", "wait 3", "look",
+			string output = Ranger(3).Run(ToMission3.Concat(new[] { "swipe left", "wait 1.8", "swipe left", "wait 4", "look", "wait 3", "look",
 				"wait 12", "look", "wait 4", "look", "wait 19", "look" }).ToArray());
 			Assert.Contains("state GameLogic: SideView", Look(output, 0));
 			Assert.Contains("state GameLogic: SimpleRun", Look(output, 1));
@@ -45,10 +43,10 @@ namespace Game.Tests
 		[Fact]
 		public void BossBeatenByRepeatingItsSequenceEndsTheLevel()
 		{
-			string shown = Ranger(",\"CutlassDamage\":[\"i\",\"2\"]").Run(ToBoss);
+			string shown = Ranger(3, Key("CutlassDamage", "i", 2)).Run(ToBoss);
 			string[] taps = Regex.Matches(shown.Substring(shown.IndexOf("> touch SwipeBase")), "Activating element ([0-9])").Take(3)
 				.Select(m => m.Groups[1].Value == "3" ? "touch Swipe right" : "touch Tap" + (int.Parse(m.Groups[1].Value) + 1)).ToArray();
-			HostRun run = Ranger(",\"CutlassDamage\":[\"i\",\"2\"]");
+			HostRun run = Ranger(3, Key("CutlassDamage", "i", 2));
 			string output = run.Run(ToBoss.Concat(taps).Concat(new[] { "wait 5", "look", "wait 8", "look" }).ToArray());
 			string tutorial = Look(output, 0), fight = Look(output, 1), won = Look(output, 2);
 			Assert.Contains("BossTutorial/Intro/Swipe: Swipe right", tutorial);
@@ -67,7 +65,7 @@ namespace Game.Tests
 		[Fact]
 		public void BossBattleLostRestartsAtTheBoss()
 		{
-			HostRun run = Ranger();
+			HostRun run = Ranger(3);
 			string output = run.Run(ToBoss.Concat(new[] { "wait 20", "look", "wait 11.5", "look", "wait 10", "look" }).ToArray());
 			Assert.Equal(1, Count(Look(output, 2), "BossBattle/PlayerHealth/"));
 			Assert.Contains("TryAgain/Message: Try again", Look(output, 3));

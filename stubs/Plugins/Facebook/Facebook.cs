@@ -1,4 +1,4 @@
-// Stand-in for Prime31's Facebook graph client (outside plug-in, not in the repository): answers graph calls from what this machine keeps (the local user, its posts and scores; no friends).
+// Stand-in for Prime31's Facebook graph client (outside plug-in, not in the repository): answers graph calls from what this machine keeps (the local user and its score; no friends) and keeps the posts and scores it is sent.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,7 +7,7 @@ public class Facebook
 {
 	public static Facebook instance = new Facebook();
 
-	// Paths answered: "me", "me/friends", "me/feed", "<user>/scores".
+	// Paths answered: "me", "me/friends".
 	public void graphRequest(string graphPath, Action<string, object> completionHandler)
 	{
 		FacebookLocalStore.Data state = FacebookLocalStore.State;
@@ -17,10 +17,6 @@ public class Facebook
 			Answer(completionHandler, null, Me(state));
 		else if (graphPath == "me/friends")
 			Answer(completionHandler, null, Listing(new ArrayList()));
-		else if (graphPath == "me/feed")
-			Answer(completionHandler, null, Feed(state));
-		else if (graphPath.EndsWith("/scores"))
-			getScores(graphPath.Substring(0, graphPath.Length - "/scores".Length), completionHandler);
 		else
 			Answer(completionHandler, "graph path not available here: " + graphPath, null);
 	}
@@ -99,24 +95,6 @@ public class Facebook
 		me["id"] = state.userId;
 		me["name"] = state.userName;
 		return me;
-	}
-
-	static Hashtable Feed(FacebookLocalStore.Data state)
-	{
-		ArrayList posts = new ArrayList();
-		for (int i = state.posts.Count - 1; i >= 0; i--)
-		{
-			FacebookLocalStore.Post post = state.posts[i];
-			Hashtable entry = new Hashtable();
-			entry["id"] = post.id;
-			entry["message"] = post.message;
-			entry["link"] = post.link;
-			entry["name"] = post.name;
-			entry["picture"] = post.picture;
-			entry["caption"] = post.caption;
-			posts.Add(entry);
-		}
-		return Listing(posts);
 	}
 
 	static Hashtable Listing(ArrayList data)

@@ -4,9 +4,6 @@ using UnityEngine;
 
 public enum FacebookSessionDefaultAudience
 {
-	None,
-	OnlyMe,
-	Friends,
 	Everyone
 }
 

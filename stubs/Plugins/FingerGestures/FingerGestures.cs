@@ -2,13 +2,12 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum GestureRecognitionState { Ready, Started, InProgress, Failed, Ended }
+public enum GestureRecognitionState { Ended }
 
 public class Gesture
 {
 	public GestureRecognitionState State;
 	public Vector2 StartPosition;
-	public Vector2 Position;
 }
 
 public class TapGesture : Gesture { }
@@ -16,7 +15,6 @@ public class TapGesture : Gesture { }
 public class SwipeGesture : Gesture
 {
 	public FingerGestures.SwipeDirection Direction;
-	public Vector2 Move;
 }
 
 public class DragGesture : Gesture
@@ -36,16 +34,15 @@ public abstract class GestureRecognizer : MonoBehaviour
 {
 	public GestureRecognizerDelegate Delegate;
 
-	internal bool Raise(Gesture gesture, string message, bool begins)
+	internal void Raise(Gesture gesture, string message)
 	{
-		if (begins && Delegate != null)
+		if (Delegate != null)
 		{
 			FingerGestures.FingerList fingers = new FingerGestures.FingerList();
 			fingers.Add(new FingerGestures.Finger { Position = gesture.StartPosition });
-			if (!Delegate.CanBegin(gesture, fingers)) return false;
+			if (!Delegate.CanBegin(gesture, fingers)) return;
 		}
 		SendMessage(message, gesture, SendMessageOptions.DontRequireReceiver);
-		return true;
 	}
 }
 
@@ -74,36 +71,20 @@ public static class FingerGestures
 	public static void HostTap(Vector2 position)
 	{
 		foreach (TapRecognizer r in Active<TapRecognizer>())
-			r.Raise(new TapGesture { StartPosition = position, Position = position, State = GestureRecognitionState.Ended }, "OnTap", true);
+			r.Raise(new TapGesture { StartPosition = position, State = GestureRecognitionState.Ended }, "OnTap");
 	}
 
-	// Host entry: a finger dragged from start by move pixels, reported in steps messages
-	// (Started, InProgress..., Ended); a listener that sets the gesture's State to Ended stops it.
-	public static void HostDrag(Vector2 start, Vector2 move, int steps)
+	// Host entry: a quick swipe from start; like a real finger it is first seen as a drag (one
+	// message, already ended), then as a swipe, a quarter of the screen height long.
+	public static void HostSwipe(SwipeDirection direction, Vector2 start)
 	{
-		foreach (DragRecognizer r in Active<DragRecognizer>())
-		{
-			DragGesture g = new DragGesture { StartPosition = start };
-			for (int i = 1; i <= steps; i++)
-			{
-				g.State = i == steps ? GestureRecognitionState.Ended : i == 1 ? GestureRecognitionState.Started : GestureRecognitionState.InProgress;
-				g.TotalMove = move * ((float)i / steps);
-				g.Position = start + g.TotalMove;
-				if (!r.Raise(g, "OnDrag", i == 1) || g.State == GestureRecognitionState.Ended) break;
-			}
-		}
-	}
-
-	// Host entry: a quick swipe from start; like a real finger it is first seen as a one-step drag,
-	// then as a swipe. distance 0 means a quarter of the screen height.
-	public static void HostSwipe(SwipeDirection direction, Vector2 start, float distance = 0f)
-	{
-		if (distance <= 0f) distance = Screen.height * 0.25f;
+		float distance = Screen.height * 0.25f;
 		Vector2 d = direction == SwipeDirection.Right ? new Vector2(1f, 0f) : direction == SwipeDirection.Left ? new Vector2(-1f, 0f)
 			: direction == SwipeDirection.Up ? new Vector2(0f, 1f) : new Vector2(0f, -1f);
-		HostDrag(start, d * distance, 1);
+		foreach (DragRecognizer r in Active<DragRecognizer>())
+			r.Raise(new DragGesture { StartPosition = start, TotalMove = d * distance, State = GestureRecognitionState.Ended }, "OnDrag");
 		foreach (SwipeRecognizer r in Active<SwipeRecognizer>())
-			r.Raise(new SwipeGesture { StartPosition = start, Position = start + d * distance, Move = d * distance, Direction = direction, State = GestureRecognitionState.Ended }, "OnSwipe", true);
+			r.Raise(new SwipeGesture { StartPosition = start, Direction = direction, State = GestureRecognitionState.Ended }, "OnSwipe");
 	}
 
 	static List<T> Active<T>() where T : GestureRecognizer

@@ -4,61 +4,32 @@ using UnityEngine;
 
 public static class GoogleIAB
 {
-	/// <summary>For tests only: when set, a purchase is granted instead of failing unpaid. Nothing in the game sets it.</summary>
-	public static bool TestPurchaseSucceeds = false;
-
-	// Products bought and not yet consumed (only a test's purchase can put one here).
-	static Dictionary<string, GooglePurchase> owned = new Dictionary<string, GooglePurchase>();
-	static int orders = 0;
-
 	public static void init(string publicKey)
 	{
 		Debug.Log("[billing] init: no store on this machine; billing answers as supported, purchases answer unpaid");
 		Prime31.NextFrame.Run(GoogleIABManager.RaiseBillingSupported);
 	}
 
+	// No purchase is ever made here, so the inventory holds none.
 	public static void queryInventory(string[] skus)
 	{
 		Debug.Log("[billing] queryInventory: " + string.Join(", ", skus));
-		List<GooglePurchase> purchases = new List<GooglePurchase>(owned.Values);
 		List<GoogleSkuInfo> infos = new List<GoogleSkuInfo>();
 		foreach (string sku in skus)
 			infos.Add(new GoogleSkuInfo(sku));
-		Prime31.NextFrame.Run(delegate { GoogleIABManager.RaiseQueryInventorySucceeded(purchases, infos); });
+		Prime31.NextFrame.Run(delegate { GoogleIABManager.RaiseQueryInventorySucceeded(new List<GooglePurchase>(), infos); });
 	}
 
 	public static void purchaseProduct(string sku)
 	{
 		Debug.Log("[billing] purchaseProduct: " + sku);
-		if (owned.ContainsKey(sku))
-		{
-			Prime31.NextFrame.Run(delegate { GoogleIABManager.RaisePurchaseFailed("item already owned: " + sku); });
-		}
-		else if (TestPurchaseSucceeds)
-		{
-			GooglePurchase purchase = new GooglePurchase(sku, "test." + (++orders));
-			owned[sku] = purchase;
-			Prime31.NextFrame.Run(delegate { GoogleIABManager.RaisePurchaseSucceeded(purchase); });
-		}
-		else
-		{
-			Prime31.NextFrame.Run(delegate { GoogleIABManager.RaisePurchaseFailed("unpaid: no billing service on this machine"); });
-		}
+		Prime31.NextFrame.Run(delegate { GoogleIABManager.RaisePurchaseFailed("unpaid: no billing service on this machine"); });
 	}
 
 	public static void consumeProduct(string sku)
 	{
 		Debug.Log("[billing] consumeProduct: " + sku);
-		GooglePurchase purchase;
-		if (owned.TryGetValue(sku, out purchase))
-		{
-			owned.Remove(sku);
-			Prime31.NextFrame.Run(delegate { GoogleIABManager.RaiseConsumePurchaseSucceeded(purchase); });
-		}
-		else
-		{
-			Prime31.NextFrame.Run(delegate { GoogleIABManager.RaiseConsumePurchaseFailed("item not owned: " + sku); });
-		}
+		Prime31.NextFrame.Run(delegate { GoogleIABManager.RaiseConsumePurchaseFailed("item not owned: " + sku); });
 	}
 
 	public static void consumeProducts(string[] skus)
@@ -68,21 +39,10 @@ public static class GoogleIAB
 	}
 }
 
+// A bought product; none is ever made here.
 public class GooglePurchase
 {
 	public string productId;
-	public string orderId;
-
-	public GooglePurchase(string productId, string orderId)
-	{
-		this.productId = productId;
-		this.orderId = orderId;
-	}
-
-	public override string ToString()
-	{
-		return "GooglePurchase " + productId + " order " + orderId;
-	}
 }
 
 public class GoogleSkuInfo

@@ -1,4 +1,4 @@
-// Stand-in for Prime31's GoogleIABManager (outside plug-in, not in the repository): the billing events, raised by the GoogleIAB stand-in.
+// Stand-in for Prime31's GoogleIABManager (outside plug-in, not in the repository): the billing events the game listens to; the GoogleIAB stand-in raises only billing support, the inventory and failures.
 using System;
 using System.Collections.Generic;
 
@@ -24,19 +24,9 @@ public class GoogleIABManager
 		if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(purchases, skus);
 	}
 
-	internal static void RaisePurchaseSucceeded(GooglePurchase purchase)
-	{
-		if (purchaseSucceededEvent != null) purchaseSucceededEvent(purchase);
-	}
-
 	internal static void RaisePurchaseFailed(string error)
 	{
 		if (purchaseFailedEvent != null) purchaseFailedEvent(error);
-	}
-
-	internal static void RaiseConsumePurchaseSucceeded(GooglePurchase purchase)
-	{
-		if (consumePurchaseSucceededEvent != null) consumePurchaseSucceededEvent(purchase);
 	}
 
 	internal static void RaiseConsumePurchaseFailed(string error)

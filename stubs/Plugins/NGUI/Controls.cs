@@ -1,7 +1,6 @@
 // Stand-in for NGUI's UISlider, UICheckbox, UIPopupList, UIButtonColor and UIButtonPlayAnimation (outside plug-in, not in the repository): they keep their value and tell their receiver when it changes.
 using System.Collections.Generic;
 using UnityEngine;
-using AnimationOrTween;
 
 public class UISlider : MonoBehaviour
 {
@@ -28,10 +27,9 @@ public class UICheckbox : MonoBehaviour
 {
 	public GameObject eventReceiver;
 	public string functionName = "OnActivate";
-	public UIWidget checkSprite;
 	bool mChecked;
 
-	// A change shows or hides checkSprite and is sent to eventReceiver's functionName with the new state.
+	// A change is sent to eventReceiver's functionName with the new state.
 	public bool isChecked
 	{
 		get { return mChecked; }
@@ -39,7 +37,6 @@ public class UICheckbox : MonoBehaviour
 		{
 			if (value == mChecked) return;
 			mChecked = value;
-			if (checkSprite != null) checkSprite.alpha = value ? 1f : 0f;
 			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
 				eventReceiver.SendMessage(functionName, mChecked, SendMessageOptions.DontRequireReceiver);
 		}
@@ -73,11 +70,10 @@ public class UIPopupList : MonoBehaviour
 	}
 }
 
-// Tints tweenTarget's widget on hover and press, back to its starting colour after.
+// Tints tweenTarget's widget on press, back to its starting colour after.
 public class UIButtonColor : MonoBehaviour
 {
 	public GameObject tweenTarget;
-	public Color hover = new Color(0.6f, 1f, 0.2f, 1f);
 	public Color pressed = Color.grey;
 	public float duration = 0.2f;
 
@@ -108,12 +104,7 @@ public class UIButtonColor : MonoBehaviour
 		if (tc != null) { tc.color = mColor; tc.enabled = false; }
 	}
 
-	public virtual void OnHover(bool isOver)
-	{
-		if (!enabled) return;
-		if (!mStarted) { mStarted = true; Init(); }
-		if (tweenTarget != null) TweenColor.Begin(tweenTarget, duration, isOver ? hover : mColor);
-	}
+	public virtual void OnHover(bool isOver) { }
 
 	public virtual void OnPress(bool isPressed)
 	{
@@ -123,24 +114,8 @@ public class UIButtonColor : MonoBehaviour
 	}
 }
 
-// On click, plays clipName on target through ActiveAnimation, and passes the finish call on.
+// The game only calls OnClick on the ones of the back button; none is in a scene here.
 public class UIButtonPlayAnimation : MonoBehaviour
 {
-	public Animation target;
-	public string clipName;
-	public Direction playDirection = Direction.Forward;
-	public EnableCondition ifDisabledOnPlay = EnableCondition.DoNothing;
-	public DisableCondition disableWhenFinished = DisableCondition.DoNotDisable;
-	public GameObject eventReceiver;
-	public string callWhenFinished;
-
-	public void OnClick()
-	{
-		if (!enabled) return;
-		Animation anim = target != null ? target : GetComponentInChildren<Animation>();
-		ActiveAnimation aa = ActiveAnimation.Play(anim, clipName, playDirection, ifDisabledOnPlay, disableWhenFinished);
-		if (aa == null) return;
-		aa.eventReceiver = eventReceiver;
-		aa.callWhenFinished = callWhenFinished;
-	}
+	public void OnClick() { }
 }

@@ -8,29 +8,18 @@ public static class NGUITools
 		if (go) go.SetActive(state);
 	}
 
-	public static GameObject AddChild(GameObject parent)
-	{
-		GameObject go = new GameObject();
-		Attach(parent, go, Vector3.one);
-		return go;
-	}
-
+	// A copy of prefab under parent, at its origin, keeping the prefab's scale.
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
 		GameObject go = (GameObject)Object.Instantiate(prefab);
-		Attach(parent, go, prefab.transform.localScale);
-		return go;
-	}
-
-	static void Attach(GameObject parent, GameObject go, Vector3 scale)
-	{
-		if (parent == null) return;
+		if (parent == null) return go;
 		Transform t = go.transform;
 		t.parent = parent.transform;
 		t.localPosition = Vector3.zero;
 		t.localRotation = Quaternion.identity;
-		t.localScale = scale;
+		t.localScale = prefab.transform.localScale;
 		go.layer = parent.layer;
+		return go;
 	}
 
 	// Removed at once, so the parent's child list shrinks before the next line runs.
@@ -38,12 +27,11 @@ public static class NGUITools
 	{
 		if (obj) Object.DestroyImmediate(obj);
 	}
-
 }
 
 public static class NGUIMath
 {
-	// World-space bounds of every widget under the transform (a widget is one unit square scaled by its transform, placed by its pivot).
+	// World-space bounds of every widget under the transform (a widget is its relativeSize, a label's text extent or else one unit, scaled by its transform and placed by its pivot).
 	public static Bounds CalculateAbsoluteWidgetBounds(Transform trans)
 	{
 		return Measure(trans, null);

@@ -8,7 +8,6 @@ namespace PlayHaven
 		public delegate void PurchasePresentedHandler(int requestId, Purchase purchase);
 
 		static PlayHavenManager theInstance = new PlayHavenManager();
-		int requests = 0;
 
 		public static PlayHavenManager instance
 		{
@@ -29,21 +28,19 @@ namespace PlayHaven
 			get { return string.Empty; }
 		}
 
-		public int ContentRequest(string placement)
+		public void ContentRequest(string placement)
 		{
-			return ContentRequest(placement, false);
+			ContentRequest(placement, false);
 		}
 
-		public int ContentRequest(string placement, bool showsOverlayImmediately)
+		public void ContentRequest(string placement, bool showsOverlayImmediately)
 		{
 			Debug.Log("[ads] PlayHaven content request '" + placement + "' reached the stand-in: no ad network, nothing shown");
-			return ++requests;
 		}
 
-		public int ProductPurchaseResolutionRequest(PurchaseResolution resolution)
+		public void ProductPurchaseResolutionRequest(PurchaseResolution resolution)
 		{
 			Debug.Log("[billing] PlayHaven purchase resolution: " + resolution);
-			return ++requests;
 		}
 	}
 

@@ -9,7 +9,7 @@ namespace Prime31
 		public static void logObject(object obj)
 		{
 			IEnumerable list = obj as IEnumerable;
-			if (list == null || obj is string)
+			if (list == null)
 			{
 				Debug.Log(obj == null ? "null" : obj.ToString());
 				return;
@@ -17,10 +17,7 @@ namespace Prime31
 			int count = 0;
 			foreach (object item in list)
 			{
-				object shown = item;
-				if (item is DictionaryEntry)
-					shown = ((DictionaryEntry)item).Key + ": " + ((DictionaryEntry)item).Value;
-				Debug.Log("  " + (shown == null ? "null" : shown.ToString()));
+				Debug.Log("  " + item);
 				count++;
 			}
 			Debug.Log("(" + count + " items)");

@@ -76,7 +76,7 @@ public static class Spline
 		Vector3[] ctrl;
 		float[] table;
 		float total = path.Prepare(out ctrl, out table);
-		return CRSpline.Interp(ctrl, ParamAt(table, total * Ease(Mathf.Clamp01(t), ease, easeIn, easeOut)));
+		return CRSpline.Interp(ctrl, ParamAt(table, total * Ease(Mathf.Clamp01(t), ease, easeOut)));
 	}
 
 	// Moves pathPosition (the share of the path walked, 0..1) on by speed units of length per
@@ -89,7 +89,7 @@ public static class Spline
 		float[] table;
 		float total = path.Prepare(out ctrl, out table);
 		pathPosition = total > 0f ? Mathf.Clamp01(pathPosition + speed * Time.deltaTime / total) : 1f;
-		Vector3 target = CRSpline.Interp(ctrl, ParamAt(table, total * Ease(pathPosition, ease, easeIn, easeOut)));
+		Vector3 target = CRSpline.Interp(ctrl, ParamAt(table, total * Ease(pathPosition, ease, easeOut)));
 		return Vector3.MoveTowards(currentPosition, target, maxStep * Time.deltaTime);
 	}
 
@@ -123,17 +123,10 @@ public static class Spline
 		return (i - 1 + (seg > 0f ? (length - table[i - 1]) / seg : 0f)) / n;
 	}
 
-	static float Ease(float t, EasingType ease, bool easeIn, bool easeOut)
+	// The game eases only Linear (unchanged) and Quartic out.
+	static float Ease(float t, EasingType ease, bool easeOut)
 	{
-		if (ease == EasingType.Step) return t < 0.5f ? 0f : 1f;
-		if (ease == EasingType.Linear || (!easeIn && !easeOut)) return t;
-		if (easeIn && easeOut) return t < 0.5f ? In(2f * t, ease) / 2f : 1f - In(2f - 2f * t, ease) / 2f;
-		return easeIn ? In(t, ease) : 1f - In(1f - t, ease);
-	}
-
-	static float In(float t, EasingType ease)
-	{
-		if (ease == EasingType.Sine) return 1f - Mathf.Cos(t * Mathf.PI / 2f);
-		return Mathf.Pow(t, (int)ease - (int)EasingType.Quadratic + 2);
+		if (ease == EasingType.Linear || !easeOut) return t;
+		return 1f - Mathf.Pow(1f - t, 4f);
 	}
 }

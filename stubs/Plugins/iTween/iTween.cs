@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInBack, easeOutBack, easeOutExpo, linear }
+	public enum EaseType { easeInQuad, easeOutQuad, easeInOutQuad, easeInOutCubic, easeOutBack, easeOutExpo, linear }
 	public enum LoopType { none, loop, pingPong, pingPongOnce }
 
 	static readonly List<iTween> tweens = new List<iTween>();
@@ -181,7 +181,6 @@ public class iTween : MonoBehaviour
 				if (args.Contains("r")) c.r = Convert.ToSingle(args["r"]);
 				if (args.Contains("g")) c.g = Convert.ToSingle(args["g"]);
 				if (args.Contains("b")) c.b = Convert.ToSingle(args["b"]);
-				if (args.Contains("a")) c.a = Convert.ToSingle(args["a"]);
 				toColors[i] = c;
 			}
 		}
@@ -199,12 +198,11 @@ public class iTween : MonoBehaviour
 		return true;
 	}
 
-	// A target given as a vector or a transform, or per axis with "x", "y", "z".
+	// A target given as a vector, or per axis with "x", "y", "z".
 	Vector3 Given(string key, Vector3 current)
 	{
 		object v = args[key];
-		if (v is Transform) current = key == "position" ? ((Transform)v).position : ((Transform)v).eulerAngles;
-		else if (v is Vector3) current = (Vector3)v;
+		if (v is Vector3) current = (Vector3)v;
 		if (args.Contains("x")) current.x = Convert.ToSingle(args["x"]);
 		if (args.Contains("y")) current.y = Convert.ToSingle(args["y"]);
 		if (args.Contains("z")) current.z = Convert.ToSingle(args["z"]);
@@ -294,10 +292,7 @@ public class iTween : MonoBehaviour
 			case EaseType.easeInQuad: return t * t;
 			case EaseType.easeOutQuad: return t * (2f - t);
 			case EaseType.easeInOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
-			case EaseType.easeInCubic: return t * t * t;
-			case EaseType.easeOutCubic: return 1f - Mathf.Pow(1f - t, 3f);
 			case EaseType.easeInOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - 4f * Mathf.Pow(1f - t, 3f);
-			case EaseType.easeInBack: return t * t * ((s + 1f) * t - s);
 			case EaseType.easeOutBack: t -= 1f; return t * t * ((s + 1f) * t + s) + 1f;
 			case EaseType.easeOutExpo: return t >= 1f ? 1f : 1f - Mathf.Pow(2f, -10f * t);
 			default: return t;

@@ -18,31 +18,15 @@ namespace UnityEngine
 		// Called when the component is attached to its GameObject (AddComponent or Instantiate).
 		internal virtual void EngineInit() { }
 
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-		public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
-		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-		public Component GetComponentInChildren(Type type) { return m_GameObject.GetComponentInChildren(type); }
 		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-		public Component[] GetComponentsInChildren(Type type) { return m_GameObject.GetComponentsInChildren(type); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_GameObject.GetComponentsInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-		public Component GetComponentInParent(Type type) { return m_GameObject.GetComponentInParent(type); }
-		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
 
-		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
 		public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
 		public void BroadcastMessage(string methodName, object value) { m_GameObject.BroadcastMessage(methodName, value); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, value, options); }
-		public void SendMessageUpwards(string methodName) { m_GameObject.SendMessageUpwards(methodName); }
-		public void SendMessageUpwards(string methodName, object value) { m_GameObject.SendMessageUpwards(methodName, value); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessageUpwards(methodName, value, options); }
 	}
 
 	public partial class Behaviour : Component
@@ -58,36 +42,24 @@ namespace UnityEngine
 				Engine.EnabledChanged(this);
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; } }
 	}
 
 	public partial class MonoBehaviour : Behaviour
 	{
 		internal bool m_Awoken, m_Started;
 		internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
-		public bool useGUILayout = true;
 
 		public static void print(object message) { Debug.Log(message); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			IEnumerator e = Messages.CallForEnumerator(this, methodName, value);
-			return e == null ? null : Coroutines.Start(this, e, methodName);
+			return e == null ? null : Coroutines.Start(this, e);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-		public void StopCoroutine(string methodName) { foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_Method == methodName) Coroutines.Stop(c); }
-		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_Stack.Count > 0 && c.m_Root == routine) Coroutines.Stop(c); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) Coroutines.Stop(routine); }
-		public void StopAllCoroutines() { foreach (Coroutine c in m_Coroutines.ToArray()) Coroutines.Stop(c); }
 
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
+		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 	}
 
 	public partial class YieldInstruction
@@ -102,13 +74,10 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 	public sealed partial class WaitForEndOfFrame : YieldInstruction { }
-	public sealed partial class WaitForFixedUpdate : YieldInstruction { }
 
 	public sealed partial class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_Owner;
-		internal string m_Method;
-		internal IEnumerator m_Root;
 		internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal bool m_Done;
 		internal float m_ResumeAt = -1f;
@@ -121,7 +90,7 @@ namespace UnityEngine
 	{
 		internal static readonly List<Coroutine> s_All = new List<Coroutine>();
 
-		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string method)
+		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (owner == null || !owner.gameObject.activeInHierarchy)
@@ -129,7 +98,7 @@ namespace UnityEngine
 				Debug.LogWarning("Coroutine couldn't be started because the game object '" + (owner == null ? "" : owner.name) + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { m_Owner = owner, m_Method = method, m_Root = routine };
+			Coroutine c = new Coroutine { m_Owner = owner };
 			c.m_Stack.Push(routine);
 			owner.m_Coroutines.Add(c);
 			s_All.Add(c);

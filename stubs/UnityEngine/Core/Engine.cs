@@ -9,7 +9,6 @@ namespace UnityEngine
 	public static partial class Engine
 	{
 		public const float FrameTime = 1f / 30f;
-		public static Action<string> Output = Console.WriteLine;
 
 		internal static bool s_MakingAssets;
 		static bool s_Building;
@@ -17,24 +16,17 @@ namespace UnityEngine
 		internal static event Action<float> PreUpdate;
 
 		static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
-		internal static readonly List<string> s_SceneOrder = new List<string>();
 		internal static string s_LoadedLevel = "";
 		static string s_PendingLevel;
 		static readonly List<AsyncOperation> s_PendingOps = new List<AsyncOperation>();
 		static readonly List<MonoBehaviour> s_PendingStart = new List<MonoBehaviour>();
 		static readonly List<Object> s_DestroyQueue = new List<Object>();
-		static readonly List<KeyValuePair<float, Object>> s_TimedDestroy = new List<KeyValuePair<float, Object>>();
 		static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
 
-		class InvokeEntry { public MonoBehaviour owner; public string method; public float at; public float rate; }
+		class InvokeEntry { public MonoBehaviour owner; public string method; public float at; }
 
 		// ---- host side ----
-		public static void RegisterScene(string name, Action build)
-		{
-			if (!s_Scenes.ContainsKey(name)) s_SceneOrder.Add(name);
-			s_Scenes[name] = build;
-		}
-		public static bool HasScene(string name) { return s_Scenes.ContainsKey(name); }
+		public static void RegisterScene(string name, Action build) { s_Scenes[name] = build; }
 
 		// Builds an asset (a prefab): its objects are outside every scene and never run.
 		public static GameObject Prefab(string name, Action<GameObject> build)
@@ -66,8 +58,6 @@ namespace UnityEngine
 			Coroutines.Tick();
 			CallAll("LateUpdate");
 			CallAll("OnGUI");
-			foreach (var d in s_TimedDestroy.ToArray())
-				if (d.Key <= Time.s_Time) { s_TimedDestroy.Remove(d); s_DestroyQueue.Add(d.Value); }
 			foreach (Object o in s_DestroyQueue.ToArray()) DestroyNow(o);
 			s_DestroyQueue.Clear();
 			Input.EndFrame();
@@ -87,11 +77,11 @@ namespace UnityEngine
 
 		public static void Quit()
 		{
-			foreach (GameObject go in SceneObjects()) Messages.Send(go, "OnApplicationQuit", null, true);
+			foreach (GameObject go in SceneObjects()) Messages.Send(go, "OnApplicationQuit", null);
 			PlayerPrefs.Save();
 		}
 
-		public static void Write(string line) { if (Output != null) Output(line); }
+		public static void Write(string line) { Console.WriteLine(line); }
 
 		// ---- scenes ----
 		internal static void RequestLevel(string name, AsyncOperation op)
@@ -119,9 +109,8 @@ namespace UnityEngine
 			finally { s_Building = false; }
 			foreach (GameObject go in SceneObjects())
 				if (go && go.transform.m_Parent == null) Activate(go);
-			int index = s_SceneOrder.IndexOf(name);
 			foreach (GameObject go in SceneObjects())
-				if (go.activeInHierarchy) Messages.Send(go, "OnLevelWasLoaded", index, true);
+				if (go.activeInHierarchy) Messages.Send(go, "OnLevelWasLoaded", null);
 			foreach (AsyncOperation op in s_PendingOps) op.m_Done = true;
 			s_PendingOps.Clear();
 		}
@@ -268,10 +257,9 @@ namespace UnityEngine
 		}
 
 		// ---- destroy ----
-		internal static void ScheduleDestroy(Object obj, float t)
+		internal static void ScheduleDestroy(Object obj)
 		{
-			if (t > 0f) s_TimedDestroy.Add(new KeyValuePair<float, Object>(Time.s_Time + t, obj));
-			else if (!s_DestroyQueue.Contains(obj)) s_DestroyQueue.Add(obj);
+			if (!s_DestroyQueue.Contains(obj)) s_DestroyQueue.Add(obj);
 		}
 
 		internal static void DestroyNow(Object obj)
@@ -319,26 +307,17 @@ namespace UnityEngine
 		}
 
 		// ---- Invoke ----
-		internal static void AddInvoke(MonoBehaviour mb, string method, float time, float rate)
+		internal static void AddInvoke(MonoBehaviour mb, string method, float time)
 		{
-			s_Invokes.Add(new InvokeEntry { owner = mb, method = method, at = Time.s_Time + time, rate = rate });
-		}
-		internal static void CancelInvoke(MonoBehaviour mb, string method)
-		{
-			s_Invokes.RemoveAll(i => i.owner == mb && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour mb, string method)
-		{
-			return s_Invokes.Exists(i => i.owner == mb && (method == null || i.method == method));
+			s_Invokes.Add(new InvokeEntry { owner = mb, method = method, at = Time.s_Time + time });
 		}
 		static void RunInvokes()
 		{
 			foreach (InvokeEntry e in s_Invokes.ToArray())
 			{
 				if (!s_Invokes.Contains(e) || e.at > Time.s_Time) continue;
-				if (!e.owner) { s_Invokes.Remove(e); continue; }
-				if (e.rate > 0f) e.at += e.rate; else s_Invokes.Remove(e);
-				if (e.owner.gameObject.activeInHierarchy) Messages.Call(e.owner, e.method, null);
+				s_Invokes.Remove(e);
+				if (e.owner && e.owner.gameObject.activeInHierarchy) Messages.Call(e.owner, e.method, null);
 			}
 		}
 	}

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+	public enum PrimitiveType { Cube = 3 }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public sealed partial class GameObject : Object
@@ -18,10 +18,6 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 		internal GameObject(string name, bool raw)
 		{
 			this.name = name;
@@ -47,18 +43,11 @@ namespace UnityEngine
 				return true;
 			}
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-		public bool isStatic { get; set; }
 
 		public void SetActive(bool value)
 		{
 			if (m_ActiveSelf == value) return;
 			Engine.ChangeActive(this, value);
-		}
-		public void SetActiveRecursively(bool state)
-		{
-			foreach (Transform t in transform.m_Children.ToArray()) t.gameObject.SetActiveRecursively(state);
-			SetActive(state);
 		}
 
 		public Component AddComponent(Type type)
@@ -84,7 +73,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type) { Type t = Engine.FindType(type); return t == null ? null : GetComponent(t); }
 		public Component[] GetComponents(Type type)
 		{
 			List<Component> l = new List<Component>();
@@ -105,7 +93,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			List<Component> l = new List<Component>();
@@ -124,16 +111,6 @@ namespace UnityEngine
 			if (!includeInactive && !activeInHierarchy) return new T[0];
 			return Cast<T>(GetComponentsInChildren(typeof(T), includeInactive));
 		}
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = transform; t != null; t = t.m_Parent)
-			{
-				Component c = t.gameObject.GetComponent(type);
-				if (c != null) return c;
-			}
-			return null;
-		}
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 		internal static T[] Cast<T>(Component[] src)
 		{
 			T[] r = new T[src.Length];
@@ -142,12 +119,11 @@ namespace UnityEngine
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			if (!activeInHierarchy) return;
-			if (!Messages.Send(this, methodName, value, true) && options == SendMessageOptions.RequireReceiver)
+			if (!Messages.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
 		}
 		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
@@ -162,19 +138,9 @@ namespace UnityEngine
 		bool Broadcast(string methodName, object value)
 		{
 			if (!m_ActiveSelf || m_Destroyed) return false;
-			bool got = Messages.Send(this, methodName, value, true);
+			bool got = Messages.Send(this, methodName, value);
 			foreach (Transform ch in transform.m_Children.ToArray()) got |= ch.gameObject.Broadcast(methodName, value);
 			return got;
-		}
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			if (!activeInHierarchy) return;
-			bool got = false;
-			for (Transform t = transform; t != null; t = t.m_Parent) got |= Messages.Send(t.gameObject, methodName, value, true);
-			if (!got && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + methodName + " has no receiver! (" + name + ")");
 		}
 
 		public static GameObject Find(string name)

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Input and KeyCode: keys and tilt fed by the host.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -21,13 +20,7 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
 		public static bool anyKeyDown { get { return s_Down.Count > 0; } }
-		public static bool anyKey { get { return s_Held.Count > 0; } }
 		public static Vector3 acceleration { get { return s_Acceleration; } }
-		public static int touchCount { get { return 0; } }
-		public static Vector3 mousePosition { get; internal set; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
 
 		// Host: the key goes down in the next frame and up in the one after.
 		public static void HostPressKey(KeyCode key) { s_Down.Add(key); s_Held.Add(key); s_Release.Add(key); }

@@ -51,7 +51,7 @@ namespace UnityEngine
 			if (m == null) return false;
 			object result = Invoke(c, m, value);
 			IEnumerator e = result as IEnumerator;
-			if (e != null && c is MonoBehaviour) Coroutines.Start((MonoBehaviour)c, e, name);
+			if (e != null && c is MonoBehaviour) Coroutines.Start((MonoBehaviour)c, e);
 			return true;
 		}
 
@@ -82,7 +82,7 @@ namespace UnityEngine
 		}
 
 		// Sends to every script of the object that has the method.
-		internal static bool Send(GameObject go, string name, object value, bool scriptsOnly)
+		internal static bool Send(GameObject go, string name, object value)
 		{
 			bool got = false;
 			foreach (Component c in go.m_Components.ToArray())

@@ -7,19 +7,15 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
-
 	public partial class Object
 	{
 		internal static int s_NextId;
 		internal int m_InstanceId = ++s_NextId;
 		internal bool m_Destroyed;
 		string m_Name = "";
-		public HideFlags hideFlags;
 
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
 		public int GetInstanceID() { return m_InstanceId; }
-		internal bool IsAlive { get { return !m_Destroyed; } }
 
 		public static bool operator ==(Object a, Object b)
 		{
@@ -33,16 +29,9 @@ namespace UnityEngine
 		public override int GetHashCode() { return m_InstanceId; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t)
-		{
-			if (obj == null) return;
-			Engine.ScheduleDestroy(obj, t);
-		}
-		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
+		public static void Destroy(Object obj) { if (obj != null) Engine.ScheduleDestroy(obj); }
+		public static void DestroyObject(Object obj) { Destroy(obj); }
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -56,7 +45,6 @@ namespace UnityEngine
 			Object[] all = FindObjectsOfType(type);
 			return all.Length > 0 ? all[0] : null;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> found = new List<Object>();
@@ -148,7 +136,7 @@ namespace UnityEngine
 					if (!all && !IsSerialized(f)) continue;
 					object v = f.GetValue(src);
 					bool ok;
-					object c = CopyValue(v, f.FieldType, map, all, 0, out ok);
+					object c = CopyValue(v, map, all, 0, out ok);
 					if (ok) f.SetValue(dst, c);
 				}
 			}
@@ -170,7 +158,7 @@ namespace UnityEngine
 			return t.IsValueType || t.IsSerializable;
 		}
 
-		static object CopyValue(object v, Type declared, Dictionary<Object, Object> map, bool all, int depth, out bool ok)
+		static object CopyValue(object v, Dictionary<Object, Object> map, bool all, int depth, out bool ok)
 		{
 			ok = true;
 			if (v == null) return null;
@@ -186,20 +174,20 @@ namespace UnityEngine
 			{
 				Array a = (Array)v;
 				Array n = Array.CreateInstance(t.GetElementType(), a.Length);
-				for (int i = 0; i < a.Length; i++) { bool eok; n.SetValue(CopyValue(a.GetValue(i), t.GetElementType(), map, all, depth + 1, out eok), i); }
+				for (int i = 0; i < a.Length; i++) { bool eok; n.SetValue(CopyValue(a.GetValue(i), map, all, depth + 1, out eok), i); }
 				return n;
 			}
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
 			{
 				IList a = (IList)v;
 				IList n = (IList)Activator.CreateInstance(t);
-				foreach (object e in a) { bool eok; n.Add(CopyValue(e, t.GetGenericArguments()[0], map, all, depth + 1, out eok)); }
+				foreach (object e in a) { bool eok; n.Add(CopyValue(e, map, all, depth + 1, out eok)); }
 				return n;
 			}
 			if (t.IsValueType)
 			{
 				object boxed = v;
-				if (!t.IsPrimitive && HasReferences(t)) { object n = RuntimeHelpersCopy(v); CopyFields(v, n, map, all); return n; }
+				if (!t.IsPrimitive && HasReferences(t)) { object n = CopyPlain(v); CopyFields(v, n, map, all); return n; }
 				return boxed;
 			}
 			if (!typeof(Delegate).IsAssignableFrom(t) && t.IsSerializable && !t.IsGenericType)
@@ -218,7 +206,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					bool ok;
-					object c = CopyValue(f.GetValue(src), f.FieldType, map, all, depth, out ok);
+					object c = CopyValue(f.GetValue(src), map, all, depth, out ok);
 					if (ok) f.SetValue(dst, c);
 				}
 		}
@@ -229,7 +217,6 @@ namespace UnityEngine
 				if (!f.FieldType.IsPrimitive && !f.FieldType.IsEnum) return true;
 			return false;
 		}
-		static object RuntimeHelpersCopy(object v) { return typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null); }
-		internal static object CopyPlain(object v) { return RuntimeHelpersCopy(v); }
+		static object CopyPlain(object v) { return typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null); }
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's Transform: parent/children with local and world position,
 // rotation and scale.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -33,29 +32,23 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
+		// A new parent keeps the world position, rotation and scale.
 		public Transform parent
 		{
 			get { return m_Parent; }
-			set { SetParent(value, true); }
-		}
-		public void SetParent(Transform p) { SetParent(p, true); }
-		public void SetParent(Transform p, bool worldPositionStays)
-		{
-			if (p == m_Parent) return;
-			Vector3 pos = position, scale = lossyScale; Quaternion rot = rotation;
-			bool wasActive = gameObject.activeInHierarchy;
-			SetParentRaw(p);
-			if (worldPositionStays)
+			set
 			{
+				if (value == m_Parent) return;
+				Vector3 pos = position, scale = lossyScale; Quaternion rot = rotation;
+				bool wasActive = gameObject.activeInHierarchy;
+				SetParentRaw(value);
 				position = pos; rotation = rot;
 				Vector3 ps = m_Parent == null ? Vector3.one : m_Parent.lossyScale;
 				m_LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+				if (wasActive != gameObject.activeInHierarchy) Engine.HierarchyActiveChanged(gameObject, wasActive);
 			}
-			if (wasActive != gameObject.activeInHierarchy) Engine.HierarchyActiveChanged(gameObject, wasActive);
 		}
 		static float Div(float a, float b) { return b == 0f ? a : a / b; }
 		internal void SetParentRaw(Transform p)
@@ -68,9 +61,6 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int index) { return m_Children[index]; }
-		public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
-		public void DetachChildren() { foreach (Transform c in m_Children.ToArray()) c.parent = null; }
 		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
 		// Finds a child by name, or by a path of names separated by '/'; inactive ones too.
@@ -90,22 +80,15 @@ namespace UnityEngine
 		public Transform FindChild(string name) { return Find(name); }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 l = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
 			return new Vector3(Div(l.x, s.x), Div(l.y, s.y), Div(l.z, s.z));
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 TransformDirection(float x, float y, float z) { return rotation * new Vector3(x, y, z); }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void Translate(Vector3 t) { Translate(t, Space.Self); }
 		public void Translate(Vector3 t, Space space) { position += space == Space.World ? t : TransformDirection(t); }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(float x, float y, float z, Space space) { Translate(new Vector3(x, y, z), space); }
-		public void Translate(Vector3 t, Transform relativeTo) { position += relativeTo == null ? t : relativeTo.TransformDirection(t); }
-		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
 		public void Rotate(Vector3 euler, Space space)
 		{
 			Quaternion q = Quaternion.Euler(euler);
@@ -113,23 +96,6 @@ namespace UnityEngine
 			else rotation = q * rotation;
 		}
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(float x, float y, float z, Space space) { Rotate(new Vector3(x, y, z), space); }
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-		public void Rotate(Vector3 axis, float angle, Space space)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			if (space == Space.Self) m_LocalRotation = m_LocalRotation * q;
-			else rotation = q * rotation;
-		}
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp) { rotation = Quaternion.LookRotation(worldPosition - position, worldUp); }
+		public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up); }
 	}
 }
