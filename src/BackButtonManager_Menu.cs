@@ -94,7 +94,7 @@ public class BackButtonManager_Menu : MonoBehaviour {
                 }
                 break;
             case ButtonFunction.Configuration:
-                // With a popup open or not, this case only logs and changes no screen.
+                // Saves and returns to the main menu, as the panel's Back button does.
                 if (PopUpState.IsActive) {
                     Debug.Log("Called guiBackButton.name: " + guiBackButton.name);
                     Debug.Log("Called guiCurrentScreen.name:" + guiCurrentScreen.name);
@@ -102,6 +102,9 @@ public class BackButtonManager_Menu : MonoBehaviour {
                     Debug.Log("Called guiBackButton.name1: " + guiBackButton.name);
                     Debug.Log("Called guiCurrentScreen.name1:" + guiCurrentScreen.name);
                 }
+                UIButtonManager.Instance.SaveFlush();
+                guiCurrentScreen.SetActive( false );
+                guiBackButton.SetActive( true );
                 break;
             case ButtonFunction.Store:
                 if (PopUpState.IsActive) {

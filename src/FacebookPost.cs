@@ -187,9 +187,9 @@ public class FacebookPost : MonoBehaviour
 				// Shows minutes, seconds and milliseconds; 75.5 s gives "01:15.500". Hours are
 				// dropped.
 				string timestr = string.Format("{0:D2}:{1:D2}.{2:D3}",t.Minutes,t.Seconds,t.Milliseconds);
-				// The level enum modulo 4 gives the mission within its chapter, assuming four
-				// levels per chapter in order.
-				message= string.Format(Localization.Localize("Facebook_Post_Story"), timestr, locale, (int)SaveGameManager.Instance.PlayerSlot.LastLevelPlayed % 4);
+				// The level enum less one (eNoLevel comes first), modulo 4, plus one gives the
+				// mission (1 to 4) within its chapter, assuming four levels per chapter in order.
+				message= string.Format(Localization.Localize("Facebook_Post_Story"), timestr, locale, ((int)SaveGameManager.Instance.PlayerSlot.LastLevelPlayed - 1) % 4 + 1);
 				summary = string.Format(Localization.Localize("Facebook_Post_Story2"));
 			}
 			

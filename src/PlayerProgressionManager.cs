@@ -139,7 +139,6 @@ public class PlayerProgressionManager : MonoSingleton<PlayerProgressionManager>
 
 	void ComputeStoryModePoints (bool dead)
 	{
-		// Without the saved chapter, level stays -1 and any bonus lookup below is out of range.
 		int level = -1;
 		if (PlayerPrefs.HasKey ("SelectedChapter")) {
 			level = PlayerPrefs.GetInt ("SelectedChapter");

@@ -237,6 +237,7 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, com.sellari
 			case ELevels.eChapter5Level1:
 			case ELevels.eChapter5Level2:
 			case ELevels.eChapter5Level3:
+			case ELevels.eChapter5Level4:
 			if(SRC_LevelSectionLoadLevel.selectedChapter != 5)
 			{
 				m_iRotNumber = 4;
@@ -456,9 +457,9 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, com.sellari
             unlockLevel_Boss.gameObject.SetActive(false);
             unlockLevel_Title.gameObject.SetActive(false);
 
-			// Chapter 1 mission 1 is always available. Missions 2 to 4 unlock as the matching
-			// chapter 1 levels are reached.
-			EnableChapter(true, lastLevel >= ELevels.eChapter1Level2, lastLevel >= ELevels.eChapter1Level3, lastLevel >= ELevels.eChapter1Level4);
+			// Chapter 1 mission 1 is always available. Missions 2 to 4 unlock as the chapter 1
+			// level before each is won.
+			EnableChapter(true, lastLevel >= ELevels.eChapter1Level1, lastLevel >= ELevels.eChapter1Level2, lastLevel >= ELevels.eChapter1Level3);
             
             //issue with redirect from Endless Levels to Story mission. ELN selected on CS. Story mission Ch1 CS displays ELN
             if (GameObject.Find("04 Button Lvl").transform.FindChild("Selected").gameObject.activeSelf)
@@ -471,7 +472,7 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, com.sellari
 
         if (chapter == "Chapter2")
 		{
-			EnableChapter(lastLevel >= ELevels.eChapter2Level1, lastLevel >= ELevels.eChapter2Level2, lastLevel >= ELevels.eChapter2Level3, lastLevel >= ELevels.eChapter2Level4);
+			EnableChapter(lastLevel >= ELevels.eChapter1Level4, lastLevel >= ELevels.eChapter2Level1, lastLevel >= ELevels.eChapter2Level2, lastLevel >= ELevels.eChapter2Level3);
 		}
 
         if (chapter == "Chapter3")
@@ -489,7 +490,7 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, com.sellari
                     unlockLevel.gameObject.SetActive(true);
 
                 // The first mission of chapter N opens once level 4 of chapter N - 1 is reached.
-                EnableChapter(lastLevel >= ELevels.eChapter2Level4, lastLevel >= ELevels.eChapter3Level2, lastLevel >= ELevels.eChapter3Level3);
+                EnableChapter(lastLevel >= ELevels.eChapter2Level4, lastLevel >= ELevels.eChapter3Level1, lastLevel >= ELevels.eChapter3Level2);
             }
             else
             {
@@ -521,7 +522,7 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, com.sellari
                 else
                     unlockLevel.gameObject.SetActive(true);
 
-                EnableChapter(lastLevel >= ELevels.eChapter3Level4, lastLevel >= ELevels.eChapter4Level2, lastLevel >= ELevels.eChapter4Level3);
+                EnableChapter(lastLevel >= ELevels.eChapter3Level4, lastLevel >= ELevels.eChapter4Level1, lastLevel >= ELevels.eChapter4Level2);
             }
             else
             {
@@ -551,7 +552,7 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, com.sellari
                 else
                     unlockLevel.gameObject.SetActive(true);
 
-                EnableChapter(lastLevel >= ELevels.eChapter4Level4, lastLevel >= ELevels.eChapter5Level2, lastLevel >= ELevels.eChapter5Level3);
+                EnableChapter(lastLevel >= ELevels.eChapter4Level4, lastLevel >= ELevels.eChapter5Level1, lastLevel >= ELevels.eChapter5Level2);
             }
             else
             {

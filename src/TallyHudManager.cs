@@ -835,7 +835,7 @@ public class TallyHudManager : MonoSingleton<TallyHudManager>
 					}
 					StartCoroutine(AnimRankUp());
 				}																
-				else if(levelSlider.sliderValue < 1.0f && levelSlider.sliderValue >= m_fSliderValue)
+				else if(levelSlider.sliderValue < 1.0f && levelSlider.sliderValue >= m_fSliderValue && m_fLocalSkillPointsGained >= m_fSkillPointsGained)
 				{
 					m_iTallyState = 5; // Activates the button state -> it will be pressable
 				}						

@@ -48,6 +48,7 @@ public sealed class UIButtonManager {
                 // Creates a fresh male profile with a starting amount of 12000, saves and flushes
                 // it before the tutorial scene loads.
                 SaveGameManager.Instance.CreateRanger(string.Format(Localization.Localize("RangerName"),new object[0]),ERangerSex.eMale,12000);
+                PlayerPrefs.SetInt("SelectedChapter", 1);
                 SaveGameManager.Instance.PlayerSlot.LastLevelPlayed = ELevels.eNoLevel;
                 SaveGameManager.Instance.Save();
                 SaveGameManager.Instance.Flush();

@@ -39,6 +39,7 @@ namespace Host
 			});
 			MenuSoundFX(menu.gameObject);
 			MenuMainButtons(menu, main, story, endless, hq, store, settings, chars, exit);
+			menu.storePanel.GetComponent<UIMainMenuButton>().m_playHavenAd = SocialPlayHaven(ui, "store");
 			MenuCharacterSelection(chars, main);
 			MenuRangerHQ(hq, main);
 			MenuSettings(settings, main);
@@ -140,10 +141,10 @@ namespace Host
 			Build.Add<LanguageSelection>(language);
 			SwitchFont font = Build.Add<SwitchFont>(settings);
 			font._fonts.Add(Build.Add<UIFont>(Build.Go("Font", settings)));
-			Build.Add<SRC_ChangeLanguage>(language, c => { c.popup = list; c.lang = Build.Label(language, "Current"); c.switchFont = font; });
+			Build.Add<SRC_ChangeLanguage>(language, c => { c.popup = list; c.lang = list.textLabel = Build.Label(language, "Current"); c.switchFont = font; });
 
 			Build.Add<UIButtonOnClick>(MenuToggle(settings, "Back", main, settings).gameObject, b => b.function = EUIButtonFunctions.SaveFlush);
-			MenuBack(settings, BackFn.Game, main);
+			MenuBack(settings, BackFn.Configuration, main);
 		}
 
 		// ---- small helpers of this scene ----

@@ -60,9 +60,7 @@ namespace Host
 			});
 
 			// PlayHaven placements, rate us, website, notifications.
-			GameObject offers = Build.Go("PlayHavenOffers", ui);
-			Build.Add<PlayHavenContentRequester>(offers, r => r.placement = "menu_offers");
-			Build.Button<UIShowPlayHavenAd>(main, "Offers", b => b.m_playHavenAd = offers);
+			Build.Button<UIShowPlayHavenAd>(main, "Offers", b => b.m_playHavenAd = SocialPlayHaven(ui, "menu_offers"));
 			SRC_MoreGames more = Build.Button<SRC_MoreGames>(main, "MoreGames");
 			more.MoreGamesNotification = Build.Label(more.gameObject, "Badge").gameObject;
 			Build.Button<UIRateUsButton>(main, "RateUs");
@@ -122,6 +120,12 @@ namespace Host
 		static GameObject SocialLoading()
 		{
 			return Engine.Prefab("Loading", go => Build.Label(go, "Text", "..."));
+		}
+
+		// An object that receives "RequestPlayHavenContent" and asks PlayHaven for that placement.
+		static GameObject SocialPlayHaven(GameObject parent, string placement)
+		{
+			return Build.Add<PlayHavenContentRequester>(Build.Go("PlayHaven " + placement, parent), r => r.placement = placement).gameObject;
 		}
 
 		// A button that hides target.

@@ -64,6 +64,9 @@ namespace Host
 				t.retryBut = TallyButton<UIButtonOnClick>(ui, "Retry", EUIButtonFunctions.LoadLevel, "");
 				t.mainMenuBut = TallyButton<UIButtonOnClick>(ui, "MainMenu", EUIButtonFunctions.LoadLevel, "menu");
 				t.facebookBut = TallySocial(ui);
+				t.playHavenLevelUpAd = SocialPlayHaven(ui, "level_up");
+				t.playHavenLevelCompletedAd = SocialPlayHaven(ui, "level_completed");
+				t.playHavenLevelFailedAd = SocialPlayHaven(ui, "level_failed");
 			});
 
 			GameObject daily = Build.Go("DailyChallenge", ui);

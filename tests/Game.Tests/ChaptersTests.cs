@@ -10,7 +10,7 @@ namespace Game.Tests
 		[Fact]
 		public void WheelTurnsBySwipeAndButtonLocksChaptersByRankAndShowsBriefs()
 		{
-			// Chapter 2 finished, rank Recruit: the wheel opens on chapter 3, locked for want of rank.
+			// Chapter 2 won, rank Recruit: the wheel opens on chapter 3, locked for want of rank.
 			string output = Ranger(8).Run(ToMenu("tap Story", "wait 2", "look", "swipe up", "wait 1", "tap 02 Button Lvl/Normal", "look",
 				"tap Chapter3", "wait 2", "look"));
 			string ch3 = Look(output, 0), ch2 = Look(output, 1), back = Look(output, 2);
@@ -27,6 +27,12 @@ namespace Game.Tests
 			Assert.Contains("Brief/Text: Chapter 3 - Mission 1", ranked);
 			Assert.DoesNotContain("Finish chapter 2 to unlock", ranked);
 			Assert.Contains("button UI Root/Story/01 Button Lvl/Selected", ranked);
+
+			// The last mission won, at rank Lieutenant: the wheel opens on chapter 5, whose missions start.
+			output = Ranger(20, Key("RangerRank", "i", 4)).Run(ToMenu("tap Story", "wait 2", "look", "tap 02 Button Lvl/Normal",
+				"tap 02 Button Lvl/Selected", "wait 3", "look"));
+			Assert.Contains("Brief/Text: Chapter 5 - Mission 1", Look(output, 0));
+			Assert.Contains("scene: Iphitos_lab_L2", Look(output, 1));
 		}
 
 		// Job 10: a story mission started from the wheel saves the selection and loads its scene.

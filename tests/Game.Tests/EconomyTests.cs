@@ -23,19 +23,23 @@ namespace Game.Tests
 		static string[] Cmds(params string[][] parts) { return parts.SelectMany(p => p).ToArray(); }
 
 		// Job 24: a won mission is counted up and banked (coins, skill points to a rank-up with its
-		// reward, consumables unlocked, the chapter counter); continue opens the menu's story panel.
+		// reward, consumables unlocked, the chapter counter); continue opens the menu's story panel,
+		// where the won mission has opened the next one (job 9), which starts.
 		[Fact]
-		public void TallyBanksTheRunRanksUpAndContinuesToTheStoryPanel()
+		public void TallyBanksTheRunRanksUpAndOpensTheNextMission()
 		{
 			HostRun run = Ranger(Key("SkillPoints", "f", 11990) + Key("Credits", "f", 1000));
-			string output = run.Run(ToMenu(Cmds(PlayMission1, new[] { "wait 10", "look", "tap Continue", "wait 5", "look" })));
+			string output = run.Run(ToMenu(Cmds(PlayMission1, new[] { "wait 10", "look", "tap Continue", "wait 5", "look",
+				"tap 02 Button Lvl/Selected", "wait 3", "look" })));
 			string tally = Look(output, 0), menu = Look(output, 1);
 			int coins = int.Parse(run.Pref("Coins"));
 			Assert.True(coins > 0);
 			Assert.Contains("scene: tally", tally);
 			Assert.Contains("label UI Root/Coins: " + coins.ToString("0000"), tally);
+			Assert.Contains("label UI Root/XPGained: " + run.FloatPref("SkillPointsGained").ToString("0000"), tally);
 			Assert.Contains("label UI Root/Rank: Cadet", tally);
 			Assert.Contains("button UI Root/RankUp/Logo", tally);
+			Assert.Contains("[ads] PlayHaven content request 'level_up'", output);
 			Assert.Equal(1000 + coins + 1000, run.FloatPref("Credits"));
 			Assert.Equal("1", run.Pref("RangerRank"));
 			Assert.Equal("4", run.Pref("Jewels"));
@@ -43,6 +47,8 @@ namespace Game.Tests
 			Assert.Equal("0", run.Pref("CreditMagnet"));
 			Assert.Contains("scene: menu", menu);
 			Assert.Contains("button UI Root/Story/01 Button Lvl/Normal", menu);
+			Assert.Contains("button UI Root/Story/02 Button Lvl/Selected", menu);
+			Assert.Contains("scene: NovaPrime_Ranger_L2", Look(output, 2));
 			Assert.Contains("label UI Root/Main/Rank: Cadet", Look(run.Run(ToMenu("look")), 0));
 		}
 

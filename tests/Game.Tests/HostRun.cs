@@ -23,7 +23,7 @@ namespace Game.Tests
 		// A run whose PlayerPrefs file is already saved with these keys (Key(...) parts).
 		public HostRun(string keys) : this() { File.WriteAllText(PrefsFile, "{" + keys.TrimStart(',') + "}"); }
 
-		// A saved ranger (Ann, male unless sex is 1) past the tutorial, with the last level unlocked
+		// A saved ranger (Ann, male unless sex is 1) past the tutorial, with the last level won
 		// (an ELevels value) and more keys (Key(...) parts).
 		public static HostRun Ranger(int unlocked = 1, string more = "", int sex = 0)
 		{

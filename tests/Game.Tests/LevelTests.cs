@@ -79,7 +79,7 @@ namespace Game.Tests
 		}
 
 		// Job 15: an owned revive is used, one is bought with gems, or the offer is cancelled or
-		// runs out: then the tally shows a dead run.
+		// runs out: then the tally shows a dead run (and asks PlayHaven for its placement).
 		[Fact]
 		public void SecondChanceUsedBoughtCancelledOrTimedOut()
 		{
@@ -95,10 +95,11 @@ namespace Game.Tests
 			Assert.Contains("HUD/Distance", Look(output, 1));
 			Assert.Equal("40", bought.Pref("Jewels"));
 
-			HostRun cancelled = Ranger();
+			HostRun cancelled = Ranger(1, Key("NextLevelSkillPoints", "f", 12000));
 			output = Play(cancelled, DieInLeftLane.Concat(new[] { "tap Cancel", "wait 2", "look" }).ToArray());
 			Assert.Contains("scene: tally", Look(output, 1));
 			Assert.Equal("1", cancelled.Pref("PlayerDead"));
+			Assert.Contains("[ads] PlayHaven content request 'level_failed'", output);
 
 			output = Play(Ranger(), DieInLeftLane.Concat(new[] { "wait 2", "look", "wait 4", "look" }).ToArray());
 			Assert.Contains("scene: NovaPrime_Ranger_L1", Look(output, 1));

@@ -81,7 +81,8 @@ namespace Game.Tests
 			Assert.Equal("0", run.Pref("TotalDistance"));
 		}
 
-		// Job 7: the settings are saved by the Back button (SaveFlush) and come back after a restart.
+		// Job 7: the settings are saved by the Back button (SaveFlush) and come back after a restart;
+		// the back key saves them too and returns to the main menu.
 		[Fact]
 		public void SettingsAreSavedAndKeptAfterARestart()
 		{
@@ -93,19 +94,25 @@ namespace Game.Tests
 			Assert.Equal("1", run.Pref("InvertedYAxis"));
 			Assert.Equal("1", run.Pref("UseTiltForRun"));
 			Assert.Equal("0.75", run.Pref("TiltSensitivity"));
-			string output = run.Run(ToMenu("tap Settings", "look", "tap Back"));
-			Assert.Contains("button UI Root/Settings/TiltSensitivity", output);
+			string output = run.Run(ToMenu("tap Settings", "look", "check UseTilt off", "key Escape", "look"));
+			Assert.Contains("button UI Root/Settings/TiltSensitivity", Look(output, 0));
+			Assert.Contains("button UI Root/Main/Settings", Look(output, 1));
+			Assert.DoesNotContain("UI Root/Settings/", Look(output, 1));
 			Assert.Equal("0.25", run.Pref("MusicVolume"));
 			Assert.Equal("0.75", run.Pref("TiltSensitivity"));
+			Assert.Equal("0", run.Pref("UseTiltForRun"));
 		}
 
-		// Job 8: picking a language changes the labels; the choice is saved and used at the next start.
+		// Job 8: picking a language changes the labels and the picker's own; the choice is saved and
+		// used at the next start.
 		[Fact]
 		public void LanguageChangesTheLabelsAndIsKept()
 		{
 			HostRun run = Returning();
-			string output = run.Run(ToMenu("tap Settings", "pick Language French", "tap Back", "look"));
-			Assert.Contains("label UI Root/Main/Rank: Recrue", output);
+			string output = run.Run(ToMenu("tap Settings", "pick Language German", "look", "pick Language French", "look", "tap Back", "look"));
+			Assert.Contains("label UI Root/Settings/Language/Current: German", Look(output, 0));
+			Assert.Contains("label UI Root/Settings/Language/Current: French", Look(output, 1));
+			Assert.Contains("label UI Root/Main/Rank: Recrue", Look(output, 2));
 			Assert.Equal("French", run.Pref("Language"));
 			Assert.Contains("label UI Root/Main/Rank: Recrue", run.Run(ToMenu("look")));
 		}

@@ -33,7 +33,8 @@ namespace Game.Tests
 		}
 
 		// Job 22: a new player's Play starts the tutorial; a death shows "Try again!" and starts it
-		// over; running it to the end goes to the tutorial tally (job 24), which banks the run's coins;
+		// over; running it to the end goes to the tutorial tally (job 24), which banks the run's coins
+		// and skill points (a quarter of the score);
 		// its store popup offers the coin magnet's price (300 coins), added on Accept, which also makes
 		// the player a returning one; then on to the main menu.
 		[Fact]
@@ -51,6 +52,9 @@ namespace Game.Tests
 			Assert.Contains("HUD/Distance: 1509m", again);
 			Assert.Contains("scene: tally_tutorial", Look(output, 2));
 			Assert.Contains("label UI Root/PopUpFTUEStore/Coins: 300", Look(output, 2));
+			Assert.Contains("label UI Root/XPGained: " + run.FloatPref("SkillPoints").ToString("0000"), Look(output, 2));
+			Assert.Equal(int.Parse(run.Pref("Score")) * 0.25f, run.FloatPref("SkillPoints"));
+			Assert.DoesNotContain("Exception", output);
 			Assert.Contains("scene: menu", Look(output, 3));
 			Assert.Contains("Main/Name: Ranger", Look(output, 3));
 			Assert.Equal("0", run.Pref("PlayerDead"));

@@ -11,13 +11,16 @@ namespace Game.Tests
 		// A saved ranger with no level won yet (120 coins, 3 gems, last score 1234); the tests wait 3 s after Play for the menu.
 		static HostRun Player(string more = "") { return Ranger(0, Key("Credits", "f", 120) + Key("Jewels", "f", 3) + Key("Score", "i", 1234) + more); }
 
-		// Job 31: a login is rewarded once, the score is submitted and shown in the friends' board, then logged out.
+		// Job 31: a login is rewarded once, the score is submitted and shown in the friends' board, then
+		// logged out; the panel closed and opened again, a second login pays nothing.
 		[Fact]
 		public void FacebookLoginPaysOnceSubmitsTheScoreShowsItAndLogsOut()
 		{
 			HostRun run = Player();
-			string output = run.Run(ToMenu(3, "tap FacebookButton", "look", "tap Yes", "wait 1", "look", "tap Logout",
+			string output = run.Run(ToMenu(3, "tap FacebookButton", "look", "tap Yes", "wait 1", "look", "tap Logout", "tap Back",
 				"tap FacebookButton", "tap Yes", "wait 1", "tap Logout"));
+			Assert.DoesNotContain("no clickable object", output);
+			Assert.Equal(3, output.Split("[facebook] session opened").Length);
 			Assert.Contains("label UI Root/Facebook/FacebookPopup/Text: Connect to Facebook?", output);
 			Assert.Contains("Table/FriendRow(Clone)/Score: 1234", output);
 			Assert.Equal("170", run.Pref("Credits"));
@@ -25,16 +28,19 @@ namespace Game.Tests
 			Assert.Null(run.Pref("FB_USER_LOGGEDIN"));
 		}
 
-		// Job 31: signed in from the menu, a mission is started; a finished level's hand-off
-		// (LoadingFromLevel) sends the loading screen to the tally. Four shares were paid today
-		// already: the fifth share is paid, the sixth is posted for nothing.
+		// Job 31: signed in from the menu, mission 4 is started; a finished level's hand-off
+		// (LoadingFromLevel) sends the loading screen to the tally, which asks PlayHaven for its
+		// placement (job 32). Four shares were paid today already: the fifth share is paid, the
+		// sixth is posted for nothing.
 		[Fact]
 		public void SharingFromTheTallyPostsAndPaysWithinTheDailyCap()
 		{
-			HostRun run = Ranger(1, Key("LoadingFromLevel", "s", "yes") + Key("FacebookPostsToday", "i", 4) +
-				Key("LastPlayingDate", "s", System.DateTimeOffset.Now));
-			string output = run.Run(ToMenu(3, new[] { "tap FacebookButton", "tap Yes", "wait 1", "tap Back" }.Concat(Mission(1, "wait 3",
+			HostRun run = Ranger(3, Key("LoadingFromLevel", "s", "yes") + Key("PlayerDead", "i", 0) + Key("NextLevelSkillPoints", "f", 12000) +
+				Key("FacebookPostsToday", "i", 4) + Key("LastPlayingDate", "s", System.DateTimeOffset.Now));
+			string output = run.Run(ToMenu(3, new[] { "tap FacebookButton", "tap Yes", "wait 1", "tap Back" }.Concat(Mission(4, "wait 3",
 				"tap Share", "tap Yes", "wait 1", "look", "tap Close", "tap Share", "tap Yes", "wait 1")).ToArray()));
+			Assert.Contains("[ads] PlayHaven content request 'level_completed'", output);
+			Assert.Contains("I finished Chapter 1, mission 4, in ", output);
 			Assert.Contains("label UI Root/FacebookTally/SharePopup/Text: Posted!", output);
 			Assert.Contains("Added 50 credits for Facebook Posting, times today: 5", output);
 			Assert.Contains("MAX POSTING REACHED", output);
@@ -42,17 +48,17 @@ namespace Game.Tests
 			Assert.Equal(3, File.ReadAllText(Path.Combine(run.Dir, "prefs.facebook.json")).Split("\"message\"").Length); // both shares posted
 		}
 
-		// Job 32: free gems without a video add a gem; the offers and interstitials reach their stand-ins.
+		// Job 32: free gems without a video add a gem; the offers, the store's placement and interstitials reach their stand-ins.
 		[Fact]
 		public void FreeGemsWithoutVideoAddsAGemAndAdsReachTheirStandIns()
 		{
 			HostRun run = Player();
-			string output = run.Run(ToMenu(3, "tap FreeGems", "wait 1", "look", "tap Offers", "tap MoreGames"));
+			string output = run.Run(ToMenu(3, "tap FreeGems", "wait 1", "look", "tap Offers", "tap MoreGames", "tap Store"));
 			Assert.Contains("FreeGemsPopup/Message: No free video right now.", output);
 			Assert.Contains("label UI Root/Main/Gems: 4", output);
 			Assert.Equal("4", run.Pref("Jewels"));
 			Assert.Equal("120", run.Pref("Credits"));
-			foreach (string ad in new[] { "PlayHaven content request 'menu_offers'", "PlayHaven content request 'more_games'",
+			foreach (string ad in new[] { "PlayHaven content request 'menu_offers'", "PlayHaven content request 'more_games'", "PlayHaven content request 'store'",
 				"Chartboost show interstitial", "Vserv interstitial", "AdMob showAds", "Tapjoy connect" })
 				Assert.Contains("[ads] " + ad, output);
 		}

@@ -53,9 +53,10 @@ public class UIPopupList : MonoBehaviour
 	public GameObject eventReceiver;
 	public string functionName = "OnSelectionChange";
 	public OnSelectionChange onSelectionChange;
+	public UILabel textLabel;
 	string mSelection;
 
-	// A new selection is sent to onSelectionChange and to eventReceiver's functionName.
+	// A new selection is shown on textLabel and sent to onSelectionChange and to eventReceiver's functionName.
 	public string selection
 	{
 		get { return mSelection; }
@@ -63,6 +64,7 @@ public class UIPopupList : MonoBehaviour
 		{
 			if (value == mSelection) return;
 			mSelection = value;
+			if (textLabel != null) textLabel.text = value;
 			if (onSelectionChange != null) onSelectionChange(mSelection);
 			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
 				eventReceiver.SendMessage(functionName, mSelection, SendMessageOptions.DontRequireReceiver);
