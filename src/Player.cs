@@ -1228,10 +1228,9 @@ public class Player : MonoSingleton<Player>, IInputListener
     private void ProcessTurnRight()
     {
         
-        // On a turn piece, reaching the end with a turn queued counts as a hit here, while
-        // ProcessTurnLeft only counts a hit when the queued turn is not left. The turn itself
-        // always happens.
-        if (m_lastTurnCommand != EPlayerCommand.eNone)
+        // On a turn piece, reaching the end without a right turn queued counts as a hit, as in
+        // ProcessTurnLeft. The turn itself always happens.
+        if (m_lastTurnCommand != EPlayerCommand.eTurnRight)
         {
             m_eHitAudioType = EHitAudioType.Generic;
             AliveAfterHit(false, true);

@@ -155,18 +155,25 @@ namespace Game.Tests
 		}
 
 		// Job 12 (mission 2): a swipe left before the turn zone only changes lane, no turn; in the
-		// zone it turns the hero left at the corner, unhurt, and the run goes on to the tally.
+		// zone it turns the hero left at the corner, then a swipe right at the right turn, unhurt,
+		// and the run goes on to the tally. A missed turn, left or right, is a hit.
 		[Fact]
-		public void TurnSwipeTurnsOnlyInTheTurnZone()
+		public void TurnSwipeTurnsOnlyInTheTurnZoneAndAMissedTurnHits()
 		{
-			HostRun run = Ranger(2);
+			HostRun run = Ranger(1);
 			string output = run.Run(ToMenu(Mission(2, "wait 3", "wait 5.5", "swipe left", "look", "wait 1", "swipe left", "wait 0.1", "look",
-				"wait 20", "look")));
+				"wait 6", "swipe right", "wait 0.1", "look", "wait 20", "look")));
 			Assert.Contains("scene: NovaPrime_Ranger_L2", Look(output, 0));
 			Assert.Contains("state PlayerMale: Run", Look(output, 0));
 			Assert.Contains("state PlayerMale: Turn", Look(output, 1));
-			Assert.Contains("scene: tally", Look(output, 2));
+			Assert.Contains("state PlayerMale: Turn", Look(output, 2));
+			Assert.Contains("scene: tally", Look(output, 3));
+			Assert.DoesNotContain("SetInvulnerable", output);
 			Assert.Equal("0", run.Pref("PlayerDead"));
+
+			output = Ranger(1).Run(ToMenu(Mission(2, "wait 10", "look", "wait 10")));
+			Assert.Contains("state PlayerMale: Damage", Look(output, 0));
+			Assert.Equal(3, output.Split("SetInvulnerable").Length);
 		}
 
 		// A swipe while paused is refused: the hero is still in the middle lane after the resume.

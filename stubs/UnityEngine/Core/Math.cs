@@ -219,7 +219,7 @@ namespace UnityEngine
 		}
 	}
 
-	// Seeded by the setting GAME_SEED (default 0), so the same input gives the same run.
+	// Seeded by the setting GAME_SEED (default 0), so the same input draws the same numbers.
 	public static partial class Random
 	{
 		static System.Random s_Rng = new System.Random(SeedFromEnv());
