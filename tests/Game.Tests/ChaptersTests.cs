@@ -50,7 +50,7 @@ namespace Game.Tests
 		[Fact]
 		public void EndlessLevelIsBoughtWithCoinsAndKeptButRefusedForWantOfGems()
 		{
-			// Chapter 1 reached: endless 1 is open, endless 2 locked; 12000 coins, 3 gems.
+			// Chapter 1 mission 2 won: endless 1 is open, endless 2 locked; 12000 coins, 3 gems.
 			HostRun run = Ranger(2, Key("Credits", "f", 12000));
 			string output = run.Run(ToMenu("tap Endless", "wait 1", "look", "tap Endless 2", "look", "tap BuyWithCoins", "wait 1", "look"));
 			Assert.Contains("Endless 1/Button/Title: Endless 1", Look(output, 0));

@@ -11,7 +11,7 @@ namespace Game.Tests
 {
 	public class SpecialTests
 	{
-		// Mission 3 started from the menu by the tests' Ranger(3): past mission 2, male, health 2.
+		// Mission 3 started from the menu by the tests' Ranger(3): mission 3 won, male, health 2.
 		static readonly string[] ToMission3 = ToMenu(Mission(3, "wait 3"));
 		// From the start of the mission to the boss, whose tutorial waits for a swipe to the right.
 		static readonly string[] ToBoss = ToMission3.Concat(new[] { "wait 44", "look", "touch SwipeBase right", "wait 5", "look" }).ToArray();
