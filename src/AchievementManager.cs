@@ -266,14 +266,16 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
             break;
         case EAchievementType.Historian: {
             // Remove followed by Insert replaces one character in place, so the string length
-            // stays the same. The string must be longer than index.
+            // stays the same. The string must hold at least 32 characters.
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(profileInstance.HistoryCards, 32);
-            stringBuilder.Remove(index, 1);
-            uint cardMask = (uint)(1 << index);
-            if ((achievementsInfo.historyCardsBitList & cardMask) != 0) {
-                stringBuilder.Insert(index, '1');
-            } else {
-                stringBuilder.Insert(index, '0');
+            for (int card = 0; card < 32; card++) {
+                stringBuilder.Remove(card, 1);
+                uint cardMask = (uint)(1 << card);
+                if ((achievementsInfo.historyCardsBitList & cardMask) != 0) {
+                    stringBuilder.Insert(card, '1');
+                } else {
+                    stringBuilder.Insert(card, '0');
+                }
             }
             profileInstance.HistoryCards = stringBuilder.ToString();
             break;
