@@ -52,6 +52,7 @@ public static class CRSpline
 			break;
 		}
 		while (braIndex < _PointsLength + 1);
+		braIndex = UnityEngine.Mathf.Min(braIndex, _PointsLength);
 		// The local value is clamped so the result stays inside the chosen segment.
 		_Clamp = UnityEngine.Mathf.Clamp01((float)_Clamp);
 		UnityEngine.Vector3 _Point0 = pts[braIndex - 1];
