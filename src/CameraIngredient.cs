@@ -157,7 +157,7 @@ public class CameraIngredient : Ingredient
                         m_AnimationObject.gameObject.transform.localRotation = Quaternion.Euler(0, 0, 0);
 
                         // Start the animation sequence on the animation object
-                        m_AnimationObject.Play();
+                        m_AnimationObject.Play(m_AnimationName);
 
                         // Attach the camera to the camera object
                         m_Camera.transform.parent = cameraTransform;
