@@ -16,7 +16,8 @@ public class CutlassHit : MonoBehaviour {
 				enemy.OnHit();
 				
 				CookeryBook levelBook = CookeryLibrary.Instance.GetBook("Player");
-				levelBook.ExecuteRecipe(Recipe.ERecipeName.eEnemyHit);
+				if (levelBook != null)
+					levelBook.ExecuteRecipe(Recipe.ERecipeName.eEnemyHit);
 
 			}
 		}

@@ -35,7 +35,8 @@ public class PlayerJumpJackAmmo : MonoBehaviour
 		{
 			other.GetComponent<Enemy>().OnHit();
 			CookeryBook book = CookeryLibrary.Instance.GetBook("Player");
-			book.ExecuteRecipe(Recipe.ERecipeName.eEnemyHit);
+			if (book != null)
+				book.ExecuteRecipe(Recipe.ERecipeName.eEnemyHit);
 			Instantiate(explosionFX, transform.position, transform.rotation);
 			Destroy(gameObject);
 		}
