@@ -238,7 +238,10 @@ public class Enemy : MonoBehaviour {
 					// does, e.g. player 60 units away at 20/s gives 3 s, and 20 units to cover
 					// gives 20/(3-1) = 10/s.
 					float timeToMeetPlayer = Vector3.Distance(ursaEnd.transform.position, Player.Instance.transform.position)/PlayerSpeed.Instance.GetCurrentSpeed();
-				    ursaSpeed = Vector3.Distance(ursaEnd.transform.position, this.transform.position)/(timeToMeetPlayer - 1);
+					if (timeToMeetPlayer > 1)
+					{
+						ursaSpeed = Vector3.Distance(ursaEnd.transform.position, this.transform.position)/(timeToMeetPlayer - 1);
+					}
 					Vector3 direction = ((this.gameObject.transform.forward) * ursaSpeed) * Time.deltaTime;
 					gameObject.transform.position += direction;
 				}
@@ -264,14 +267,20 @@ public class Enemy : MonoBehaviour {
                     gameObject.GetComponentInChildren<Animator>().SetBool("toAttack", true);
                     gameObject.GetComponentInChildren<Animator>().SetBool("toLeftSide", true);                   
 				    hasAttacked = true;
-				    RadarActivator.Instance.CloseRadarAfter(1.5f);
+				    if (RadarActivator.Instance != null)
+				    {
+				        RadarActivator.Instance.CloseRadarAfter(1.5f);
+				    }
 				}
 				if (!bUrsaOnLeft && Vector3.Distance(Player.Instance.transform.position, transform.position) < 16)
 				{
 					gameObject.GetComponentInChildren<Animator>().SetBool("toAttack", true);
 					gameObject.GetComponentInChildren<Animator>().SetBool("toLeftSide", false);
 					hasAttacked = true;
-					RadarActivator.Instance.CloseRadarAfter(1.5f);
+					if (RadarActivator.Instance != null)
+					{
+						RadarActivator.Instance.CloseRadarAfter(1.5f);
+					}
 				}
 				
             }
