@@ -206,6 +206,8 @@ public class FacebookMenuManager : MonoSingleton<FacebookMenuManager> {
 					// currentFriendsProcessed can reach totalFriends whatever the results.
 					currentFriendsProcessed++;
 					Hashtable hashFriendResult = obj as Hashtable;
+					if (hashFriendResult == null)
+						return;
 					
 					//this contains 2 fields, "data" and "id"
 					ArrayList friendScoreList = hashFriendResult["data"] as ArrayList;
