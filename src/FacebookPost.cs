@@ -29,6 +29,9 @@ public class FacebookPost : MonoBehaviour
 		MonoSingleton<FacebookShareButton>.Instance.noButton.SetActive(false);
 		MonoSingleton<FacebookShareButton>.Instance.closeButton.SetActive(true);
 
+		if (error != null)
+			return;
+
 		// No reward once today's count reaches the limit or "FacebookHasPosted" is 1; since a
 		// reward sets that flag, one reward is paid until the flag is cleared.
 		int postsToday = PlayerPrefs.GetInt ("FacebookPostsToday", 0);
