@@ -412,6 +412,7 @@ public class Facebook_Handler {
 		
 		List<object> permissionList = FacebookAndroid.getSessionPermissions();
 		if(permissionList != null){
+			bIsUserAuthorized = false;
 			foreach(string s in permissionList){
 					if(Debug.isDebugBuild)
 						MonoBehaviour.print(s);
