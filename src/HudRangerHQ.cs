@@ -123,9 +123,9 @@ public class HudRangerHQ : MonoSingleton<HudRangerHQ>
 		LongestDistanceLabel.text = playerProfile.LongestSingleEndless.ToString("0") + " m";
 		
 		TimeSpan time = TimeSpan.FromSeconds( playerProfile.TotalTimePlayed );
-		// Only the hours within the day are shown, so days are dropped: 90000 s (25 h) displays as
-		// 01:00:00.
-		string str = string.Format("{0:D2}:{1:D2}:{2:D2}", time.Hours, time.Minutes, time.Seconds );
+		// Total hours are shown, so days are folded into hours: 90000 s (25 h) displays as
+		// 25:00:00.
+		string str = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)time.TotalHours, time.Minutes, time.Seconds );
 		totalTimePlayedLabel.text = str;
 		
 		SetRankText();

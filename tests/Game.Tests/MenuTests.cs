@@ -65,15 +65,16 @@ namespace Game.Tests
 			Assert.DoesNotContain("UI Root/RangerHQ", looks[3]);
 		}
 
-		// Job 6: Ranger HQ shows the saved stats; deleting the ranger resets them.
+		// Job 6: Ranger HQ shows the saved stats (time played in total hours); deleting the ranger resets them.
 		[Fact]
 		public void RangerHQShowsStatsAndDeleteResetsThem()
 		{
-			HostRun run = Ranger(0, Key("TotalDistance", "f", 1234) + Key("Credits", "f", 50), 1);
+			HostRun run = Ranger(0, Key("TotalDistance", "f", 1234) + Key("Credits", "f", 50) + Key("TotalTimePlayed", "f", 90000), 1);
 			string output = run.Run(ToMenu("tap RangerHQ", "look", "tap Delete", "tap Yes", "look"));
 			string[] looks = output.Split("> look");
 			Assert.Contains("TotalDistance: 1234 m", looks[1]);
 			Assert.Contains("Coins: 50", looks[1]);
+			Assert.Contains("TimePlayed: 25:00:00", looks[1]); // days fold into hours
 			Assert.Contains("SkinFemale: female ranger", looks[1]);
 			Assert.Contains("NextRank: Cadet", looks[1]);
 			Assert.Contains("TotalDistance: 000 m", looks[2]);
