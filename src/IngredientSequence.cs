@@ -39,12 +39,15 @@ public class IngredientSequence : Ingredient
         base.Execute();
         // initialisation list iterator
         m_CurrentElement = m_IngredientSequence.GetEnumerator();
-        // With no children, the enumerator is never advanced and Update reads Current before any
-        // MoveNext.
+        // With no children, the enumerator is never advanced and the sequence is over at once.
         if (m_IngredientSequence.Count > 0)
         {
             m_CurrentElement.MoveNext();
             m_CurrentElement.Current.Value.Execute();
+        }
+        else
+        {
+            IsOver = true;
         }
     }
     
