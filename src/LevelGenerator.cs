@@ -94,6 +94,8 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
 
 	private int m_consecutiveTurns = 0;
 
+	private static readonly System.Random s_categoryRandom = new System.Random();
+
 	private List<KeyValuePair<PathMesh,List<GameObject>>> track = new List<KeyValuePair<PathMesh,List<GameObject>>>();
 
 	//List of all the available pieces for this environment that are not in the ReusablePath list.
@@ -617,7 +619,7 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
 		m_eSelectedCategory = cat;
 		
 		Array values = null;
-		System.Random r = new System.Random();
+		System.Random r = s_categoryRandom;
 		PathType type = PathType.None;
 
 		switch (cat)
@@ -749,10 +751,11 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
 		
 		GameObject TerrainPiece = TerrainPool.Instance.Spawn(type);
 		
-		// A null piece is only logged; the next line then throws on the null object.
+		// A null piece is logged and nothing is spawned.
 		if (TerrainPiece == null)
 		{
 			Debug.LogError("Could not find piece of type: " + type);
+			return;
 		}
 		
 		TerrainPiece.name = "Path" + TerrainPool.Instance.TotalSpawned;
