@@ -18,9 +18,8 @@ public class MenuMusic : MonoBehaviour
 	{
 		get
 		{
-			// When no instance is in the scene, one is made from the prefab. Only that path calls
-			// Initialize, so a scene-placed copy gets no audio source or persistence from this
-			// code.
+			// When no instance is in the scene, one is made from the prefab. A scene-placed copy
+			// that has not been set up yet is initialized when found.
 			if( m_Instance == null )
 			{
 				m_Instance = Object.FindObjectOfType( typeof( MenuMusic )) as MenuMusic; 
@@ -33,6 +32,10 @@ public class MenuMusic : MonoBehaviour
 					GameObject go = (GameObject)GameObject.Instantiate(foo);
 					m_Instance = go.GetComponent<MenuMusic>();
 					m_Instance.Initialize();				
+				}
+				else if (m_Instance.m_MenuAudioMusic == null)
+				{
+					m_Instance.Initialize();
 				}
 			}
 			return m_Instance;

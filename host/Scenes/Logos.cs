@@ -27,7 +27,7 @@ namespace Host
 			Build.Add<TapJoyScripts>(Build.Go("TapJoy"));
 			Build.Add<AdMobManagerScript>(Build.Go("AdMob"));
 
-			// MenuMusic.Instance makes the track from this asset (GAPS: a scene copy is never initialized).
+			// MenuMusic.Instance makes the track from this asset.
 			Resources.Register("Prefabs/MenuMusic", Engine.Prefab("MenuMusic", go =>
 			{
 				Build.Add<AudioSource>(go, s => s.loop = true);
