@@ -479,7 +479,7 @@ public class PathElement: MonoBehaviour
 		
 		BonusItem item = BonusItem.Instantiate(BonusItem.BonusItemType.kBonusItemCard);
 		item.transform.parent = transform;
-		float f = Random.Range(0, 1);
+		float f = Random.Range(0.0f, 1.0f);
 		item.transform.position = Spline.InterpConstantSpeed(spline.Path, f, EasingType.Linear, true, true);
 		SetUsedLanes(bUseLeftPosition, bUseRightPosition, bUseCenterPosition, currentInfo);
 		
@@ -580,7 +580,7 @@ public class PathElement: MonoBehaviour
 		
 		BonusItem item = BonusItem.Instantiate(type);
 		item.transform.parent = transform;
-		float f = Random.Range(0, 1);
+		float f = Random.Range(0.0f, 1.0f);
 		item.transform.position = Spline.InterpConstantSpeed(spline.Path, f, EasingType.Linear, true, true);
 		SetUsedLanes(bUseLeftPosition, bUseRightPosition, bUseCenterPosition, currentInfo);
 		
@@ -693,7 +693,7 @@ public class PathElement: MonoBehaviour
 		
 		BonusItem item = BonusItem.Instantiate(BonusItem.BonusItemType.kBonusItemCoinBag);
 		item.transform.parent = transform;
-		float f = Random.Range(0, 1);
+		float f = Random.Range(0.0f, 1.0f);
 		item.transform.position = Spline.InterpConstantSpeed(spline.Path, f, EasingType.Linear, true, true);
 		SetUsedLanes(bUseLeftPosition, bUseRightPosition, bUseCenterPosition, currentInfo);
 		
@@ -844,11 +844,14 @@ public class PathElement: MonoBehaviour
             {
                 currentInfo.BonusItemsStartPosition = PathInfo.EBonusItemPosition.kLeftLane;
             }
-            if (canUseRight && iRandom >= currentInfo.m_LeftCoinsProbability + currentInfo.m_RightCoinsProbability)
+            else if (canUseRight && iRandom >= currentInfo.m_LeftCoinsProbability + currentInfo.m_RightCoinsProbability)
             {
                 currentInfo.BonusItemsStartPosition = PathInfo.EBonusItemPosition.kRightLane;
             }
-            currentInfo.BonusItemsStartPosition = PathInfo.EBonusItemPosition.kCenterLane;
+            else
+            {
+                currentInfo.BonusItemsStartPosition = PathInfo.EBonusItemPosition.kCenterLane;
+            }
 		}
 		
 		int iRandomResult = Random.Range(1, 100);
