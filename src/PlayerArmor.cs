@@ -31,17 +31,13 @@ public class PlayerArmor : MonoSingleton<PlayerArmor>
 	private Dictionary<int, GameObject> m_Enemies;
 
     /// <summary>
-    /// Reuses the enemy map if it already exists, so enemies added before Start are dropped here.
+    /// Reuses the enemy map if it already exists, so enemies added before Start are kept.
     /// </summary>
     void Start() 
 	{
         if (m_Enemies == null) 
 		{
 			m_Enemies = new Dictionary<int,GameObject>();
-		}
-		else
-        {
-			m_Enemies.Clear();
 		}
 				
         if (m_TargetRenderer == null)
@@ -67,6 +63,10 @@ public class PlayerArmor : MonoSingleton<PlayerArmor>
     {
         if (m_eCurrentArmor != eType)
         {
+            if (m_fAlpha < 1.0f && m_ePreviousArmor != eType)
+            {
+                SetArmorMultiplier(m_ePreviousArmor, 0.0f);
+            }
             m_ePreviousArmor = m_eCurrentArmor;
             m_eCurrentArmor = eType;
             m_fAlpha = 0.0f;
@@ -76,6 +76,18 @@ public class PlayerArmor : MonoSingleton<PlayerArmor>
             {
                 book.ExecuteRecipe(Recipe.ERecipeName.ePlayerChangeArmor);
             }
+        }
+    }
+
+    private void SetArmorMultiplier(EArmorType eType, float fValue)
+    {
+        if (eType == EArmorType.eHealthArmor)
+        {
+            m_Material.SetFloat("_MultiplierA", fValue);
+        }
+        else if (eType == EArmorType.eDangerArmor)
+        {
+            m_Material.SetFloat("_MultiplierB", fValue);
         }
     }
 	
@@ -100,6 +112,10 @@ public class PlayerArmor : MonoSingleton<PlayerArmor>
     /// </summary>
     public void AddEnemy(GameObject obj)
     {
+		if (m_Enemies == null)
+		{
+			m_Enemies = new Dictionary<int, GameObject>();
+		}
 		if (!m_Enemies.ContainsKey(obj.GetInstanceID())) 
 		{
 			m_Enemies.Add(obj.GetInstanceID(), obj);
