@@ -306,7 +306,9 @@ public class PlayerMecanimBehaviour : MecanimBehaviour
 		void FreeFallToRun_OnEnter ()
 		{
 				CameraLogic.Instance.m_CameraFSM.TriggerState ("RunView");
-				m_player.m_wings.SetActive (false);
+				if (m_player.m_wings != null) {
+						m_player.m_wings.SetActive (false);
+				}
 				PlayerSpeed.Instance.SetSpeedType (PlayerSpeed.EActualSpeedType.RunSpeed);
 		}
 
