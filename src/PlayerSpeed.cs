@@ -94,9 +94,8 @@ public class PlayerSpeed : MonoSingleton<PlayerSpeed> {
 				m_fCurrentSpeed = Mathf.Clamp (m_fCurrentSpeed, currentMinZipSpeed, currentMaxZipSpeed);
 				break;
 			case EActualSpeedType.DropZoneModeSpeed:
-					// Drop zone speed is fixed at 70 every frame, no matter what DropZoneModeSpeed
-					// is set to.
-					m_fCurrentSpeed = 70;
+					// Drop zone speed is fixed at DropZoneModeSpeed every frame.
+					m_fCurrentSpeed = DropZoneModeSpeed;
 					break;
 			}
     }
@@ -113,8 +112,8 @@ public class PlayerSpeed : MonoSingleton<PlayerSpeed> {
             case EActualSpeedType.RunSpeed: m_fCurrentSpeed = currentMinSpeed; break;
             case EActualSpeedType.FreeFallSpeed: m_fCurrentSpeed = currentMinFallSpeed; break;
             case EActualSpeedType.ZipLineSpeed: m_fCurrentSpeed = currentMinZipSpeed; break;
-            // Drop zone falls back to the run minimum, but Update sets it back to 70 on the next
-            // frame.
+            // Drop zone falls back to the run minimum, but Update sets it back to DropZoneModeSpeed
+            // on the next frame.
             default : m_fCurrentSpeed = currentMinSpeed; break;
         }
 
