@@ -25,7 +25,7 @@ public class SplashScreen : MonoBehaviour {
 			#endif
 		}	
 		
-		if( Input.GetKey( KeyCode.Space ) )
+		if( Debug.isDebugBuild && Input.GetKeyDown( KeyCode.Space ) )
         {
 		    PlayerPrefs.DeleteAll();
         }
