@@ -35,6 +35,7 @@ public class Trail3D : MonoBehaviour
     {
         // A negative value means idle; Update counts down only while start is above zero.
         start   =   -1;         //* negative start timer
+        prevPosition    =   root.transform.position;
     }
 
     void Update()
@@ -80,6 +81,7 @@ public class Trail3D : MonoBehaviour
         if(isRelative)
             for (int i = 0; i < sections.Count; i++)
                 sections[i].point +=  parentPosition - prevPosition;
+        prevPosition    =   parentPosition;
 
         //* mesh trail style decorator
         MeshFilter meshFilter   =   GetComponent<MeshFilter>();
