@@ -6,17 +6,17 @@ public static class CRSpline
 {
 	public static UnityEngine.Vector3 Interp(UnityEngine.Vector3[] pts, float t)
 	{
-		int _PointsLength = pts.Length - 3;
+		int numSections = pts.Length - 3;
 		// t runs from 0 to 1 across pts.Length - 3 segments, and the Min keeps t = 1 on the last
 		// segment at local value 1. Example: with 6 points, t = 0.5 gives 1.5, which is segment 1
 		// at 0.5 using pts[1..4].
-		int _Point = UnityEngine.Mathf.Min(UnityEngine.Mathf.FloorToInt(t * (float)_PointsLength), _PointsLength - 1);
-		float _Clamp = t * (float)_PointsLength - (float)_Point;
-		UnityEngine.Vector3 _Point0 = pts[_Point];
-		UnityEngine.Vector3 _Point1 = pts[_Point + 1];
-		UnityEngine.Vector3 _Point2 = pts[_Point + 2];
-		UnityEngine.Vector3 _Point3 = pts[_Point + 3];
-		return 0.5f * ((-_Point0 + 3f * _Point1 - 3f * _Point2 + _Point3) * (_Clamp * _Clamp * _Clamp) + (2f * _Point0 - 5f * _Point1 + 4f * _Point2 - _Point3) * (_Clamp * _Clamp) + (-_Point0 + _Point2) * _Clamp + 2f * _Point1);
+		int segment = UnityEngine.Mathf.Min(UnityEngine.Mathf.FloorToInt(t * numSections), numSections - 1);
+		float localT = t * numSections - segment;
+		UnityEngine.Vector3 _Point0 = pts[segment];
+		UnityEngine.Vector3 _Point1 = pts[segment + 1];
+		UnityEngine.Vector3 _Point2 = pts[segment + 2];
+		UnityEngine.Vector3 _Point3 = pts[segment + 3];
+		return 0.5f * ((-_Point0 + 3f * _Point1 - 3f * _Point2 + _Point3) * (localT * localT * localT) + (2f * _Point0 - 5f * _Point1 + 4f * _Point2 - _Point3) * (localT * localT) + (-_Point0 + _Point2) * localT + 2f * _Point1);
 	}
 
 	/// <summary>
@@ -25,7 +25,7 @@ public static class CRSpline
 	/// </summary>
 	public static UnityEngine.Vector3 InterpConstantSpeed(UnityEngine.Vector3[] pts, float t)
 	{
-		int _PointsLength = pts.Length - 3;
+		int numSections = pts.Length - 3;
 		float _TotalLength = 0f;
 		float[] segmentLengths = new float[pts.Length - 1];
 		for (int i = 0; i < pts.Length - 1; i++)
@@ -34,32 +34,32 @@ public static class CRSpline
 			segmentLengths[i] = _Length;
 			_TotalLength += _Length;
 		}
-		int braIndex = 1;
+		int segment = 1;
 		float _TotalLengthSoFar = 0f;
-		double _Clamp = 0.0;
+		double localT = 0.0;
 		do
 		{
 			double _StartBoundary = _TotalLengthSoFar / _TotalLength;
-			double _EndBoundary = (_TotalLengthSoFar + segmentLengths[braIndex]) / _TotalLength;
-			_Clamp = (double)t - _StartBoundary;
-			_Clamp /= _EndBoundary - _StartBoundary;
-			if (_Clamp < 0.0 || _Clamp > 1.0)
+			double _EndBoundary = (_TotalLengthSoFar + segmentLengths[segment]) / _TotalLength;
+			localT = t - _StartBoundary;
+			localT /= _EndBoundary - _StartBoundary;
+			if (localT < 0.0 || localT > 1.0)
 			{
-				_TotalLengthSoFar += segmentLengths[braIndex];
-				braIndex++;
+				_TotalLengthSoFar += segmentLengths[segment];
+				segment++;
 				continue;
 			}
 			break;
 		}
-		while (braIndex < _PointsLength + 1);
-		braIndex = UnityEngine.Mathf.Min(braIndex, _PointsLength);
+		while (segment < numSections + 1);
+		segment = UnityEngine.Mathf.Min(segment, numSections);
 		// The local value is clamped so the result stays inside the chosen segment.
-		_Clamp = UnityEngine.Mathf.Clamp01((float)_Clamp);
-		UnityEngine.Vector3 _Point0 = pts[braIndex - 1];
-		UnityEngine.Vector3 _Point1 = pts[braIndex];
-		UnityEngine.Vector3 _Point2 = pts[braIndex + 1];
-		UnityEngine.Vector3 _Point3 = pts[braIndex + 2];
-		return 0.5f * ((-_Point0 + 3f * _Point1 - 3f * _Point2 + _Point3) * (float)(_Clamp * _Clamp * _Clamp) + (2f * _Point0 - 5f * _Point1 + 4f * _Point2 - _Point3) * (float)(_Clamp * _Clamp) + (-_Point0 + _Point2) * (float)_Clamp + 2f * _Point1);
+		localT = UnityEngine.Mathf.Clamp01((float)localT);
+		UnityEngine.Vector3 _Point0 = pts[segment - 1];
+		UnityEngine.Vector3 _Point1 = pts[segment];
+		UnityEngine.Vector3 _Point2 = pts[segment + 1];
+		UnityEngine.Vector3 _Point3 = pts[segment + 2];
+		return 0.5f * ((-_Point0 + 3f * _Point1 - 3f * _Point2 + _Point3) * (float)(localT * localT * localT) + (2f * _Point0 - 5f * _Point1 + 4f * _Point2 - _Point3) * (float)(localT * localT) + (-_Point0 + _Point2) * (float)localT + 2f * _Point1);
 	}
 
 	/// <summary>
@@ -68,14 +68,14 @@ public static class CRSpline
 	/// </summary>
 	public static UnityEngine.Vector3 Velocity(UnityEngine.Vector3[] pts, float t)
 	{
-		int _PointsLength = pts.Length - 3;
-		int _Point = UnityEngine.Mathf.Min(UnityEngine.Mathf.FloorToInt(t * (float)_PointsLength), _PointsLength - 1);
-		float _Clamp = t * (float)_PointsLength - (float)_Point;
-		UnityEngine.Vector3 _Point0 = pts[_Point];
-		UnityEngine.Vector3 _Point1 = pts[_Point + 1];
-		UnityEngine.Vector3 _Point2 = pts[_Point + 2];
-		UnityEngine.Vector3 _Point3 = pts[_Point + 3];
-		return 0.5f * ((-_Point0 + 3f * _Point1 - 3f * _Point2 + _Point3) * 3f * (_Clamp * _Clamp) + (2f * _Point0 - 5f * _Point1 + 4f * _Point2 - _Point3) * 2f * _Clamp + (-_Point0 + _Point2));
+		int numSections = pts.Length - 3;
+		int segment = UnityEngine.Mathf.Min(UnityEngine.Mathf.FloorToInt(t * numSections), numSections - 1);
+		float localT = t * numSections - segment;
+		UnityEngine.Vector3 _Point0 = pts[segment];
+		UnityEngine.Vector3 _Point1 = pts[segment + 1];
+		UnityEngine.Vector3 _Point2 = pts[segment + 2];
+		UnityEngine.Vector3 _Point3 = pts[segment + 3];
+		return 0.5f * ((-_Point0 + 3f * _Point1 - 3f * _Point2 + _Point3) * 3f * (localT * localT) + (2f * _Point0 - 5f * _Point1 + 4f * _Point2 - _Point3) * 2f * localT + (-_Point0 + _Point2));
 	}
 
 	/// <summary>
@@ -88,7 +88,7 @@ public static class CRSpline
 		UnityEngine.Vector3 lp = Interp(pts, 0f);
 		for (int i = 1; i <= 20; i++)
 		{
-			float t2 = (float)i / 20f;
+			float t2 = i / 20f;
 			UnityEngine.Vector3 pp = Interp(pts, t2);
 			UnityEngine.Gizmos.DrawLine(pp, lp);
 			lp = pp;
