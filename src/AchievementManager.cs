@@ -131,7 +131,7 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
     /// Index i is the achievement whose EAchievementType value is i. achievementSpecificName must
     /// keep the same order.
     /// </summary>
-    private bool[] achievementsCompletedArray = new bool[30];
+    private bool[] achievementsCompletedArray = new bool[MaxAchievements];
     /// <summary>
     /// Each entry is appended to achievementIdName to form the Game Center achievement id, so
     /// renaming an entry changes the id that gets reported.
@@ -154,7 +154,7 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
     public void InitializeAchievements() {
         Debug.Log("AchievementManager - InitializeAchievements");
         achievementsInfo.Initialize();
-        for (int i = 0; i < 30; i++) {
+        for (int i = 0; i < MaxAchievements; i++) {
             achievementsCompletedArray[i] = false;
         }
     }
@@ -204,14 +204,14 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
         achievementsInfo.hiddenLevelsBitList = (uint)profileInstance.HiddenLevelsBitList;
         // Rebuilt from scratch so that bits left over from an earlier profile cannot survive.
         achievementsInfo.historyCardsBitList = 0u;
-        for (int i = 0; i < 32; i++) {
+        for (int i = 0; i < MaxHistoryCards; i++) {
             if (profileInstance.HistoryCards[i] == '1') {
                 // Character i of the string maps to bit i. For example, "1010…" sets bits 0 and 2.
                 achievementsInfo.historyCardsBitList |= (uint)(1 << (i & 31));
             }
         }
         achievementsInfo.currentRank = (int)profileInstance.Rank;
-        for (int j = 0; j < 30; j++) {
+        for (int j = 0; j < MaxAchievements; j++) {
             if (profileInstance.AchievementsCompleted[j] == '1') {
                 achievementsCompletedArray[j] = true;
             } else {
@@ -267,8 +267,8 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
         case EAchievementType.Historian: {
             // Remove followed by Insert replaces one character in place, so the string length
             // stays the same. The string must hold at least 32 characters.
-            System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(profileInstance.HistoryCards, 32);
-            for (int card = 0; card < 32; card++) {
+            System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(profileInstance.HistoryCards, MaxHistoryCards);
+            for (int card = 0; card < MaxHistoryCards; card++) {
                 stringBuilder.Remove(card, 1);
                 uint cardMask = (uint)(1 << card);
                 if ((achievementsInfo.historyCardsBitList & cardMask) != 0) {
@@ -286,7 +286,7 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
         if (achievementCompleted) {
             // Same in-place replacement as above. Position index of the completion string mirrors
             // achievementsCompletedArray.
-            System.Text.StringBuilder completedBuilder = new System.Text.StringBuilder(profileInstance.AchievementsCompleted, 30);
+            System.Text.StringBuilder completedBuilder = new System.Text.StringBuilder(profileInstance.AchievementsCompleted, MaxAchievements);
             completedBuilder.Remove(index, 1);
             if (achievementsCompletedArray[index]) {
                 completedBuilder.Insert(index, '1');
@@ -316,7 +316,7 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
             return;
         }
         Debug.Log("AchievementManager - UploadAllAchievements");
-        for (int i = 0; i < 30; i++) {
+        for (int i = 0; i < MaxAchievements; i++) {
             EAchievementType eAchievementType = (EAchievementType)i;
             if (achievementsCompletedArray[i]) {
                 Debug.Log("UploadAllAchievements> Report achievement completed: " + eAchievementType);
@@ -380,7 +380,7 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
             if (intValue > achievementsInfo.currentLevelChapter1) {
                 achievementsInfo.currentLevelChapter1 = intValue;
             }
-            if (achievementsInfo.currentLevelChapter1 >= 3) {
+            if (achievementsInfo.currentLevelChapter1 >= ChapterCompletedLevel) {
                 achievementsCompletedArray[index] = true;
             }
             break;
@@ -389,7 +389,7 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
             if (intValue > achievementsInfo.currentLevelChapter2) {
                 achievementsInfo.currentLevelChapter2 = intValue;
             }
-            if (achievementsInfo.currentLevelChapter2 >= 3) {
+            if (achievementsInfo.currentLevelChapter2 >= ChapterCompletedLevel) {
                 achievementsCompletedArray[index] = true;
             }
             break;
@@ -398,7 +398,7 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
             if (intValue > achievementsInfo.currentLevelChapter3) {
                 achievementsInfo.currentLevelChapter3 = intValue;
             }
-            if (achievementsInfo.currentLevelChapter3 >= 3) {
+            if (achievementsInfo.currentLevelChapter3 >= ChapterCompletedLevel) {
                 achievementsCompletedArray[index] = true;
             }
             break;
@@ -407,7 +407,7 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
             if (intValue > achievementsInfo.currentLevelChapter4) {
                 achievementsInfo.currentLevelChapter4 = intValue;
             }
-            if (achievementsInfo.currentLevelChapter4 >= 3) {
+            if (achievementsInfo.currentLevelChapter4 >= ChapterCompletedLevel) {
                 achievementsCompletedArray[index] = true;
             }
             break;
@@ -416,12 +416,12 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
             if (intValue > achievementsInfo.currentLevelChapter5) {
                 achievementsInfo.currentLevelChapter5 = intValue;
             }
-            if (achievementsInfo.currentLevelChapter5 >= 3) {
+            if (achievementsInfo.currentLevelChapter5 >= ChapterCompletedLevel) {
                 achievementsCompletedArray[index] = true;
             }
             break;
         case EAchievementType.Tank:
-            oldValue = (float)achievementsInfo.healthUpgrades;
+            oldValue = achievementsInfo.healthUpgrades;
             // Plain assignment, not max: the caller must pass the current upgrade level, and a
             // lower value lowers progress.
             achievementsInfo.healthUpgrades = intValue;
@@ -430,10 +430,10 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
             }
             break;
         case EAchievementType.WreckingBall:
-            oldValue = (float)CountBits(achievementsInfo.roadEnemiesBitList);
+            oldValue = CountBits(achievementsInfo.roadEnemiesBitList);
             // Enemy ids 1 to 8 map to bits 0 to 7. Ids outside that range are ignored, as are
             // duplicates, since OR-ing an already set bit changes nothing.
-            if (intValue >= 1 && intValue <= 8) {
+            if (intValue >= 1 && intValue <= MaxRoadEnemies) {
                 achievementsInfo.roadEnemiesBitList |= (uint)(1 << ((intValue - 1) & 31));
                 // 255 has all eight low bits set, meaning every road enemy has been recorded.
                 if (achievementsInfo.roadEnemiesBitList == 255) {
@@ -512,7 +512,7 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
             achievementsCompletedArray[index] = true;
             break;
         case EAchievementType.VerticalRunner:
-            oldValue = (float)achievementsInfo.wallRuns;
+            oldValue = achievementsInfo.wallRuns;
             // Each event counts as exactly one wall run, whatever intValue holds.
             achievementsInfo.wallRuns++;
             if (achievementsInfo.wallRuns >= m_maxWallRuns) {
@@ -520,7 +520,7 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
             }
             break;
         case EAchievementType.HardGrip:
-            oldValue = (float)achievementsInfo.enemiesWithCutlass;
+            oldValue = achievementsInfo.enemiesWithCutlass;
             achievementsInfo.enemiesWithCutlass++;
             if (achievementsInfo.enemiesWithCutlass >= m_maxEnemiesDefeated) {
                 achievementsCompletedArray[index] = true;
@@ -547,7 +547,7 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
             }
             break;
         case EAchievementType.BigSpender:
-            oldValue = (float)achievementsInfo.creditsUsedInStore;
+            oldValue = achievementsInfo.creditsUsedInStore;
             achievementsInfo.creditsUsedInStore += intValue;
             if (achievementsInfo.creditsUsedInStore >= m_maxSpentCredits) {
                 achievementsCompletedArray[index] = true;
@@ -561,7 +561,7 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
             }
             break;
         case EAchievementType.Freelancer:
-            oldValue = (float)achievementsInfo.freeSupplyCrates;
+            oldValue = achievementsInfo.freeSupplyCrates;
             achievementsInfo.freeSupplyCrates++;
             if (achievementsInfo.freeSupplyCrates >= m_maxSupplyCrates) {
                 achievementsCompletedArray[index] = true;
@@ -575,9 +575,9 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
             }
             break;
         case EAchievementType.Explorer:
-            oldValue = (float)CountBits(achievementsInfo.hiddenLevelsBitList);
+            oldValue = CountBits(achievementsInfo.hiddenLevelsBitList);
             // Hidden levels 1 to 5 map to bits 0 to 4, and 31 means all five are found.
-            if (intValue >= 1 && intValue <= 5) {
+            if (intValue >= 1 && intValue <= MaxHiddenLevels) {
                 achievementsInfo.hiddenLevelsBitList |= (uint)(1 << ((intValue - 1) & 31));
                 if (achievementsInfo.hiddenLevelsBitList == 31) {
                     achievementsCompletedArray[index] = true;
@@ -592,7 +592,7 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
             }
             break;
         case EAchievementType.Millionaire:
-            oldValue = (float)achievementsInfo.creditsCollected;
+            oldValue = achievementsInfo.creditsCollected;
             // Assignment, so the caller passes the lifetime total rather than a delta.
             achievementsInfo.creditsCollected = intValue;
             if (achievementsInfo.creditsCollected >= m_maxCollectedCredits) {
@@ -600,9 +600,9 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
             }
             break;
         case EAchievementType.Historian:
-            oldValue = (float)CountBits(achievementsInfo.historyCardsBitList);
+            oldValue = CountBits(achievementsInfo.historyCardsBitList);
             // Cards 1 to 32 map to bits 0 to 31, and uint.MaxValue means every card is held.
-            if (intValue >= 1 && intValue <= 32) {
+            if (intValue >= 1 && intValue <= MaxHistoryCards) {
                 achievementsInfo.historyCardsBitList |= (uint)(1 << ((intValue - 1) & 31));
                 if (achievementsInfo.historyCardsBitList == uint.MaxValue) {
                     achievementsCompletedArray[index] = true;
@@ -673,7 +673,7 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
             achievementsCompletedArray[index] = true;
             break;
         case EAchievementType.PrimeCommander:
-            oldValue = (float)achievementsInfo.currentRank;
+            oldValue = achievementsInfo.currentRank;
             achievementsInfo.currentRank = intValue;
             // The rank enum is compared by its underlying value, so the rank order in ERangerRanks
             // sets the threshold.
@@ -728,28 +728,28 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
     /// listed here return 0 and are never reported as partial progress.
     /// </summary>
     private float GetAchievementProgress(EAchievementType aType) {
-        float result = 0E+0f;
+        float result = 0f;
         switch (aType) {
         case EAchievementType.Ranger:
-            result = (float)achievementsInfo.currentLevelChapter1 / 3f;
+            result = (float)achievementsInfo.currentLevelChapter1 / ChapterCompletedLevel;
             break;
         case EAchievementType.WhiteMarket:
-            result = (float)achievementsInfo.currentLevelChapter2 / 3f;
+            result = (float)achievementsInfo.currentLevelChapter2 / ChapterCompletedLevel;
             break;
         case EAchievementType.WelcomeToTheJungle:
-            result = (float)achievementsInfo.currentLevelChapter3 / 3f;
+            result = (float)achievementsInfo.currentLevelChapter3 / ChapterCompletedLevel;
             break;
         case EAchievementType.Outlandish:
-            result = (float)achievementsInfo.currentLevelChapter4 / 3f;
+            result = (float)achievementsInfo.currentLevelChapter4 / ChapterCompletedLevel;
             break;
         case EAchievementType.RangerElite:
-            result = (float)achievementsInfo.currentLevelChapter5 / 3f;
+            result = (float)achievementsInfo.currentLevelChapter5 / ChapterCompletedLevel;
             break;
         case EAchievementType.Tank:
-            result = (float)achievementsInfo.healthUpgrades / (float)m_maxHealthUpgrades;
+            result = (float)achievementsInfo.healthUpgrades / m_maxHealthUpgrades;
             break;
         case EAchievementType.WreckingBall:
-            result = (float)CountBits(achievementsInfo.roadEnemiesBitList) / 8f;
+            result = (float)CountBits(achievementsInfo.roadEnemiesBitList) / MaxRoadEnemies;
             break;
         case EAchievementType.EverythingCounts:
             // Either of the two upgrades counts as half of this two-part achievement.
@@ -758,34 +758,34 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
             }
             break;
         case EAchievementType.VerticalRunner:
-            result = (float)achievementsInfo.wallRuns / (float)m_maxWallRuns;
+            result = (float)achievementsInfo.wallRuns / m_maxWallRuns;
             break;
         case EAchievementType.HardGrip:
-            result = (float)achievementsInfo.enemiesWithCutlass / (float)m_maxEnemiesDefeated;
+            result = (float)achievementsInfo.enemiesWithCutlass / m_maxEnemiesDefeated;
             break;
         case EAchievementType.BigSpender:
-            result = (float)achievementsInfo.creditsUsedInStore / (float)m_maxSpentCredits;
+            result = (float)achievementsInfo.creditsUsedInStore / m_maxSpentCredits;
             break;
         case EAchievementType.HangInThere:
             result = achievementsInfo.distanceOnZipLine / m_maxDistanceOnZipLine;
             break;
         case EAchievementType.Freelancer:
-            result = (float)achievementsInfo.freeSupplyCrates / (float)m_maxSupplyCrates;
+            result = (float)achievementsInfo.freeSupplyCrates / m_maxSupplyCrates;
             break;
         case EAchievementType.BaseJumper:
             result = achievementsInfo.distanceFalling / m_maxDistanceFalling;
             break;
         case EAchievementType.Explorer:
-            result = (float)CountBits(achievementsInfo.hiddenLevelsBitList) / 5f;
+            result = (float)CountBits(achievementsInfo.hiddenLevelsBitList) / MaxHiddenLevels;
             break;
         case EAchievementType.IronMan:
             result = achievementsInfo.distanceRunning / m_maxDistanceRunning;
             break;
         case EAchievementType.Millionaire:
-            result = (float)achievementsInfo.creditsCollected / (float)m_maxCollectedCredits;
+            result = (float)achievementsInfo.creditsCollected / m_maxCollectedCredits;
             break;
         case EAchievementType.Historian:
-            result = (float)CountBits(achievementsInfo.historyCardsBitList) / 32f;
+            result = (float)CountBits(achievementsInfo.historyCardsBitList) / MaxHistoryCards;
             break;
         case EAchievementType.PrimeCommander:
             // The fraction is the rank's enum value over the top rank's value. For example, rank 3
@@ -801,66 +801,66 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
     /// divisors, or the throttle above compares values on different scales.
     /// </summary>
     private float GetAchievementOldProgress(EAchievementType aType, float oldValue) {
-        float result = 0E+0f;
+        float result = 0f;
         switch (aType) {
         case EAchievementType.Ranger:
-            result = (float)oldValue / 3f;
+            result = oldValue / ChapterCompletedLevel;
             break;
         case EAchievementType.WhiteMarket:
-            result = (float)oldValue / 3f;
+            result = oldValue / ChapterCompletedLevel;
             break;
         case EAchievementType.WelcomeToTheJungle:
-            result = (float)oldValue / 3f;
+            result = oldValue / ChapterCompletedLevel;
             break;
         case EAchievementType.Outlandish:
-            result = (float)oldValue / 3f;
+            result = oldValue / ChapterCompletedLevel;
             break;
         case EAchievementType.RangerElite:
-            result = (float)oldValue / 3f;
+            result = oldValue / ChapterCompletedLevel;
             break;
         case EAchievementType.Tank:
-            result = (float)oldValue / (float)m_maxHealthUpgrades;
+            result = oldValue / m_maxHealthUpgrades;
             break;
         case EAchievementType.WreckingBall:
-            result = (float)oldValue / 8f;
+            result = oldValue / MaxRoadEnemies;
             break;
         case EAchievementType.EverythingCounts:
             // Always 0, so every EverythingCounts event with nonzero progress passes the
             // first-upload test.
-            result = 0E+0f;
+            result = 0f;
             break;
         case EAchievementType.VerticalRunner:
-            result = (float)oldValue / (float)m_maxWallRuns;
+            result = oldValue / m_maxWallRuns;
             break;
         case EAchievementType.HardGrip:
-            result = (float)oldValue / (float)m_maxEnemiesDefeated;
+            result = oldValue / m_maxEnemiesDefeated;
             break;
         case EAchievementType.BigSpender:
-            result = (float)oldValue / (float)m_maxSpentCredits;
+            result = oldValue / m_maxSpentCredits;
             break;
         case EAchievementType.HangInThere:
-            result = (float)oldValue / m_maxDistanceOnZipLine;
+            result = oldValue / m_maxDistanceOnZipLine;
             break;
         case EAchievementType.Freelancer:
-            result = (float)oldValue / (float)m_maxSupplyCrates;
+            result = oldValue / m_maxSupplyCrates;
             break;
         case EAchievementType.BaseJumper:
-            result = (float)oldValue / m_maxDistanceFalling;
+            result = oldValue / m_maxDistanceFalling;
             break;
         case EAchievementType.Explorer:
-            result = (float)oldValue / 5f;
+            result = oldValue / MaxHiddenLevels;
             break;
         case EAchievementType.IronMan:
-            result = (float)oldValue / m_maxDistanceRunning;
+            result = oldValue / m_maxDistanceRunning;
             break;
         case EAchievementType.Millionaire:
-            result = (float)oldValue / (float)m_maxCollectedCredits;
+            result = oldValue / m_maxCollectedCredits;
             break;
         case EAchievementType.Historian:
-            result = (float)oldValue / 32f;
+            result = oldValue / MaxHistoryCards;
             break;
         case EAchievementType.PrimeCommander:
-            result = (float)oldValue / (float)m_maxRankValue;
+            result = oldValue / (float)m_maxRankValue;
             break;
         }
         return result;
