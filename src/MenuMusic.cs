@@ -28,8 +28,8 @@ public class MenuMusic : MonoBehaviour
 				if (m_Instance == null)
 				{
 					Debug.LogWarning("Can't find Menu Music, creating one!");
-					Object foo = Utility.LoadResource("Prefabs/MenuMusic.prefab", LoadAssetBundles.abResources);
-					GameObject go = (GameObject)GameObject.Instantiate(foo);
+					Object prefab = Utility.LoadResource("Prefabs/MenuMusic.prefab", LoadAssetBundles.abResources);
+					GameObject go = (GameObject)GameObject.Instantiate(prefab);
 					m_Instance = go.GetComponent<MenuMusic>();
 					m_Instance.Initialize();				
 				}
