@@ -36,35 +36,35 @@ public class FreeDailySupplyManager : MonoSingleton<FreeDailySupplyManager>
 				// Every child must carry a FreeDailySupply, otherwise reading m_eType throws.
 				daily = child.gameObject.GetComponent<FreeDailySupply>();
 				//only Consumable availables must be in DailySupplyManager
-				bool bAvailable = true;
+				bool bLocked = true;
 				switch (daily.m_eType)
 				{
 				case FreeDailySupply.EType.CreditMagnet:
-					bAvailable = profil.IsConsumableLocked(Consumable.EType.CreditMagnet);
+					bLocked = profil.IsConsumableLocked(Consumable.EType.CreditMagnet);
 					break;
 				case FreeDailySupply.EType.DropZone:
-					bAvailable = profil.IsConsumableLocked(Consumable.EType.DropZone);
+					bLocked = profil.IsConsumableLocked(Consumable.EType.DropZone);
 					break;
 				case FreeDailySupply.EType.FenixShield:
-					bAvailable = profil.IsConsumableLocked(Consumable.EType.FenixShield);
+					bLocked = profil.IsConsumableLocked(Consumable.EType.FenixShield);
 					break;
 				case FreeDailySupply.EType.FenixWings:
-					bAvailable = profil.IsConsumableLocked(Consumable.EType.FenixWings);
+					bLocked = profil.IsConsumableLocked(Consumable.EType.FenixWings);
 					break;
 				case FreeDailySupply.EType.HealthGel:
-					bAvailable = profil.IsConsumableLocked(Consumable.EType.HealthGel);
+					bLocked = profil.IsConsumableLocked(Consumable.EType.HealthGel);
 					break;
 				case FreeDailySupply.EType.SecondChance:
-					bAvailable = profil.IsConsumableLocked(Consumable.EType.SecondChance);
+					bLocked = profil.IsConsumableLocked(Consumable.EType.SecondChance);
 					break;
 				case FreeDailySupply.EType.PsychGel:
-					bAvailable = profil.IsConsumableLocked(Consumable.EType.PsychGel);
+					bLocked = profil.IsConsumableLocked(Consumable.EType.PsychGel);
 					break;
 				}
 				// A supply is kept when IsConsumableLocked returned false. Types with no case
-				// above, such as the credit and jewel packs, leave bAvailable true and are never
+				// above, such as the credit and jewel packs, leave bLocked true and are never
 				// added.
-				if(!bAvailable)
+				if(!bLocked)
 				{
 					m_iProbabilitySum+= daily.m_Chance;
 					m_DailySupplies.Add(daily);
