@@ -673,10 +673,9 @@ public class Player : MonoSingleton<Player>, IInputListener
 		                        dustFxLeft.particleSystem.Play();
                                 dustFxRight.particleSystem.Play();
                             }
+
+                            m_lastTurnCommand = EPlayerCommand.eTurnRight;
                         }
-                        // Unlike the left case, the turn-right command is recorded even when the
-                        // piece does not allow a right turn.
-                        m_lastTurnCommand = EPlayerCommand.eTurnRight;
                     }
                     break;
                 }
