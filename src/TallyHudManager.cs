@@ -338,9 +338,9 @@ public class TallyHudManager : MonoSingleton<TallyHudManager>
 			}
 		}
 		
-		// Runs for every outcome, using LastLevelPlayed to pick a story board. Levels not listed
+		// Runs for a won level, using LastLevelPlayed to pick a story board. Levels not listed
 		// report to the bare prefix.
-		if(Social.localUser.authenticated){			
+		if(Social.localUser.authenticated && !isPlayerDead){			
 			// check the level for the leaderboard
 			string boardname = profileID;
 			switch (m_profile.LastLevelPlayed)
@@ -820,10 +820,10 @@ public class TallyHudManager : MonoSingleton<TallyHudManager>
 					levelSlider.sliderValue = 0;
 					m_fLocalSliderValue  	= 0;
 					
-					// Speeds up the refill after a promotion. m_bRankingUp stays true, but a
-					// second full bar cannot be reached because the slider is capped against the
-					// new range.
+					// Speeds up the refill after a promotion; the promotion plays once, even when
+					// the points also fill the new rank's bar.
 					timeForAnimations /= 3;
+					m_bRankingUp = false;
 					
 					logoRankUp.gameObject.SetActive(true);
 					ActiveAnimation.Play(logoRankUp, "Tally_RankUp_Logo", AnimationOrTween.Direction.Forward);

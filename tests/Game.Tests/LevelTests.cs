@@ -99,6 +99,7 @@ namespace Game.Tests
 			output = Play(cancelled, DieInLeftLane.Concat(new[] { "tap Cancel", "wait 2", "look" }).ToArray());
 			Assert.Contains("scene: tally", Look(output, 1));
 			Assert.Equal("1", cancelled.Pref("PlayerDead"));
+			Assert.DoesNotContain("BestTime", output);
 			Assert.Contains("[ads] PlayHaven content request 'level_failed'", output);
 
 			output = Play(Ranger(), DieInLeftLane.Concat(new[] { "wait 2", "look", "wait 4", "look" }).ToArray());
@@ -144,6 +145,7 @@ namespace Game.Tests
 			HostRun run = Ranger();
 			string output = Play(run, "wait 30", "look");
 			Assert.Contains("index = ", output.Substring(output.IndexOf("> wait 30")));
+			Assert.Contains("Leaderboard: com.seldetro.cb1.Story01BestTime", output);
 			Assert.Contains("scene: tally", Look(output, 0));
 			Assert.Equal("NovaPrime_Ranger_L1", run.Pref("CurrentScene"));
 			Assert.Equal("0", run.Pref("PlayerDead"));
@@ -155,14 +157,15 @@ namespace Game.Tests
 		}
 
 		// Job 12 (mission 2): a swipe left before the turn zone only changes lane, no turn; in the
-		// zone it turns the hero left at the corner, then a swipe right at the right turn, unhurt,
-		// and the run goes on to the tally. A missed turn, left or right, is a hit.
+		// zone a swipe right is no turn on a left corner, a swipe left then turns the hero left at
+		// the corner, then a swipe right at the right turn, unhurt, and the run goes on to the tally.
+		// A missed turn, left or right, is a hit.
 		[Fact]
 		public void TurnSwipeTurnsOnlyInTheTurnZoneAndAMissedTurnHits()
 		{
 			HostRun run = Ranger(1);
-			string output = run.Run(ToMenu(Mission(2, "wait 3", "wait 5.5", "swipe left", "look", "wait 1", "swipe left", "wait 0.1", "look",
-				"wait 6", "swipe right", "wait 0.1", "look", "wait 20", "look")));
+			string output = run.Run(ToMenu(Mission(2, "wait 3", "wait 5.5", "swipe left", "look", "wait 1", "swipe right", "wait 0.1", "swipe left", "wait 0.1",
+				"look", "wait 6", "swipe right", "wait 0.1", "look", "wait 20", "look")));
 			Assert.Contains("scene: NovaPrime_Ranger_L2", Look(output, 0));
 			Assert.Contains("state PlayerMale: Run", Look(output, 0));
 			Assert.Contains("state PlayerMale: Turn", Look(output, 1));
