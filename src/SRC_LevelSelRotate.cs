@@ -472,6 +472,9 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, com.sellari
 
         if (chapter == "Chapter2")
 		{
+            unlockLevel.gameObject.SetActive(false);
+            unlockLevel_Boss.gameObject.SetActive(false);
+            unlockLevel_Title.gameObject.SetActive(false);
 			EnableChapter(lastLevel >= ELevels.eChapter1Level4, lastLevel >= ELevels.eChapter2Level1, lastLevel >= ELevels.eChapter2Level2, lastLevel >= ELevels.eChapter2Level3);
 		}
 

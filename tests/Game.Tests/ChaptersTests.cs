@@ -18,6 +18,7 @@ namespace Game.Tests
 			Assert.Contains("Unlock/Hint: Finish chapter 2 to unlock", ch3);
 			Assert.DoesNotContain("button UI Root/Story/01 Button Lvl", ch3);
 			Assert.Contains("Brief/Text: Chapter 2 - Mission 2", ch2);
+			Assert.DoesNotContain("Story/Unlock/", ch2);
 			Assert.Contains("button UI Root/Story/04 Button Lvl/Normal", ch2);
 			Assert.Contains("Chapter: Chapter 3", back);
 			Assert.DoesNotContain("button UI Root/Story/01 Button Lvl", back);
