@@ -270,9 +270,7 @@ public class BossBattleBehaviour: MecanimBehaviour
             m_CurrentAnimInfo = BossAnimInfo[m_iAttackSequence];
 
             m_BossPosition     = m_BossStartPosition   + BossAnimInfo[m_iAttackSequence].OffsetPosition;
-            // In defence the player's offset comes from PlayerAnimInfo's defender offset, not from
-            // BossAnimInfo.
-            m_PlayerPosition   = m_PlayerStartPosition + PlayerAnimInfo[m_iAttackSequence].DefenderOffsetPosition;
+            m_PlayerPosition   = m_PlayerStartPosition + BossAnimInfo[m_iAttackSequence].DefenderOffsetPosition;
             m_CookeryBook.ExecuteRecipe(Recipe.ERecipeName.eWhenBossStartAttackInBossBattle);
         }
 
@@ -358,13 +356,8 @@ public class BossBattleBehaviour: MecanimBehaviour
                 m_boss.m_BossFSM.m_animator.speed = 1;
                 m_CurrentCamera.animation[m_CurrentCamera.animation.clip.name].speed = 1;
                 MonoSingleton<SimonSayFight>.Instance.EnableInput(false);
-                // The cutlass is hidden only after half a second more than the input wait time has
-                // passed.
-                if(m_fTimer >= (MonoSingleton<SimonSayFight>.Instance.m_WaitInputTime + 0.5f))
-                {
-                    // Hide Cut Lass game object
-                    MonoSingleton<SimonSayFight>.Instance.HideCutLass();
-                }
+                // Hide Cut Lass game object
+                MonoSingleton<SimonSayFight>.Instance.HideCutLass();
             }
             else
             if(!MonoSingleton<SimonSayFight>.Instance.IsSequenceInserted())
