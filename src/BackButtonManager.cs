@@ -39,18 +39,16 @@ public class BackButtonManager : MonoBehaviour
                     Debug.Log("here for a cause1#################11111: " + HudManager.Instance.IsPauseButtonActivated());
                     Debug.Log("here for a cause1: " + HudManager.Instance.ButtonsEnabled);
 
-                    // The pause animations play only while the HUD accepts input, the pause button
+                    // The pause button is clicked only while the HUD accepts input, the pause button
                     // is active and time is running, so a back press while already paused does not
-                    // replay them.
+                    // pause again.
                     if (HudManager.Instance.ButtonsEnabled && HudManager.Instance.IsPauseButtonActivated() && Time.timeScale > 0f) {
                         UIButtonPlayAnimation[] Anim = guiBackButton.GetComponents<UIButtonPlayAnimation>();
                         for (int i = 0; i < Anim.Length; i++) {
                             Anim[i].OnClick();
                         }
+                        guiBackButton.GetComponent<UIButtonOnClick>().OnClick();
                     }
-                     // The click handler runs whenever a HUD exists, even when the animation guard
-                     // above fails.
-                     guiBackButton.GetComponent<UIButtonOnClick>().OnClick();
                 } else {
                     Debug.Log("control back to main menu");
                     guiCurrentScreen.SetActive( false );
