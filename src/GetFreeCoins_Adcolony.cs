@@ -53,11 +53,11 @@ public class GetFreeCoins_Adcolony : MonoBehaviour
         if (bSuccess)
         {
             Debug.Log("V4VC SUCCESS: name = " + name + ", amount = " + amount);
-            // The gem total is mirrored into the "Credits" pref as a float and the label updated
+            // The gem total is mirrored into the "Jewels" pref as a float and the label updated
             // at once.
             SaveGameManager.Instance.PlayerSlot.JewelsAmount += amount;
             labelCoinAmount.text = SaveGameManager.Instance.PlayerSlot.JewelsAmount.ToString();
-            PlayerPrefs.SetFloat("Credits",SaveGameManager.Instance.PlayerSlot.JewelsAmount);
+            PlayerPrefs.SetFloat("Jewels",SaveGameManager.Instance.PlayerSlot.JewelsAmount);
 		
 			if(RalletecMobileAnalyticsManager.getInstance() != null)
 			{						
